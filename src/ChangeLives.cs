@@ -1,0 +1,18 @@
+using UnityEngine;
+
+/// <summary>
+/// Empty behaviour with no effect.
+/// </summary>
+public class ChangeLives : MonoBehaviour
+{
+
+    void Start()
+    {
+        
+    }
+
+    void Update()
+    {
+        
+    }
+}

@@ -1,0 +1,16 @@
+using UnityEngine;
+
+[ExecuteInEditMode]
+[AddComponentMenu("Image Effects/Color Correction (Ramp)")]
+public class ColorCorrectionEffect : ImageEffectBase
+{
+	public Texture textureRamp;
+
+	// Called by camera to apply image effect
+	void OnRenderImage (RenderTexture source, RenderTexture destination)
+	{
+		// Set every frame, so Inspector changes show at once, in edit mode too.
+		material.SetTexture("_RampTex", textureRamp);
+		Graphics.Blit (source, destination, material);
+	}
+}

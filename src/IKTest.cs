@@ -1,0 +1,28 @@
+using UnityEngine;
+
+/// <summary>
+/// Pins the right hand IK goal to a target object at full weight.
+/// </summary>
+public class IKTest : MonoBehaviour
+{
+
+    public Animator animator;
+    public Transform rightHandObj;
+
+    void Start()
+    {
+
+    }
+
+
+    void Update()
+    {
+        Debug.Log("test");
+        // Unity applies IK goals only inside OnAnimatorIK. Set from Update, they may have no
+        // effect.
+        animator.SetIKPositionWeight(AvatarIKGoal.RightHand, 1f);
+        animator.SetIKRotationWeight(AvatarIKGoal.RightHand, 1f);
+        animator.SetIKPosition(AvatarIKGoal.RightHand, rightHandObj.position);
+        animator.SetIKRotation(AvatarIKGoal.RightHand, rightHandObj.rotation);
+    }
+}

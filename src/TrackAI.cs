@@ -1,0 +1,169 @@
+using DG.Tweening;
+using UnityEngine;
+
+/// <summary>
+/// Drives the truck along a smooth path through the given points. The truck can be blown up, which
+/// completes the mission, or can reach the game-over trigger, which fails it.
+/// </summary>
+public class TrackAI : MonoBehaviour
+{
+    private DataManager dataManager;
+
+    public GameObject blast;
+    public GameObject truck;
+
+    public bool isMissileOver = true;
+
+    public Transform[] points;
+
+    public float timeToReach = 40f;
+
+    public MeshRenderer[] truckMeshRenderer;
+    public Material truckDestroyMaterial;
+    public MetalBarrel[] barrels;
+    public GameObject enemyObj;
+    public GameObject enemyRagdoll;
+
+
+    private Vector3[] p;
+
+
+    private void Awake()
+    {
+        dataManager = DataManager.instance;
+    }
+    private void Start()
+    {
+        blast.SetActive(false);
+
+        // The world positions are copied once at Start, so moving the point objects afterwards
+        // does not change the path.
+        p = new Vector3[points.Length];
+
+        for (int i = 0; i < p.Length; i++)
+        {
+            p[i] = points[i].position;
+        }
+        // The Catmull-Rom path passes through every point over timeToReach seconds. SetLookAt(0)
+        // keeps the truck facing along the path.
+        transform.DOPath(p, timeToReach, PathType.CatmullRom, PathMode.Full3D, 10, Color.red).SetLookAt(0);
+    }
+
+    private void Update()
+    {
+
+        if (Input.GetMouseButtonDown(0))
+        {
+        }
+
+
+    }
+
+    /// <summary>
+    /// Blows up the truck. The tween is killed so the wreck stops where it was hit.
+    /// </summary>
+    public void BlastTruck()
+    {
+
+        Debug.Log("Truck Blast");
+
+        for (int i = 0; i < barrels.Length; i++)
+        {
+            barrels[i].Blast();
+        }
+
+        blast.SetActive(true);
+        transform.DOKill();
+        // The explosion effect is hidden again after 2 seconds of scaled time.
+        Invoke("BlastOver", 2);
+
+        EnemyReplace();
+
+
+        for (int i = 0; i < truckMeshRenderer.Length; i++)
+        {
+            truckMeshRenderer[i].material = truckDestroyMaterial;
+
+        }
+
+        // The mission counts as complete only while isMissileOver is true.
+        if (isMissileOver)
+        dataManager.TruckMissionComplete();
+
+
+        SoundManager.Instance.Play_Blast();
+    }
+
+
+    /// <summary>
+    /// Swaps the enemy for a ragdoll posed bone by bone, matched by name, then throws it away from
+    /// the first barrel. barrels must not be empty.
+    /// </summary>
+    private void EnemyReplace()
+    {
+        Debug.Log("..Replace Enemy with Ragdoll..");
+        enemyObj.SetActive(false);
+        enemyRagdoll.SetActive(true);
+
+        Transform mainRagdoll = null;
+        Vector3 forceDirection = enemyRagdoll.transform.position - barrels[0].transform.position;
+        forceDirection = forceDirection.normalized;
+        
+
+        Transform[] ts = enemyRagdoll.GetComponentsInChildren<Transform>();
+
+        Transform[] ts1 = enemyObj.GetComponentsInChildren<Transform>();
+
+        for (int i = 0; i < ts.Length; i++)
+        {
+            for (int j = 0; j < ts1.Length; j++)
+            {
+                if (ts1[j].name.CompareTo(ts[i].name) == 0)
+                {
+                    ts[i].position = ts1[j].position;
+                    ts[i].rotation = ts1[j].rotation;
+
+                    if (ts[i].name == "Bip001 Pelvis")
+                    {
+                        mainRagdoll = ts[i];
+                    }
+                    else if (ts[i].name == "genAssault_Hips")
+                    {
+                        mainRagdoll = ts[i];
+                    }
+                    else if (ts[i].name == "Hips")
+                    {
+                        mainRagdoll = ts[i];
+                    }
+
+                    // Stops at the first name match. Names in the source hierarchy are assumed to
+                    // be unique.
+                    break;
+                }
+            }
+        }
+
+       // The code needs one of the three known hip bone names, or mainRagdoll stays null and this
+       // line throws.
+       mainRagdoll.GetComponent<Rigidbody>().velocity = forceDirection * 50f;
+
+    }
+    private void BlastOver()
+    {
+        blast.SetActive(false);
+    }
+
+    /// <summary>
+    /// A truck that reaches the collider named GameOverCollider fails the mission and is removed.
+    /// </summary>
+    private void OnTriggerEnter(Collider other)
+    {
+        if (other.name.Equals("GameOverCollider"))
+        {
+            Debug.Log("---GameOver---");
+            dataManager.TruckMissionFaild();
+            transform.DOKill();
+            gameObject.SetActive(false);
+        }
+    }
+}
