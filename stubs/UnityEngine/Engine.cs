@@ -165,11 +165,13 @@ namespace UnityEngine
             for (int i = 0; i < n; i++) Frame();
         }
 
-        /// <summary>Quits as the engine does: OnApplicationQuit on every live script, then PlayerPrefs are written.</summary>
+        /// <summary>Quits as the engine does: OnApplicationQuit on every live script, every object is
+        /// destroyed (OnDisable, OnDestroy), then PlayerPrefs are written.</summary>
         public static void Quit()
         {
             Application.isQuitting = true;
             foreach (MonoBehaviour mb in Behaviours()) Call(mb, "OnApplicationQuit", null);
+            foreach (GameObject g in objects.Where(o => o.transform.parent == null).ToList()) DestroyNow(g);
             PlayerPrefs.Save();
         }
         public static void Pause(bool paused)

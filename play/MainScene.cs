@@ -1,0 +1,341 @@
+// The start's part of the engine: the main scene ("MainMenu"), its prefabs and the levels, built in
+// code from blank placeholders with the names, tags, components and array sizes the scripts look up.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.AI;
+using UnityEngine.UI;
+using static Placeholders;
+
+public static class MainScene
+{
+    public const int EnemyAreaLayer = 8;
+    static Transform prefabs;
+
+    static readonly string[] LevelNames =
+    {
+        "PortLevel1", "PortLevel2", "PortLevel3", "PortLevel4", "PortLevel5", "PortLevel6",
+        "ForestLevel1", "ForestLevel2", "ForestLevel3", "ForestLevel4", "ForestLevel5", "ForestLevel6",
+        "AirportLevel1", "AirportLevel2", "AirportLevel3", "AirportLevel4", "AirportLevel5", "AirportLevel6",
+        "PortWave_new", "ForestWaveMode", "AirportWaveMode"
+    };
+
+    /// <summary>Starts the game as the engine would: a fresh world, then the main scene loaded and woken.</summary>
+    public static void Open()
+    {
+        Engine.Reset();
+        Engine.scenes["MainMenu"] = Build;
+        foreach (string level in LevelNames) Engine.scenes[level] = BuildLevel;
+        Engine.loading = true;
+        Build();
+        Engine.Load();
+    }
+
+    /// <summary>Panels of the UI and what stands on each, by GUIManager field name.</summary>
+    static readonly Dictionary<string, string[]> Layout = new Dictionary<string, string[]>
+    {
+        ["UI"] = new[] { "UIPanel_Top", "UIPanel_Bottom", "UIHomeScreen", "UISelectionScreen", "UIGunUpgradeScreen", "UIShopScreen",
+            "UIGameplay", "UIObjectiveCompletedScreen", "UIObjectiveFailedScreen", "UIObjectivePauseScreen", "wavemodeMissionCompletePanel",
+            "UIConfirmationScreen", "notEnoughCoinPanel", "notEnoughLifePanel", "dealOfMonthPanel", "localizationPanel", "settingPanel",
+            "panel_upgradeNotification", "UILoadingScreen" },
+        ["UIPanel_Top"] = new[] { "textTotalCoins" },
+        ["UIHomeScreen"] = new[] { "text_Chapter_Num", "chapters", "UIMode_Selection", "UIObjective_Selection", "UILockPanel",
+            "text_HealthPack_HomeScreen", "text_AmmoPack_HomeScreen" },
+        ["UISelectionScreen"] = new[] { "UIGunDisplayScreen_Obj", "UIGunDisplayScreen_SurvivalGuns", "textObjective", "textObjectiveCount", "textWave", "textWaveCount" },
+        ["UIGunUpgradeScreen"] = new[] { "UIGunUpgradeScreen_1", "UIGunUpgradeScreen_2", "upgradeGun2Button" },
+        ["UIGunUpgradeScreen_1"] = new[] { "text_Stage_Magazine_1", "text_Stage_GunDamage_1", "text_Stage_Reload_1", "text_Stage_AmmoCapacity1",
+            "text_Coins_Magazine_1", "text_Coins_GunDamage_1", "text_Coins_ReloadTime_1", "text_Coin_AmmoCapacity1" },
+        ["UIGunUpgradeScreen_2"] = new[] { "text_Stage_Magazine_2", "text_Stage_GunDamage_2", "text_Stage_Reload_2", "text_Stage_AmmoCapacity_2",
+            "text_Coins_Magazine_2", "text_Coins_GunDamage_2", "text_Coins_ReloadTime_2", "text_Coin_AmmoCapacity_2" },
+        ["UIShopScreen"] = new[] { "UIGunPackScreen", "UICoinPackScreen", "UIHealthPackScreen", "UIAmmoPackScreen", "panel_EnergyInapp",
+            "panel_ShopUIGun", "panel_ShopUICoin", "panel_ShopUIHealth", "panel_ShopUIAmmo", "panel_ShopUIEnergy" },
+        ["UIGunPackScreen"] = new[] { "button_Buy_Gun_1", "button_Buy_Gun_2", "button_Buy_Gun_3", "button_Buy_Gun_4",
+            "button_Equip_Gun_1", "button_Equip_Gun_2", "button_Equip_Gun_3", "button_Equip_Gun_4",
+            "text_Equipped_Gun_1", "text_Equipped_Gun_2", "text_Equipped_Gun_3", "text_Equipped_Gun_4",
+            "buySurvivalBtn1", "buySurvivalBtn2", "equipSurvivalGunBtn1", "equipSurvivalGunBtn2", "equippedSurvivalGunText1", "equippedSurvivalGunText2" },
+        ["notEnoughLifePanel"] = new[] { "notEnoughLifePanel_NotEnough", "notEnoughLifePanel_Full", "buyNotEnoughLifeButton", "showAdNotEnoughLifeButton" },
+        ["settingPanel"] = new[] { "objectiveModeSlider", "waveModeSlider", "bgImage", "otherImage" },
+        ["panel_upgradeNotification"] = new[] { "image_BulletParMagazine", "image_BulletParLevel", "image_TimeToReload" },
+        ["UILoadingScreen"] = new[] { "slider_Loading" },
+        ["UIGameplay"] = new[] { "UIGameplayTopPanel", "crossHairNormal", "crossHairZoom", "mainSlider", "stayBtn", "buttonShoot_Obj",
+            "buttonEagalVision_Obj", "magazineParent", "textHeadshot", "UIHp", "buttonReload", "buttonZoom", "buttonShoot_Wave", "UIPanelRound",
+            "UIPanelGetReady", "textWaveCountX", "UIPanelSuccess", "tipPanel", "text_HealthPack_Gameplay", "text_AmmoPack_Gameplay",
+            "ammoGameplayBtn", "covorBlownText", "noBulletText", "timerImage", "shootImage", "panel_waveComplete", "panel_LeaveConfirm",
+            "UIMinimap", "textWaveDesc" },
+        ["UIGameplayTopPanel"] = new[] { "UITimer", "imageEnemy", "textTotalEnemies", "textSlash", "textRemainingEnemies", "UIAmmo" },
+        ["UITimer"] = new[] { "imageTimer", "textTimer" },
+        ["UIAmmo"] = new[] { "imageAmmo", "textTotalAmmo", "textRemainingAmmo" },
+        ["magazineParent"] = new[] { "magazineBullets" },
+        ["UIHp"] = new[] { "imageHP", "sliderHP" },
+        ["UIPanelRound"] = new[] { "textRoundNum" },
+        ["crossHairZoom"] = new[] { "scopeImage" },
+        ["panel_waveComplete"] = new[] { "NoOfZombiesKilled", "waveComplete" },
+        ["panel_LeaveConfirm"] = new[] { "leaveConfirmCoinText" },
+        ["UIObjectiveCompletedScreen"] = new[] { "textGainedCoins_LevelCompleted", "textTimeRewardCoins_LevelCompleted",
+            "textHeadshotRewardCoins_LevelCompleted", "textTotalCoinsObjectiveX_LevelCompleted", "screenShotImage" },
+        ["UIObjectiveFailedScreen"] = new[] { "textGainedCoins_LevelFailed", "textTotalCoinsObjectiveX_LevelFailed" },
+        ["wavemodeMissionCompletePanel"] = new[] { "wavemodeCoinText", "userExperience" },
+    };
+
+    static readonly Dictionary<string, int> GuiSizes = new Dictionary<string, int>
+    {
+        ["chapters"] = 5, ["UIMode_Selection"] = 3, ["UIObjective_Selection"] = 3, ["UILockPanel"] = 3, ["images_Lock"] = 18,
+        ["objectives"] = 18, ["UIGunDisplayScreen_Obj"] = 4, ["UIGunDisplayScreen_SurvivalGuns"] = 2, ["magazineBullets"] = 10,
+        ["list_Guns"] = 4, ["textWaveDesc"] = 3, ["scopes"] = 4, ["enemyMaterial"] = 1, ["ragdoll_Cowboy"] = 1,
+        ["listCloneEnemy"] = 0, ["listCloneEnemy_Wave"] = 0, ["listCloneRagdoll_Wave"] = 0, ["listPlayer_Wave"] = 0,
+    };
+
+    /// <summary>Builds the main scene; each persistent manager that is already there destroys its new copy when it wakes.</summary>
+    public static void Build()
+    {
+        BuildPrefabs();
+
+        GameObject game = Make("GameManager", null, typeof(GameManager));
+        DataManager data = Make<DataManager>("DataManager", null);
+        FillData(data);
+
+        SoundManager sound = Make<SoundManager>("SoundManager", null);
+        Fill(sound, sound.transform, new Dictionary<string, int> { ["numbers"] = 11, ["enemyFire"] = 2, ["metalImpacts"] = 2,
+            ["flybyImpacts"] = 2, ["bodyFleshImpacts"] = 2, ["airportClips"] = 2, ["headshot"] = 2, ["enterToSurvival"] = 2,
+            ["missionFail"] = 2, ["missionComplete"] = 2 });
+        foreach (AudioClip[] clips in new[] { sound.enemyFire, sound.voiceClips.numbers })
+            for (int i = 0; i < clips.Length; i++) clips[i] = Clip(clips[i].name, 2f);
+
+        Make("StoreManager", null, typeof(StoreManager));
+        Make("Purchaser", null, typeof(Purchaser));
+        Make("AdManager", null, typeof(AdManager));
+        Make("AssetDownloader", null, typeof(AssetDownloader));
+        Make("TempTimeManager", null, typeof(TempTimeManager));
+        Make("EventSystem", null, typeof(UnityEngine.EventSystems.EventSystem), typeof(EventSystem_Singleton));
+        Make("ZombieSpawner", null, typeof(ZombieSpawner_Singleton));
+        EnemyManager enemies = Make<EnemyManager>("EnemyManager", null);
+        enemies.ragdolls = Enum.GetValues(typeof(EnemyType)).Cast<EnemyType>().Select(t => Prefab("Ragdoll")).ToArray();
+        ImpactManager impacts = Make<ImpactManager>("ImpactManager", null);
+        impacts.surfaceImpacts = new SurfaceImpact[0];
+        impacts.defaultImpact = Prefab("Impact");
+
+        WaveSpawner spawner = Make<WaveSpawner>("WaveSpawner", null);
+        spawner.sPoints = new SpawnPoints[3];
+        for (int c = 0; c < 3; c++)
+        {
+            spawner.sPoints[c] = new SpawnPoints { name = "Chapter" + (c + 1), points = new Transform[3] };
+            for (int i = 0; i < 3; i++)
+            {
+                spawner.sPoints[c].points[i] = Make("SpawnPoint_" + (c + 1) + "_" + (i + 1), spawner.transform).transform;
+                spawner.sPoints[c].points[i].position = new Vector3(-20 + 20 * i, 0, 60);
+            }
+            spawner.sPoints[c].targetPoint = Make("TargetPoint_" + (c + 1), spawner.transform).transform;
+            spawner.sPoints[c].targetPoint.position = new Vector3(0, 0, 2);
+        }
+
+        GameObject bullet = Make("BulletPlayer", null, typeof(BoxCollider), typeof(Rigidbody), typeof(BulletPlayer));
+        bullet.GetComponent<Rigidbody>().isKinematic = true;
+        bullet.GetComponent<Rigidbody>().useGravity = false;
+        MeshRenderer bulletMesh = Make<MeshRenderer>("BulletMesh", bullet.transform);
+        Make("BulletCameraTarget", bullet.transform);
+        TrailRenderer trail = Make<TrailRenderer>("BulletTrail", bullet.transform);
+        GameObject halo = Make("BulletHalo", bullet.transform);
+        GameObject follow = Make("BulletFollowCamera", null, typeof(Camera), typeof(BulletFollow));
+        GameObject lastShoot = Make("TargetLastShoot", null, typeof(TargetLastShoot));
+        GameObject uiCamera = Make("UICamera", null, typeof(Camera), typeof(UICamera_Singleton));
+
+        GameObject ui = Make("UI", null, typeof(UI_Singleton));
+        GUIManager gui = Make<GUIManager>("GUIManager", null);
+        gui.UI = ui;
+        gui.bulletPlayer = bullet; gui.bulletMesh = bulletMesh; gui.bulletTrail = trail; gui.bulletHalo = halo;
+        gui.bulletFollowCamera = follow; gui.targetLastShoot = lastShoot; gui.UICam = uiCamera.GetComponent<Camera>();
+        gui.layerMask_1 = ~(1 << EnemyAreaLayer);
+        gui.layerMask_2 = 1 << EnemyAreaLayer;
+        gui.bloodSplatter = Prefab("BloodSplatter");
+        gui.bloodSpot = Prefab("BloodSpot");
+        gui.gameManager = game.GetComponent<GameManager>();
+        gui.dataManager = data;
+        Dictionary<string, Transform> panels = new Dictionary<string, Transform> { ["UI"] = ui.transform };
+        var fields = typeof(GUIManager).GetFields();
+        foreach (var panel in Layout)
+            foreach (string child in panel.Value)
+                if (fields.First(f => f.Name == child).FieldType == typeof(GameObject) && !panels.ContainsKey(child))
+                {
+                    GameObject g = Make(child, panels[panel.Key]);
+                    typeof(GUIManager).GetField(child).SetValue(gui, g);
+                    panels[child] = g.transform;
+                }
+        // Components on the GameObject fields that the scripts look up.
+        gui.sliderHP.AddComponent<Slider>();
+        gui.buttonShoot_Obj.AddComponent<Button>();
+        gui.tipPanel.AddComponent<TipPanel>();
+        gui.panel_upgradeNotification.AddComponent<UpgradeNotification>().timeToDisable = 2f;
+        gui.UIMinimap.AddComponent<MapCanvasController>();
+        Fill(gui, gui.transform, GuiSizes, name =>
+            name == "images_Lock" || name == "objectives" ? panels["UIHomeScreen"] : panels.TryGetValue(Layout.FirstOrDefault(p => p.Value.Contains(name)).Key ?? "", out Transform t) ? t : gui.transform);
+        for (int i = 0; i < 18; i++)
+        {
+            gui.objectives[i].transform.SetParent(gui.UIObjective_Selection[i / 6].transform, false);
+            gui.images_Lock[i].transform.SetParent(gui.objectives[i].transform, false);
+        }
+        gui.button_Buy_Gun = new[] { gui.button_Buy_Gun_1, gui.button_Buy_Gun_2, gui.button_Buy_Gun_3, gui.button_Buy_Gun_4 };
+        gui.button_Equip_Gun = new[] { gui.button_Equip_Gun_1, gui.button_Equip_Gun_2, gui.button_Equip_Gun_3, gui.button_Equip_Gun_4 };
+        gui.text_Equipped_Gun = new[] { gui.text_Equipped_Gun_1, gui.text_Equipped_Gun_2, gui.text_Equipped_Gun_3, gui.text_Equipped_Gun_4 };
+        gui.buySurvivalGunBtn = new[] { gui.buySurvivalBtn1, gui.buySurvivalBtn2 };
+        gui.equipSurvivalGunBtn = new[] { gui.equipSurvivalGunBtn1, gui.equipSurvivalGunBtn2 };
+        gui.equippedSurvivalGunText = new[] { gui.equippedSurvivalGunText1, gui.equippedSurvivalGunText2 };
+        gui.upgradeGun2Button.interactable = false;
+        gui.mainSlider.maxValue = 50;
+        gui.objectiveModeSlider.minValue = gui.waveModeSlider.minValue = 0.5f;
+        gui.objectiveModeSlider.maxValue = gui.waveModeSlider.maxValue = 3f;
+        gui.textHeadshot.gameObject.AddComponent<TextHeadshot>();
+        gui.textTimer.gameObject.AddComponent<TimeBlink>();
+        gui.textHeadshot.text = "Headshot";
+        TipPanel tips = gui.tipPanel.GetComponent<TipPanel>();
+        Fill(tips, tips.transform, new Dictionary<string, int> { ["tips"] = 18, ["bulletUpgrade"] = 18 });
+        Make("HelpScreen", ui.transform, typeof(HelpScreenDisplay)).SetActive(false);
+        LifeManager lives = Make<LifeManager>("LifeManager", null);
+        lives.text_Lives = Make<Text>("text_Lives", panels["UIPanel_Top"]);
+        AmmoPackBtnHighlight highlight = Make<AmmoPackBtnHighlight>("AmmoPackBtnHighlight", null);
+        highlight.highlight = Make("AmmoPackHighlight", gui.ammoGameplayBtn.transform);
+        highlight.highlight.SetActive(false);
+
+        // The home screen is shown; the other panels wait hidden.
+        foreach (string panel in Layout["UI"])
+            panels[panel].gameObject.SetActive(panel == "UIPanel_Top" || panel == "UIPanel_Bottom" || panel == "UIHomeScreen");
+        for (int i = 0; i < gui.chapters.Length; i++) gui.chapters[i].SetActive(i == 0);
+        foreach (string shop in Layout["UIShopScreen"]) panels[shop].gameObject.SetActive(shop == "UIGunPackScreen" || shop == "panel_ShopUIGun");
+        foreach (Text equipped in gui.text_Equipped_Gun) equipped.text = "Equipped";
+        gui.text_Chapter_Num.text = "01";
+        foreach (GameObject g in gui.UIObjective_Selection) g.SetActive(false);
+        foreach (GameObject g in gui.UIGunDisplayScreen_Obj.Concat(gui.UIGunDisplayScreen_SurvivalGuns)) g.SetActive(false);
+        foreach (GameObject g in new[] { gui.UIGunUpgradeScreen_1, gui.UIGunUpgradeScreen_2, gui.crossHairZoom, gui.buttonEagalVision_Obj,
+            gui.tipPanel, gui.UIMinimap, gui.noBulletText, gui.covorBlownText, gui.textHeadshot.gameObject, gui.panel_waveComplete,
+            gui.panel_LeaveConfirm, gui.UIPanelRound, gui.UIPanelGetReady, gui.UIPanelSuccess, gui.notEnoughLifePanel_Full })
+            g.SetActive(false);
+    }
+
+    /// <summary>A level: the ground the shots and ragdolls land on.</summary>
+    static void BuildLevel()
+    {
+        GameObject floor = Make("floor", null, typeof(BoxCollider));
+        floor.GetComponent<BoxCollider>().size = new Vector3(400, 1, 400);
+        floor.transform.position = new Vector3(0, -0.5f, 0);
+        floor.tag = "Ground";
+        Make("target_point_zombie_wave_1", null).transform.position = new Vector3(0, 0, 2);
+    }
+
+    static GameObject Prefab(string name) => prefabs.Find(name).gameObject;
+
+    /// <summary>The prefabs the levels instantiate; kept across loads, never woken (their holder is inactive).</summary>
+    static void BuildPrefabs()
+    {
+        if (prefabs != null) return;
+        prefabs = Make("Prefabs", null).transform;
+        prefabs.gameObject.SetActive(false);
+        UnityEngine.Object.DontDestroyOnLoad(prefabs.gameObject);
+
+        GameObject ragdoll = Make("Ragdoll", prefabs);
+        GameObject pelvis = Make("Bip001 Pelvis", ragdoll.transform, typeof(BoxCollider), typeof(Rigidbody));
+        pelvis.GetComponent<BoxCollider>().size = new Vector3(0.4f, 0.4f, 0.4f);
+        Make("Impact", prefabs);
+        Make("BloodSplatter", prefabs);
+        Make("BloodSpot", prefabs);
+        Make("Barrel", prefabs, typeof(BoxCollider), typeof(MetalBarrel)).tag = "Pickup_Barrel";
+        prefabs.Find("Barrel").GetComponent<MetalBarrel>().explosionEffect = Make("BarrelExplosion", prefabs);
+
+        BuildObjectivePlayer();
+        BuildEnemy();
+    }
+
+    static void BuildObjectivePlayer()
+    {
+        GameObject player = Make("ObjectivePlayer", prefabs, typeof(BoxCollider));
+        player.tag = "Player";
+        player.transform.position = new Vector3(0, 2, 0);
+        GameObject cam = Make("FPSCamera", player.transform, typeof(Camera), typeof(TouchInput), typeof(BleedBehavior));
+        cam.tag = "MainCamera";
+        TouchInput touch = cam.GetComponent<TouchInput>();
+        touch.parentObj = player.transform;
+        touch.minX = touch.maxX = 60; touch.minY = touch.maxY = 20;
+        GameObject gunView = Make("GunView", cam.transform, typeof(Camera));
+        GameObject sniper = Make("Sniper", gunView.transform, typeof(Animator), typeof(AS_50_Event), typeof(SniperGunMuzzleFlash));
+        sniper.GetComponent<SniperGunMuzzleFlash>().muzzleFlash = Make("MuzzleFlash", sniper.transform);
+        foreach (string gun in new[] { "AS50_AS-369", "M200_J49", "M24_AV.90", "SVD_NSF" }) Make(gun, sniper.transform);
+        Make("ZoomIn_Point", cam.transform).transform.localPosition = new Vector3(0, 0, 0.2f);
+        Make("ZoomOut_Point", cam.transform);
+        Make("Bullet_Point", cam.transform).transform.localPosition = new Vector3(0, 0, 1);
+        Make("GunPoint", cam.transform);
+        Make("Death_Point", player.transform).transform.localPosition = new Vector3(0, -1.5f, 0);
+    }
+
+    /// <summary>A soldier standing 60 units in front of the player; its area collider alerts the others when shot near.</summary>
+    static void BuildEnemy()
+    {
+        GameObject root = Make("Enemy", prefabs, typeof(EnemyInfo), typeof(DamageManager), typeof(ShootCheck), typeof(BoxCollider));
+        root.tag = "Enemy";
+        root.layer = EnemyAreaLayer;
+        root.GetComponent<BoxCollider>().size = new Vector3(20, 6, 20);
+        root.GetComponent<ShootCheck>().canShoot = true;
+        root.transform.position = new Vector3(0, 0, 60);
+        GameObject soldier = Make("Soldier", root.transform, typeof(Animator), typeof(NavMeshAgent), typeof(EnemyController));
+        EnemyController ec = soldier.GetComponent<EnemyController>();
+        ec.muzzleFlash = Make("MuzzleFlash", soldier.transform);
+        GameObject body = Make("Body", soldier.transform, typeof(BoxCollider));
+        body.tag = "Body";
+        body.GetComponent<BoxCollider>().size = new Vector3(0.8f, 1.4f, 0.5f);
+        body.transform.localPosition = new Vector3(0, 1f, 0);
+        GameObject head = Make("Head", soldier.transform, typeof(SphereCollider));
+        head.tag = "Head";
+        head.GetComponent<SphereCollider>().radius = 0.2f;
+        head.transform.localPosition = new Vector3(0, 1.9f, 0);
+        Make("Bip001 Pelvis", soldier.transform).transform.localPosition = new Vector3(0, 0.9f, 0);
+        Transform points = Make("WayPoints", root.transform).transform;
+        ec.patrol_WayPoints = new[] { new Vector3(-5, 0, 0), new Vector3(5, 0, 0) }.Select((p, i) => { Transform t = Make("Patrol_" + (i + 1), points).transform; t.localPosition = p; return t; }).ToArray();
+        ec.alert_WayPoints = new[] { new Vector3(-3, 0, -3), new Vector3(3, 0, -3) }.Select((p, i) => { Transform t = Make("Alert_" + (i + 1), points).transform; t.localPosition = p; return t; }).ToArray();
+    }
+
+    /// <summary>The game's data, as the DataManager's inspector would hold it.</summary>
+    static void FillData(DataManager data)
+    {
+        data.isChapter_Cleared = new int[3];
+        data.listObjective = new List<Objective>();
+        for (int i = 0; i < 18; i++)
+        {
+            int enemyCount = i == 0 ? 2 : 3;
+            Objective o = new Objective
+            {
+                name = "Objective " + (i + 1), timerCount = 90, totalEnemies = enemyCount, HP = 100, playerDamage = 10,
+                gained_Coins = 500 + 100 * i, tipType = (TipType)i, player = Prefab("ObjectivePlayer"), listEnemy = new List<GameObject>(),
+            };
+            for (int e = 0; e < enemyCount; e++)
+            {
+                GameObject enemy = UnityEngine.Object.Instantiate(Prefab("Enemy"), prefabs);
+                enemy.name = "Enemy_" + (i + 1) + "_" + (e + 1);
+                enemy.transform.localPosition = new Vector3(-30 + 30 * e, 0, 60 + 10 * e);
+                o.listEnemy.Add(enemy);
+            }
+            data.listObjective.Add(o);
+        }
+        data.listSniper = new List<Sniper>();
+        int[] prices = { 0, 5000, 0, 0 };
+        for (int s = 0; s < 4; s++)
+        {
+            Sniper sniper = new Sniper { name = "Sniper " + (s + 1), price_Sniper = prices[s], listStage = new List<Stage>() };
+            for (int st = 0; st < 3; st++)
+                sniper.listStage.Add(new Stage
+                {
+                    magazineCapacity = 5 + 2 * st + s, price_magazineCapacity = 1500 * st, gunDamage = 50 + 25 * st + 10 * s, price_gunDamage = 1500 * st,
+                    reloadTime = 1 + 0.5f * st, price_reloadTime = 1500 * st, ammoCapacity = 20 + 5 * st, priceAmmoCapacity = 1500 * st,
+                });
+            data.listSniper.Add(sniper);
+        }
+        data.survivalGuns = new[] { new SurvivalGuns { name = "Rifle", damage = 1 }, new SurvivalGuns { name = "Machine gun", damage = 2 } };
+        data.healthPacks = new[] { new HealthPacks { name = "1 pack", noOfPack = 1, coins = 500 }, new HealthPacks { name = "3 packs", noOfPack = 3, coins = 1200 }, new HealthPacks { name = "5 packs", noOfPack = 5, coins = 1800 } };
+        data.ammoPacks = new[] { new AmmoPack { name = "1 pack", noOfPack = 1, coins = 500 }, new AmmoPack { name = "3 packs", noOfPack = 3, coins = 1200 }, new AmmoPack { name = "5 packs", noOfPack = 5, coins = 1800 } };
+        data.energyPack = new[] { new EnergyPack { name = "5 lives", noOfEnergy = 5, coin = 400 }, new EnergyPack { name = "10 lives", noOfEnergy = 10, coin = 700 }, new EnergyPack { name = "20 lives", noOfEnergy = 20, coin = 1200 } };
+        data.listZombieWave = new List<ZombieWave>();
+        for (int w = 0; w < 3; w++)
+            data.listZombieWave.Add(new ZombieWave
+            {
+                name = "Wave " + (w + 1), HP = 100, zombieType = new GameObject[0],
+                listRound = new List<Round> { new Round { totalZombies = 3 }, new Round { totalZombies = 5 }, new Round { totalZombies = 8 } },
+            });
+    }
+}
