@@ -38,11 +38,12 @@ public static class MainScene
         ["UI"] = new[] { "UIPanel_Top", "UIPanel_Bottom", "UIHomeScreen", "UISelectionScreen", "UIGunUpgradeScreen", "UIShopScreen",
             "UIGameplay", "UIObjectiveCompletedScreen", "UIObjectiveFailedScreen", "UIObjectivePauseScreen", "wavemodeMissionCompletePanel",
             "UIConfirmationScreen", "notEnoughCoinPanel", "notEnoughLifePanel", "dealOfMonthPanel", "localizationPanel", "settingPanel",
-            "panel_upgradeNotification", "UILoadingScreen" },
+            "panel_upgradeNotification", "UILoadingScreen", "UIGunDisplayScreen_Obj", "UIGunDisplayScreen_SurvivalGuns", "textObjective", "textWave" },
         ["UIPanel_Top"] = new[] { "textTotalCoins" },
         ["UIHomeScreen"] = new[] { "text_Chapter_Num", "chapters", "UIMode_Selection", "UIObjective_Selection", "UILockPanel",
             "text_HealthPack_HomeScreen", "text_AmmoPack_HomeScreen" },
-        ["UISelectionScreen"] = new[] { "UIGunDisplayScreen_Obj", "UIGunDisplayScreen_SurvivalGuns", "textObjective", "textObjectiveCount", "textWave", "textWaveCount" },
+        ["textObjective"] = new[] { "textObjectiveCount" },
+        ["textWave"] = new[] { "textWaveCount" },
         ["UIGunUpgradeScreen"] = new[] { "UIGunUpgradeScreen_1", "UIGunUpgradeScreen_2", "upgradeGun2Button" },
         ["UIGunUpgradeScreen_1"] = new[] { "text_Stage_Magazine_1", "text_Stage_GunDamage_1", "text_Stage_Reload_1", "text_Stage_AmmoCapacity1",
             "text_Coins_Magazine_1", "text_Coins_GunDamage_1", "text_Coins_ReloadTime_1", "text_Coin_AmmoCapacity1" },
@@ -86,12 +87,15 @@ public static class MainScene
         ["listCloneEnemy"] = 0, ["listCloneEnemy_Wave"] = 0, ["listCloneRagdoll_Wave"] = 0, ["listPlayer_Wave"] = 0,
     };
 
-    /// <summary>Builds the main scene; each persistent manager that is already there destroys its new copy when it wakes.</summary>
+    /// <summary>Builds the main scene. Its managers persist (DontDestroyOnLoad on their roots), so
+    /// loading it again while they live adds nothing: their new copies would destroy themselves.</summary>
     public static void Build()
     {
         BuildPrefabs();
+        if (GameManager.instance != null) return;
 
         GameObject game = Make("GameManager", null, typeof(GameManager));
+        Transform managers = game.transform;
         DataManager data = Make<DataManager>("DataManager", null);
         FillData(data);
 
@@ -102,20 +106,20 @@ public static class MainScene
         foreach (AudioClip[] clips in new[] { sound.enemyFire, sound.voiceClips.numbers })
             for (int i = 0; i < clips.Length; i++) clips[i] = Clip(clips[i].name, 2f);
 
-        Make("StoreManager", null, typeof(StoreManager));
-        Make("Purchaser", null, typeof(Purchaser));
-        Make("AdManager", null, typeof(AdManager));
-        Make("AssetDownloader", null, typeof(AssetDownloader));
-        Make("TempTimeManager", null, typeof(TempTimeManager));
+        Make("StoreManager", managers, typeof(StoreManager));
+        Make("Purchaser", managers, typeof(Purchaser));
+        Make("AdManager", managers, typeof(AdManager));
+        Make("AssetDownloader", managers, typeof(AssetDownloader));
+        Make("TempTimeManager", managers, typeof(TempTimeManager));
         Make("EventSystem", null, typeof(UnityEngine.EventSystems.EventSystem), typeof(EventSystem_Singleton));
-        Make("ZombieSpawner", null, typeof(ZombieSpawner_Singleton));
-        EnemyManager enemies = Make<EnemyManager>("EnemyManager", null);
+
+        EnemyManager enemies = Make<EnemyManager>("EnemyManager", managers);
         enemies.ragdolls = Enum.GetValues(typeof(EnemyType)).Cast<EnemyType>().Select(t => Prefab("Ragdoll")).ToArray();
-        ImpactManager impacts = Make<ImpactManager>("ImpactManager", null);
+        ImpactManager impacts = Make<ImpactManager>("ImpactManager", managers);
         impacts.surfaceImpacts = new SurfaceImpact[0];
         impacts.defaultImpact = Prefab("Impact");
 
-        WaveSpawner spawner = Make<WaveSpawner>("WaveSpawner", null);
+        WaveSpawner spawner = Make("ZombieSpawner", null, typeof(ZombieSpawner_Singleton), typeof(WaveSpawner)).GetComponent<WaveSpawner>();
         spawner.sPoints = new SpawnPoints[3];
         for (int c = 0; c < 3; c++)
         {
@@ -184,21 +188,24 @@ public static class MainScene
         gui.mainSlider.maxValue = 50;
         gui.objectiveModeSlider.minValue = gui.waveModeSlider.minValue = 0.5f;
         gui.objectiveModeSlider.maxValue = gui.waveModeSlider.maxValue = 3f;
+        // The sliders' OnValueChanged, as the scene wires them.
+        gui.objectiveModeSlider.onValueChanged.AddListener(v => gui.ActionSlider_ObjectiveMode(gui.objectiveModeSlider));
+        gui.waveModeSlider.onValueChanged.AddListener(v => gui.ActionSlider_WaveMode(gui.waveModeSlider));
         gui.textHeadshot.gameObject.AddComponent<TextHeadshot>();
         gui.textTimer.gameObject.AddComponent<TimeBlink>();
         gui.textHeadshot.text = "Headshot";
         TipPanel tips = gui.tipPanel.GetComponent<TipPanel>();
         Fill(tips, tips.transform, new Dictionary<string, int> { ["tips"] = 18, ["bulletUpgrade"] = 18 });
         Make("HelpScreen", ui.transform, typeof(HelpScreenDisplay)).SetActive(false);
-        LifeManager lives = Make<LifeManager>("LifeManager", null);
+        LifeManager lives = Make<LifeManager>("LifeManager", managers);
         lives.text_Lives = Make<Text>("text_Lives", panels["UIPanel_Top"]);
-        AmmoPackBtnHighlight highlight = Make<AmmoPackBtnHighlight>("AmmoPackBtnHighlight", null);
+        AmmoPackBtnHighlight highlight = Make<AmmoPackBtnHighlight>("AmmoPackBtnHighlight", managers);
         highlight.highlight = Make("AmmoPackHighlight", gui.ammoGameplayBtn.transform);
         highlight.highlight.SetActive(false);
 
         // The home screen is shown; the other panels wait hidden.
         foreach (string panel in Layout["UI"])
-            panels[panel].gameObject.SetActive(panel == "UIPanel_Top" || panel == "UIPanel_Bottom" || panel == "UIHomeScreen");
+            if (panels.ContainsKey(panel)) panels[panel].gameObject.SetActive(panel == "UIPanel_Top" || panel == "UIPanel_Bottom" || panel == "UIHomeScreen");
         for (int i = 0; i < gui.chapters.Length; i++) gui.chapters[i].SetActive(i == 0);
         foreach (string shop in Layout["UIShopScreen"]) panels[shop].gameObject.SetActive(shop == "UIGunPackScreen" || shop == "panel_ShopUIGun");
         foreach (Text equipped in gui.text_Equipped_Gun) equipped.text = "Equipped";

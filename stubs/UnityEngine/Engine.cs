@@ -88,7 +88,7 @@ namespace UnityEngine
         /// <summary>Empties the world and restarts time, input and the random seed.</summary>
         public static void Reset()
         {
-            foreach (GameObject g in objects) g.destroyed = true;
+            foreach (GameObject g in objects) { g.destroyed = true; foreach (Component c in g.components) c.destroyed = true; }
             objects.Clear(); coroutines.Clear(); invokes.Clear(); destroyQueue.Clear(); errors.Clear();
             BeforeUpdate = null; AfterLateUpdate = null; FixedStep = null;
             scenes.Clear();
