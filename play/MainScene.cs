@@ -10,7 +10,7 @@ using static Placeholders;
 
 public static class MainScene
 {
-    public const int EnemyAreaLayer = 8;
+    public const int EnemyAreaLayer = 2; // "Ignore Raycast": only the shot's alert check sees it
     static Transform prefabs;
 
     static readonly string[] LevelNames =
@@ -105,6 +105,11 @@ public static class MainScene
             ["missionFail"] = 2, ["missionComplete"] = 2 });
         foreach (AudioClip[] clips in new[] { sound.enemyFire, sound.voiceClips.numbers })
             for (int i = 0; i < clips.Length; i++) clips[i] = Clip(clips[i].name, 2f);
+        // The sources the sound manager plays as they are carry their clip, as in the scene.
+        foreach (AudioSource source in new[] { sound.blastAudioSource, sound.alarmAudioSource, sound.helicopterAudioSource,
+            sound.enemySniperAudioSource, sound.birdAudioSource, sound.airportAudioSource })
+            source.clip = Clip(source.name, 2f);
+        sound.alarmAudioSource.loop = sound.helicopterAudioSource.loop = sound.birdAudioSource.loop = true;
 
         Make("StoreManager", managers, typeof(StoreManager));
         Make("Purchaser", managers, typeof(Purchaser));
@@ -151,8 +156,8 @@ public static class MainScene
         gui.bulletFollowCamera = follow; gui.targetLastShoot = lastShoot; gui.UICam = uiCamera.GetComponent<Camera>();
         gui.layerMask_1 = ~(1 << EnemyAreaLayer);
         gui.layerMask_2 = 1 << EnemyAreaLayer;
-        gui.bloodSplatter = Prefab("BloodSplatter");
-        gui.bloodSpot = Prefab("BloodSpot");
+        gui.bloodSplatter = bullet.GetComponent<BulletPlayer>().bloodSplatter = Prefab("BloodSplatter");
+        gui.bloodSpot = bullet.GetComponent<BulletPlayer>().bloodSpot = Prefab("BloodSpot");
         gui.gameManager = game.GetComponent<GameManager>();
         gui.dataManager = data;
         Dictionary<string, Transform> panels = new Dictionary<string, Transform> { ["UI"] = ui.transform };
@@ -194,6 +199,7 @@ public static class MainScene
         gui.textHeadshot.gameObject.AddComponent<TextHeadshot>();
         gui.textTimer.gameObject.AddComponent<TimeBlink>();
         gui.textHeadshot.text = "Headshot";
+        gui.textTimer.text = "0";
         TipPanel tips = gui.tipPanel.GetComponent<TipPanel>();
         Fill(tips, tips.transform, new Dictionary<string, int> { ["tips"] = 18, ["bulletUpgrade"] = 18 });
         Make("HelpScreen", ui.transform, typeof(HelpScreenDisplay)).SetActive(false);
@@ -228,7 +234,7 @@ public static class MainScene
         Make("target_point_zombie_wave_1", null).transform.position = new Vector3(0, 0, 2);
     }
 
-    static GameObject Prefab(string name) => prefabs.Find(name).gameObject;
+    public static GameObject Prefab(string name) => prefabs.Find(name).gameObject;
 
     /// <summary>The prefabs the levels instantiate; kept across loads, never woken (their holder is inactive).</summary>
     static void BuildPrefabs()
@@ -251,51 +257,56 @@ public static class MainScene
         BuildEnemy();
     }
 
+    /// <summary>The sniper at the origin, looking down +z; its collider (tagged Player) takes the enemies' fire.</summary>
     static void BuildObjectivePlayer()
     {
-        GameObject player = Make("ObjectivePlayer", prefabs, typeof(BoxCollider));
+        GameObject player = Make("ObjectivePlayer", prefabs, typeof(BoxCollider), typeof(PlayerDamageObjective));
         player.tag = "Player";
-        player.transform.position = new Vector3(0, 2, 0);
+        player.GetComponent<BoxCollider>().center = new Vector3(0, 1, 0);
+        player.GetComponent<BoxCollider>().size = new Vector3(1, 4, 1);
+        player.GetComponent<PlayerDamageObjective>().lookTo = Make("LookTo", player.transform).transform;
+        player.GetComponent<PlayerDamageObjective>().lookTo.localPosition = new Vector3(0, 5, -1);
         GameObject cam = Make("FPSCamera", player.transform, typeof(Camera), typeof(TouchInput), typeof(BleedBehavior));
         cam.tag = "MainCamera";
+        cam.transform.localPosition = new Vector3(0, 1.2f, 0);
         TouchInput touch = cam.GetComponent<TouchInput>();
         touch.parentObj = player.transform;
-        touch.minX = touch.maxX = 60; touch.minY = touch.maxY = 20;
-        GameObject gunView = Make("GunView", cam.transform, typeof(Camera));
-        GameObject sniper = Make("Sniper", gunView.transform, typeof(Animator), typeof(AS_50_Event), typeof(SniperGunMuzzleFlash));
+        touch.minX = -60; touch.maxX = 60; touch.minY = -20; touch.maxY = 20;
+        Make("GunView", cam.transform, typeof(Camera));
+        GameObject sniper = Make("Sniper", cam.transform, typeof(Animator), typeof(AS_50_Event), typeof(SniperGunMuzzleFlash));
         sniper.GetComponent<SniperGunMuzzleFlash>().muzzleFlash = Make("MuzzleFlash", sniper.transform);
         foreach (string gun in new[] { "AS50_AS-369", "M200_J49", "M24_AV.90", "SVD_NSF" }) Make(gun, sniper.transform);
         Make("ZoomIn_Point", cam.transform).transform.localPosition = new Vector3(0, 0, 0.2f);
         Make("ZoomOut_Point", cam.transform);
         Make("Bullet_Point", cam.transform).transform.localPosition = new Vector3(0, 0, 1);
         Make("GunPoint", cam.transform);
-        Make("Death_Point", player.transform).transform.localPosition = new Vector3(0, -1.5f, 0);
+        Make("Death_Point", player.transform).transform.localPosition = new Vector3(0, 0.3f, -0.5f);
     }
 
-    /// <summary>A soldier standing 60 units in front of the player; its area collider alerts the others when shot near.</summary>
+    /// <summary>A soldier with body and head colliders; the root's collider (tagged Enemy, on its own
+    /// layer) is the zone where a shot alerts the others.</summary>
     static void BuildEnemy()
     {
         GameObject root = Make("Enemy", prefabs, typeof(EnemyInfo), typeof(DamageManager), typeof(ShootCheck), typeof(BoxCollider));
         root.tag = "Enemy";
         root.layer = EnemyAreaLayer;
-        root.GetComponent<BoxCollider>().size = new Vector3(20, 6, 20);
+        root.GetComponent<BoxCollider>().size = new Vector3(10, 6, 10);
         root.GetComponent<ShootCheck>().canShoot = true;
-        root.transform.position = new Vector3(0, 0, 60);
         GameObject soldier = Make("Soldier", root.transform, typeof(Animator), typeof(NavMeshAgent), typeof(EnemyController));
         EnemyController ec = soldier.GetComponent<EnemyController>();
         ec.muzzleFlash = Make("MuzzleFlash", soldier.transform);
         GameObject body = Make("Body", soldier.transform, typeof(BoxCollider));
         body.tag = "Body";
-        body.GetComponent<BoxCollider>().size = new Vector3(0.8f, 1.4f, 0.5f);
+        body.GetComponent<BoxCollider>().size = new Vector3(1.2f, 1.6f, 1f);
         body.transform.localPosition = new Vector3(0, 1f, 0);
         GameObject head = Make("Head", soldier.transform, typeof(SphereCollider));
         head.tag = "Head";
-        head.GetComponent<SphereCollider>().radius = 0.2f;
-        head.transform.localPosition = new Vector3(0, 1.9f, 0);
+        head.GetComponent<SphereCollider>().radius = 0.3f;
+        head.transform.localPosition = new Vector3(0, 2.1f, 0);
         Make("Bip001 Pelvis", soldier.transform).transform.localPosition = new Vector3(0, 0.9f, 0);
         Transform points = Make("WayPoints", root.transform).transform;
-        ec.patrol_WayPoints = new[] { new Vector3(-5, 0, 0), new Vector3(5, 0, 0) }.Select((p, i) => { Transform t = Make("Patrol_" + (i + 1), points).transform; t.localPosition = p; return t; }).ToArray();
-        ec.alert_WayPoints = new[] { new Vector3(-3, 0, -3), new Vector3(3, 0, -3) }.Select((p, i) => { Transform t = Make("Alert_" + (i + 1), points).transform; t.localPosition = p; return t; }).ToArray();
+        ec.patrol_WayPoints = new[] { new Vector3(0, 0, -3), new Vector3(0, 0, 3) }.Select((p, i) => { Transform t = Make("Patrol_" + (i + 1), points).transform; t.localPosition = p; return t; }).ToArray();
+        ec.alert_WayPoints = new[] { new Vector3(0, 0, -2), new Vector3(0, 0, 2) }.Select((p, i) => { Transform t = Make("Alert_" + (i + 1), points).transform; t.localPosition = p; return t; }).ToArray();
     }
 
     /// <summary>The game's data, as the DataManager's inspector would hold it.</summary>
@@ -311,11 +322,14 @@ public static class MainScene
                 name = "Objective " + (i + 1), timerCount = 90, totalEnemies = enemyCount, HP = 100, playerDamage = 10,
                 gained_Coins = 500 + 100 * i, tipType = (TipType)i, player = Prefab("ObjectivePlayer"), listEnemy = new List<GameObject>(),
             };
+            // The soldiers stand in the line of fire, the nearest one idle, the others patrolling along it.
+            Vector3[] at = { new Vector3(0, 0, 40), new Vector3(0, 0, 55), new Vector3(0, 0, 70) };
             for (int e = 0; e < enemyCount; e++)
             {
                 GameObject enemy = UnityEngine.Object.Instantiate(Prefab("Enemy"), prefabs);
                 enemy.name = "Enemy_" + (i + 1) + "_" + (e + 1);
-                enemy.transform.localPosition = new Vector3(-30 + 30 * e, 0, 60 + 10 * e);
+                enemy.transform.localPosition = at[e];
+                enemy.GetComponentInChildren<EnemyController>(true).isStart_Idle = e == 0;
                 o.listEnemy.Add(enemy);
             }
             data.listObjective.Add(o);
@@ -328,7 +342,7 @@ public static class MainScene
             for (int st = 0; st < 3; st++)
                 sniper.listStage.Add(new Stage
                 {
-                    magazineCapacity = 5 + 2 * st + s, price_magazineCapacity = 1500 * st, gunDamage = 50 + 25 * st + 10 * s, price_gunDamage = 1500 * st,
+                    magazineCapacity = 5 + 2 * st + s, price_magazineCapacity = 1500 * st, gunDamage = 100 + 50 * st + 10 * s, price_gunDamage = 1500 * st,
                     reloadTime = 1 + 0.5f * st, price_reloadTime = 1500 * st, ammoCapacity = 20 + 5 * st, priceAmmoCapacity = 1500 * st,
                 });
             data.listSniper.Add(sniper);

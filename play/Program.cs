@@ -98,8 +98,15 @@ public static class Program
         Dictionary<GameObject, (bool, string)> s = new Dictionary<GameObject, (bool, string)>();
         if (UIRoot == null) return s;
         foreach (Transform t in UIRoot.GetComponentsInChildren<Transform>(true))
-            s[t.gameObject] = (t.gameObject.activeInHierarchy, t.GetComponent<Text>()?.text);
+            s[t.gameObject] = (t.gameObject.activeInHierarchy, Value(t));
         return s;
+    }
+
+    /// <summary>What a text or a slider shows.</summary>
+    static string Value(Transform t)
+    {
+        Slider slider = t.GetComponent<Slider>();
+        return t.GetComponent<Text>()?.text ?? (slider != null ? slider.value.ToString("0.##", Inv) : null);
     }
 
     /// <summary>Prints the log lines and what changed on screen since before.</summary>
@@ -145,8 +152,8 @@ public static class Program
         foreach (Transform c in t)
         {
             if (!c.gameObject.activeSelf) continue;
-            Text text = c.GetComponent<Text>();
-            if (text != null) Console.WriteLine(new string(' ', depth * 2) + c.name + ": \"" + text.text + "\"");
+            string value = Value(c);
+            if (value != null) Console.WriteLine(new string(' ', depth * 2) + c.name + ": \"" + value + "\"");
             else if (c.childCount > 0 && c.GetComponentsInChildren<Transform>().Length > 1)
             {
                 Console.WriteLine(new string(' ', depth * 2) + "[" + c.name + "]");

@@ -56,8 +56,9 @@ namespace UnityEngine
                 tmax = Math.Min(tmax, t2);
                 if (tmin > tmax) return false;
             }
+            // A ray that starts inside the collider does not hit it, as in the engine.
+            if (normal == Vector3.zero) return false;
             distance = tmin;
-            if (normal == Vector3.zero) normal = -ray.direction;
             return true;
         }
         internal virtual bool Overlaps(Vector3 point, float radius)
@@ -90,8 +91,7 @@ namespace UnityEngine
             distance = 0; normal = Vector3.zero;
             if (disc < 0) return false;
             float t = -b - (float)Math.Sqrt(disc);
-            if (t < 0) t = q <= 0 ? 0 : -1;
-            if (t < 0 || t > max) return false;
+            if (q <= 0 || t < 0 || t > max) return false;
             distance = t;
             normal = (ray.GetPoint(t) - c).normalized;
             return true;
