@@ -132,7 +132,7 @@ public static class MainScene
             for (int i = 0; i < 3; i++)
             {
                 spawner.sPoints[c].points[i] = Make("SpawnPoint_" + (c + 1) + "_" + (i + 1), spawner.transform).transform;
-                spawner.sPoints[c].points[i].position = new Vector3(-20 + 20 * i, 0, 60);
+                spawner.sPoints[c].points[i].position = new Vector3(0, 0, 40 + 20 * i);
             }
             spawner.sPoints[c].targetPoint = Make("TargetPoint_" + (c + 1), spawner.transform).transform;
             spawner.sPoints[c].targetPoint.position = new Vector3(0, 0, 2);
@@ -248,6 +248,10 @@ public static class MainScene
         GameObject pelvis = Make("Bip001 Pelvis", ragdoll.transform, typeof(BoxCollider), typeof(Rigidbody));
         pelvis.GetComponent<BoxCollider>().size = new Vector3(0.4f, 0.4f, 0.4f);
         Make("Impact", prefabs);
+        Make("Root_M", Make("Ragdoll_Zombie_1", prefabs).transform, typeof(BoxCollider), typeof(Rigidbody));
+        GameObject catRagdoll = Make("Ragdoll_Zombie_3", prefabs);
+        Make("CATRigSpine1", catRagdoll.transform, typeof(BoxCollider), typeof(Rigidbody));
+        Make("CATRigHub001", catRagdoll.transform, typeof(BoxCollider), typeof(Rigidbody));
         Make("BloodSplatter", prefabs);
         Make("BloodSpot", prefabs);
         Make("Barrel", prefabs, typeof(BoxCollider), typeof(MetalBarrel)).tag = "Pickup_Barrel";
@@ -255,6 +259,57 @@ public static class MainScene
 
         BuildObjectivePlayer();
         BuildEnemy();
+        BuildWavePlayer();
+        for (int n = 1; n <= 3; n++) BuildZombie(n);
+    }
+
+    /// <summary>The wave player: its camera aims and fires, and its trigger (tagged Player) is what zombies reach.</summary>
+    static void BuildWavePlayer()
+    {
+        GameObject player = Make("WavePlayer", prefabs);
+        GameObject cam = Make("FPSCamera", player.transform, typeof(Camera), typeof(BoxCollider), typeof(Rigidbody),
+            typeof(TouchInput_Wave), typeof(SurvivalGunManager), typeof(PlayerController), typeof(BleedBehavior));
+        cam.tag = "Player";
+        cam.transform.localPosition = new Vector3(0, 1.2f, 0);
+        cam.GetComponent<BoxCollider>().isTrigger = true;
+        cam.GetComponent<BoxCollider>().size = new Vector3(4, 4, 6);
+        cam.GetComponent<Rigidbody>().isKinematic = true;
+        TouchInput_Wave touch = cam.GetComponent<TouchInput_Wave>();
+        touch.FPSCamera = cam.GetComponent<Camera>();
+        touch.minX = -30; touch.maxX = 30; touch.minY = -20; touch.maxY = 20;
+        PlayerController pc = cam.GetComponent<PlayerController>();
+        pc.cam = cam.GetComponent<Camera>();
+        pc.ragdoll_Zombie_1 = pc.ragdoll_Zombie_2 = new[] { Prefab("Ragdoll_Zombie_1") };
+        pc.ragdoll_Zombie_3 = Prefab("Ragdoll_Zombie_3");
+        pc.blood = new[] { Prefab("BloodSplatter") };
+        pc.bloodFall = Prefab("BloodSpot");
+        SurvivalGunManager guns = cam.GetComponent<SurvivalGunManager>();
+        guns.guns = new GameObject[2]; guns.animController = new Animator[2]; guns.muzzleFlash = new GameObject[2];
+        for (int i = 0; i < 2; i++)
+        {
+            guns.guns[i] = Make("SurvivalGun_" + (i + 1), cam.transform, typeof(Animator));
+            guns.animController[i] = guns.guns[i].GetComponent<Animator>();
+            guns.muzzleFlash[i] = Make("MuzzleFlash", guns.guns[i].transform);
+        }
+    }
+
+    /// <summary>Zombie type n: body and head colliders tagged for its type, a kinematic body so
+    /// the player's trigger reaches its controller, and the bone its ragdoll is matched by.</summary>
+    static void BuildZombie(int n)
+    {
+        GameObject zombie = Make("Zombie_" + n, prefabs, typeof(Rigidbody), typeof(Animator), typeof(NavMeshAgent),
+            typeof(EnemyController_W), typeof(DamageManagerWave), typeof(Zombie_Event));
+        zombie.GetComponent<Rigidbody>().isKinematic = true;
+        zombie.GetComponent<NavMeshAgent>().speed = 5;
+        GameObject body = Make("Body", zombie.transform, typeof(BoxCollider));
+        body.tag = "Body_Zombie_" + n;
+        body.GetComponent<BoxCollider>().size = new Vector3(1.6f, 1.6f, 1f);
+        body.transform.localPosition = new Vector3(0, 1f, 0);
+        GameObject head = Make("Head", zombie.transform, typeof(SphereCollider));
+        head.tag = "Head_Zombie_" + n;
+        head.GetComponent<SphereCollider>().radius = 0.3f;
+        head.transform.localPosition = new Vector3(0, 2.1f, 0);
+        Make(n < 3 ? "Root_M" : "CATRigSpine1", zombie.transform).transform.localPosition = new Vector3(0, 0.9f, 0);
     }
 
     /// <summary>The sniper at the origin, looking down +z; its collider (tagged Player) takes the enemies' fire.</summary>
@@ -355,7 +410,8 @@ public static class MainScene
         for (int w = 0; w < 3; w++)
             data.listZombieWave.Add(new ZombieWave
             {
-                name = "Wave " + (w + 1), HP = 100, zombieType = new GameObject[0],
+                name = "Wave " + (w + 1), HP = 100, playerWave = Prefab("WavePlayer"),
+                zombieType = new[] { Prefab("Zombie_1"), Prefab("Zombie_2"), Prefab("Zombie_3") },
                 listRound = new List<Round> { new Round { totalZombies = 3 }, new Round { totalZombies = 5 }, new Round { totalZombies = 8 } },
             });
     }

@@ -126,9 +126,16 @@ public static class Program
         }
     }
 
+    /// <summary>Prints log lines; a line repeated in a row is printed once with its count.</summary>
     static void Print(List<string> lines)
     {
-        foreach (string l in lines) Console.WriteLine("  | " + l);
+        for (int i = 0; i < lines.Count;)
+        {
+            int n = 1;
+            while (i + n < lines.Count && lines[i + n] == lines[i]) n++;
+            Console.WriteLine("  | " + lines[i] + (n > 1 ? " (x" + n + ")" : ""));
+            i += n;
+        }
     }
 
     static string Path(GameObject g)

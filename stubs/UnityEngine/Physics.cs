@@ -217,22 +217,30 @@ namespace UnityEngine
                     if (touching.Contains((a, b))) continue;
                     if (a.isTrigger || b.isTrigger)
                     {
-                        Send(a.gameObject, "OnTriggerEnter", b);
-                        Send(b.gameObject, "OnTriggerEnter", a);
+                        SendToBody(a, "OnTriggerEnter", b);
+                        SendToBody(b, "OnTriggerEnter", a);
                     }
                     else if ((ra != null && before.ContainsKey(ra)) || (rbb != null && before.ContainsKey(rbb)))
                     {
                         Vector3 rel = (ra?.velocity ?? Vector3.zero) - (rbb?.velocity ?? Vector3.zero);
                         foreach (Rigidbody moving in new[] { ra, rbb })
                             if (moving != null && before.TryGetValue(moving, out Vector3 p)) { moving.transform.position = p; moving.velocity = Vector3.zero; }
-                        Send(a.gameObject, "OnCollisionEnter", new Collision { collider = b, relativeVelocity = rel });
-                        Send(b.gameObject, "OnCollisionEnter", new Collision { collider = a, relativeVelocity = -rel });
+                        SendToBody(a, "OnCollisionEnter", new Collision { collider = b, relativeVelocity = rel });
+                        SendToBody(b, "OnCollisionEnter", new Collision { collider = a, relativeVelocity = -rel });
                     }
                 }
             foreach (var (a, b) in touching.Where(p => !now.Contains(p)).ToList())
-                if (a && b && (a.isTrigger || b.isTrigger)) { Send(a.gameObject, "OnTriggerExit", b); Send(b.gameObject, "OnTriggerExit", a); }
+                if (a && b && (a.isTrigger || b.isTrigger)) { SendToBody(a, "OnTriggerExit", b); SendToBody(b, "OnTriggerExit", a); }
             touching.Clear();
             touching.UnionWith(now);
+        }
+
+        /// <summary>To the collider's object and, when it differs, to its rigid body's object, as the engine does.</summary>
+        static void SendToBody(Collider c, string message, object arg)
+        {
+            Send(c.gameObject, message, arg);
+            Rigidbody rb = c.attachedRigidbody;
+            if (rb != null && rb.gameObject != c.gameObject) Send(rb.gameObject, message, arg);
         }
 
         static void Send(GameObject g, string message, object arg)
