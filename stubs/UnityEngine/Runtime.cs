@@ -141,6 +141,8 @@ namespace UnityEngine
         {
             if (pressed && held.Add(k)) down.Add(k);
             if (!pressed && held.Remove(k)) up.Add(k);
+            int b = k - KeyCode.Mouse0;
+            if (b >= 0 && b < 3 && mouseHeld[b] != pressed) { mouseHeld[b] = pressed; if (pressed) mouseDown[b] = true; else mouseUp[b] = true; }
         }
         public static void SetAxis(string name, float value) => axes[name] = value;
         /// <summary>Finger (and mouse button 0) down, moved or up at a screen point for the next frame.</summary>
