@@ -1759,6 +1759,7 @@ public class GUIManager : MonoBehaviour
         }
 
         isShootStarted = false;
+        dataManager.isGameOver = false;
 
         bulletsInMagazine = dataManager.listSniper[dataManager.current_Sniper - 1].listStage[dataManager.listSniper[dataManager.current_Sniper - 1].current_Stage_MagazineCapacity - 1].magazineCapacity;
 

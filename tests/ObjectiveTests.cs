@@ -309,9 +309,12 @@ public class ObjectiveTests : Fresh
     }
 
     [Fact]
-    public void Win_CommanderKilledClearsTheMission()
+    public void Win_CommanderKilledClearsTheMission_AlsoInAMissionStartedAgain()
     {
         StartAndDismissTip();
+        gui.ButtonRestart();
+        Engine.Run(0.2f);
+        Tap();
         data.CommanderKilled();
         Assert.Equal(1, data.listObjective[1].isMissionCleared);
         Engine.Run(3.1f);
