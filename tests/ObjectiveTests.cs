@@ -288,6 +288,40 @@ public class ObjectiveTests : Fresh
         Assert.True(gui.UIObjectiveFailedScreen.activeSelf);
     }
 
+    [Fact]
+    public void Lose_TheEnemySniperShootsOnce_AndTheMissionFails()
+    {
+        StartAndDismissTip();
+        GameObject sniper = new GameObject("EnemySniper");
+        new GameObject("M24").transform.SetParent(sniper.transform);
+        sniper.transform.position = new Vector3(20, 5, 80);
+        sniper.AddComponent<SniperEnemyController>().shootTime = 1f;
+        Engine.Run(0.5f);
+        Assert.Equal(100, mission.HP);
+        Engine.Run(0.6f);
+        Assert.Equal(0, mission.HP);
+        Assert.True(SoundManager.Instance.enemySniperAudioSource.isPlaying);
+        Assert.False(gui.clonePlayer.GetComponentInChildren<TouchInput>().enabled);
+        Engine.Run(2.1f);
+        Assert.True(gui.UIObjectiveFailedScreen.activeSelf);
+    }
+
+    [Fact]
+    public void Lose_ScriptedDamageHitsThePlayerAtItsSeconds()
+    {
+        MainScene.Open();
+        Engine.Run(0.6f);
+        data.listObjective[0].canPlayerHit = true;
+        gui.ButtonObjective(1);
+        gui.ButtonPlay_GunScreen();
+        Engine.Run(0.2f);
+        Tap();
+        data.t = 36f;
+        Engine.Run(7f);
+        Assert.True(mission.HP < 100);
+        Assert.Equal(mission.HP / 100, gui.sliderHP.GetComponent<UnityEngine.UI.Slider>().value, 3);
+    }
+
     [Theory]
     [InlineData("wrong enemy", 3.1f)]
     [InlineData("rpg", 0.6f)]
