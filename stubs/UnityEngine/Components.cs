@@ -8,16 +8,14 @@ namespace UnityEngine
 {
     public class Camera : Behaviour
     {
-        public float fieldOfView = 60f, nearClipPlane = 0.3f, farClipPlane = 1000f, depth, orthographicSize = 5f;
+        public float fieldOfView = 60f, nearClipPlane = 0.3f, orthographicSize = 5f;
         public bool orthographic;
-        public int cullingMask = -1;
         public RenderTexture targetTexture;
-        public Color backgroundColor = Color.black;
 
         /// <summary>The first enabled camera tagged MainCamera.</summary>
         public static Camera main => Engine.objects.Where(g => g.tag == "MainCamera" && g.activeInHierarchy)
             .Select(g => g.GetComponent<Camera>()).FirstOrDefault(c => c != null && c.enabled);
-        public static Camera[] allCameras => Engine.objects.Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<Camera>()).Where(c => c.enabled).ToArray();
+        static Camera[] allCameras => Engine.objects.Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<Camera>()).Where(c => c.enabled).ToArray();
         public float aspect => (float)Screen.width / Screen.height;
         public int pixelWidth => targetTexture != null ? targetTexture.width : Screen.width;
         public int pixelHeight => targetTexture != null ? targetTexture.height : Screen.height;
@@ -44,7 +42,6 @@ namespace UnityEngine
             return transform.position + transform.rotation * (ViewDirection(screen) * screen.z);
         }
         public Vector3 ScreenToViewportPoint(Vector3 screen) => new Vector3(screen.x / pixelWidth, screen.y / pixelHeight, screen.z);
-        public Vector3 ViewportToScreenPoint(Vector3 v) => new Vector3(v.x * pixelWidth, v.y * pixelHeight, v.z);
         public Vector3 WorldToScreenPoint(Vector3 world)
         {
             Vector3 local = Quaternion.Inverse(transform.rotation) * (world - transform.position);
@@ -68,7 +65,6 @@ namespace UnityEngine
         }
     }
 
-    public enum AudioRolloffMode { Logarithmic, Linear, Custom }
     public class AudioClip : Object
     {
         public float length { get; private set; }
@@ -77,26 +73,19 @@ namespace UnityEngine
             new AudioClip { name = name, samples = lengthSamples, channels = channels, frequency = frequency, length = (float)lengthSamples / frequency };
     }
 
-    public class AudioListener : Behaviour { public static float volume = 1f; }
-
     /// <summary>Plays for the clip's length (in real time) or while it loops; no sound is made.</summary>
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
-        public float volume = 1f, pitch = 1f, spatialBlend, minDistance = 1, maxDistance = 500;
+        public float volume = 1f;
         public bool mute, loop, playOnAwake = true;
-        public AudioRolloffMode rolloffMode;
         bool playing;
         float startedAt;
         public bool isPlaying => playing && clip != null && gameObject.activeInHierarchy && (loop || Time.realtimeSinceStartup - startedAt < clip.length);
         public float time { get => playing && clip != null ? (Time.realtimeSinceStartup - startedAt) % Math.Max(clip.length, 1e-6f) : 0; set => startedAt = Time.realtimeSinceStartup - value; }
         public void Play() { playing = true; startedAt = Time.realtimeSinceStartup; }
-        public void Play(ulong delay) => Play();
         public void Stop() => playing = false;
         public void Pause() => playing = false;
-        public void UnPause() => playing = true;
-        public void PlayOneShot(AudioClip c) { }
-        public void PlayOneShot(AudioClip c, float volumeScale) { }
         public static void PlayClipAtPoint(AudioClip clip, Vector3 position) => PlayClipAtPoint(clip, position, 1f);
         public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume)
         {
@@ -112,10 +101,9 @@ namespace UnityEngine
     public struct AnimatorStateInfo
     {
         internal string state;
-        public float normalizedTime, length;
+        public float normalizedTime;
         public bool IsName(string name) => state == name;
     }
-    public class RuntimeAnimatorController : Object { }
 
     /// <summary>Keeps its parameters and the current state's name; the stand-in has no controller
     /// asset, so a state changes only through Play.</summary>
@@ -126,37 +114,22 @@ namespace UnityEngine
         readonly Dictionary<AvatarIKGoal, (Vector3 pos, Quaternion rot, float posWeight, float rotWeight)> ik = new Dictionary<AvatarIKGoal, (Vector3, Quaternion, float, float)>();
         public string currentState = "Idle";
         float stateStart;
-        public float speed = 1f;
-        public bool applyRootMotion;
-        public RuntimeAnimatorController runtimeAnimatorController;
 
         public void SetInteger(string n, int v) => parameters[n] = v;
         public void SetFloat(string n, float v) => parameters[n] = v;
         public void SetBool(string n, bool v) => parameters[n] = v ? 1 : 0;
         public void SetTrigger(string n) => triggers.Add(n);
-        public void ResetTrigger(string n) => triggers.Remove(n);
         public int GetInteger(string n) => parameters.TryGetValue(n, out float v) ? (int)v : 0;
-        public float GetFloat(string n) => parameters.TryGetValue(n, out float v) ? v : 0;
-        public bool GetBool(string n) => parameters.TryGetValue(n, out float v) && v != 0;
         public bool IsTriggerSet(string n) => triggers.Contains(n);
         public void Play(string state) { currentState = state; stateStart = Time.time; triggers.Clear(); }
-        public void Play(string state, int layer) => Play(state);
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer) => new AnimatorStateInfo { state = currentState, normalizedTime = Time.time - stateStart };
         public void SetIKPosition(AvatarIKGoal g, Vector3 p) { var v = IK(g); v.pos = p; ik[g] = v; }
         public void SetIKRotation(AvatarIKGoal g, Quaternion r) { var v = IK(g); v.rot = r; ik[g] = v; }
         public void SetIKPositionWeight(AvatarIKGoal g, float w) { var v = IK(g); v.posWeight = w; ik[g] = v; }
         public void SetIKRotationWeight(AvatarIKGoal g, float w) { var v = IK(g); v.rotWeight = w; ik[g] = v; }
         public Vector3 GetIKPosition(AvatarIKGoal g) => IK(g).pos;
-        public Quaternion GetIKRotation(AvatarIKGoal g) => IK(g).rot;
         public float GetIKPositionWeight(AvatarIKGoal g) => IK(g).posWeight;
         (Vector3 pos, Quaternion rot, float posWeight, float rotWeight) IK(AvatarIKGoal g) => ik.TryGetValue(g, out var v) ? v : (Vector3.zero, Quaternion.identity, 0f, 0f);
-    }
-    public class Animation : Behaviour
-    {
-        public bool isPlaying;
-        public bool Play() => isPlaying = true;
-        public bool Play(string name) => isPlaying = true;
-        public void Stop() => isPlaying = false;
     }
 }
 
@@ -165,8 +138,8 @@ namespace UnityEngine.AI
     /// <summary>Walks straight towards its destination at its speed; there is no nav mesh.</summary>
     public class NavMeshAgent : Behaviour
     {
-        public float speed = 3.5f, stoppingDistance, angularSpeed = 120f, acceleration = 8f, radius = 0.5f, height = 2f, baseOffset;
-        public bool updateRotation = true, autoBraking = true;
+        public float speed = 3.5f, stoppingDistance;
+        public bool updateRotation = true;
         public bool isStopped;
         public Vector3 velocity;
         Vector3 target;
@@ -180,15 +153,11 @@ namespace UnityEngine.AI
             target = d; hasPath = true;
             return true;
         }
-        public bool hasPathPending => pathPending;
         /// <summary>A new destination's path is worked out by the next frame.</summary>
         public bool pathPending => hasPath && pendingFrame == Time.frameCount;
         public float remainingDistance => hasPath && !pathPending ? Vector3.Distance(transform.position, target) : 0f;
         public void Stop() { isStopped = true; velocity = Vector3.zero; }
         public void Resume() => isStopped = false;
-        public void ResetPath() { hasPath = false; velocity = Vector3.zero; }
-        public bool Warp(Vector3 p) { transform.position = p; return true; }
-        public bool isOnNavMesh => true;
 
         internal static void StepAll()
         {

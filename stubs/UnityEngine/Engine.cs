@@ -12,7 +12,6 @@ namespace UnityEngine
     public class WaitForSeconds : YieldInstruction { internal float seconds; public WaitForSeconds(float s) { seconds = s; } }
     public class WaitForSecondsRealtime : YieldInstruction { internal float seconds; public WaitForSecondsRealtime(float s) { seconds = s; } }
     public class WaitForEndOfFrame : YieldInstruction { }
-    public class WaitForFixedUpdate : YieldInstruction { }
     public abstract class CustomYieldInstruction : IEnumerator
     {
         public abstract bool keepWaiting { get; }
@@ -53,12 +52,7 @@ namespace UnityEngine
         public void StopCoroutine(string methodName) => Engine.StopCoroutines(c => c.owner == this && c.methodName == methodName);
         public void StopAllCoroutines() => Engine.StopCoroutines(c => c.owner == this);
 
-        public void Invoke(string methodName, float time) => Engine.invokes.Add(new Engine.Invocation { owner = this, method = methodName, at = Time.time + time, repeat = -1 });
-        public void InvokeRepeating(string methodName, float time, float rate) => Engine.invokes.Add(new Engine.Invocation { owner = this, method = methodName, at = Time.time + time, repeat = rate });
-        public void CancelInvoke() => Engine.invokes.RemoveAll(i => i.owner == this);
-        public void CancelInvoke(string methodName) => Engine.invokes.RemoveAll(i => i.owner == this && i.method == methodName);
-        public bool IsInvoking(string methodName) => Engine.invokes.Any(i => i.owner == this && i.method == methodName);
-        public bool IsInvoking() => Engine.invokes.Any(i => i.owner == this);
+        public void Invoke(string methodName, float time) => Engine.invokes.Add(new Engine.Invocation { owner = this, method = methodName, at = Time.time + time });
     }
 
     /// <summary>
@@ -73,8 +67,8 @@ namespace UnityEngine
         internal static readonly List<Invocation> invokes = new List<Invocation>();
         static readonly List<(Object obj, float at)> destroyQueue = new List<(Object, float)>();
         static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
-        /// <summary>Per-frame work of engine parts (tweens, physics, audio, rendering).</summary>
-        public static event Action BeforeUpdate, AfterLateUpdate, FixedStep;
+        /// <summary>Work that waits for the next frame (a scene load in progress).</summary>
+        public static event Action BeforeUpdate;
         /// <summary>Scene builders by level name, registered by the start; a level without one loads empty.</summary>
         public static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
         /// <summary>Exceptions thrown by scripts, which the engine logs and survives.</summary>
@@ -83,23 +77,20 @@ namespace UnityEngine
         public static int loadedLevel;
         static float fixedAccumulator;
 
-        internal class Invocation { public MonoBehaviour owner; public string method; public float at, repeat; }
+        internal class Invocation { public MonoBehaviour owner; public string method; public float at; }
 
         /// <summary>Empties the world and restarts time, input and the random seed.</summary>
         public static void Reset()
         {
             foreach (GameObject g in objects) { g.destroyed = true; foreach (Component c in g.components) c.destroyed = true; }
             objects.Clear(); coroutines.Clear(); invokes.Clear(); destroyQueue.Clear(); errors.Clear();
-            BeforeUpdate = null; AfterLateUpdate = null; FixedStep = null;
+            BeforeUpdate = null;
             scenes.Clear();
             Time.Reset(); Input.Reset(); Random.InitState(1);
             fixedAccumulator = 0; loading = false; loadedLevel = 0;
             Application.isQuitting = false;
             Physics.Reset();
-            ResetHook?.Invoke();
         }
-        /// <summary>Stand-ins with static state clear it here.</summary>
-        public static event Action ResetHook;
 
         /// <summary>Wakes every object built while loading was set, as a scene load does.</summary>
         public static void Load()
@@ -132,11 +123,8 @@ namespace UnityEngine
             while (fixedAccumulator >= Time.fixedDeltaTime && Time.fixedDeltaTime > 0)
             {
                 fixedAccumulator -= Time.fixedDeltaTime;
-                Time.inFixedStep = true;
                 foreach (MonoBehaviour mb in Behaviours()) if (mb.enabled) Call(mb, "FixedUpdate", null);
                 Physics.Step();
-                Safe(FixedStep);
-                Time.inFixedStep = false;
             }
             foreach (MonoBehaviour mb in Behaviours())
                 if (mb.enabled && !mb.started && !mb.destroyed && mb.gameObject.activeInHierarchy)
@@ -151,7 +139,6 @@ namespace UnityEngine
             RunInvokes();
             RunCoroutines(false);
             foreach (MonoBehaviour mb in Behaviours()) if (mb.enabled && mb.started) Call(mb, "LateUpdate", null);
-            Safe(AfterLateUpdate);
             Camera.RenderAll();
             RunCoroutines(true);
             RunDestroys();
@@ -312,7 +299,7 @@ namespace UnityEngine
             foreach (Invocation i in invokes.Where(i => i.at <= Time.time).OrderBy(i => i.at).ToList())
             {
                 if (!invokes.Contains(i)) continue;
-                if (i.repeat > 0) i.at += i.repeat; else invokes.Remove(i);
+                invokes.Remove(i);
                 if (i.owner && i.owner.gameObject.activeInHierarchy) Call(i.owner, i.method, null);
             }
         }

@@ -7,8 +7,6 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
-    public enum QueryTriggerInteraction { UseGlobal, Ignore, Collide }
 
     public struct Bounds
     {
@@ -17,7 +15,6 @@ namespace UnityEngine
         public Vector3 extents => size * 0.5f;
         public Vector3 min => center - extents;
         public Vector3 max => center + extents;
-        public bool Contains(Vector3 p) => p.x >= min.x && p.x <= max.x && p.y >= min.y && p.y <= max.y && p.z >= min.z && p.z <= max.z;
         public bool Intersects(Bounds b) => min.x <= b.max.x && max.x >= b.min.x && min.y <= b.max.y && max.y >= b.min.y && min.z <= b.max.z && max.z >= b.min.z;
     }
 
@@ -67,11 +64,6 @@ namespace UnityEngine
             Vector3 p = new Vector3(Mathf.Clamp(point.x, b.min.x, b.max.x), Mathf.Clamp(point.y, b.min.y, b.max.y), Mathf.Clamp(point.z, b.min.z, b.max.z));
             return (p - point).sqrMagnitude <= radius * radius;
         }
-        public Vector3 ClosestPoint(Vector3 p)
-        {
-            Bounds b = bounds;
-            return new Vector3(Mathf.Clamp(p.x, b.min.x, b.max.x), Mathf.Clamp(p.y, b.min.y, b.max.y), Mathf.Clamp(p.z, b.min.z, b.max.z));
-        }
     }
     public class BoxCollider : Collider
     {
@@ -108,36 +100,20 @@ namespace UnityEngine
             get { Vector3 s = Vector3.one * radius * 2; s[direction] = Math.Max(height, radius * 2); return (center, s); }
         }
     }
-    public class MeshCollider : Collider { public bool convex; public Mesh sharedMesh; }
 
     public class Rigidbody : Component
     {
         public Vector3 velocity, angularVelocity;
-        public bool isKinematic, useGravity = true, detectCollisions = true;
-        public float mass = 1f, drag, angularDrag = 0.05f;
-        public Vector3 position { get => transform.position; set => transform.position = value; }
-        public void AddForce(Vector3 f) => AddForce(f, ForceMode.Force);
-        public void AddForce(Vector3 f, ForceMode mode)
-        {
-            if (isKinematic) return;
-            velocity += mode == ForceMode.Force ? f / mass * Time.fixedDeltaTime : mode == ForceMode.Acceleration ? f * Time.fixedDeltaTime : mode == ForceMode.Impulse ? f / mass : f;
-        }
-        public void AddTorque(Vector3 t) { if (!isKinematic) angularVelocity += t / mass * Time.fixedDeltaTime; }
-        public void AddRelativeTorque(Vector3 t) => AddTorque(transform.rotation * t);
-        public void MovePosition(Vector3 p) => transform.position = p;
-        public void MoveRotation(Quaternion r) => transform.rotation = r;
-        public bool IsSleeping() => velocity.sqrMagnitude < 1e-6f;
+        public bool isKinematic, useGravity = true;
+        public float mass = 1f, drag;
+        public void AddRelativeTorque(Vector3 t) { if (!isKinematic) angularVelocity += transform.rotation * t / mass * Time.fixedDeltaTime; }
     }
 
-    public struct ContactPoint { public Vector3 point, normal; }
     public class Collision
     {
         public Collider collider;
         public Vector3 relativeVelocity;
-        public ContactPoint[] contacts = new ContactPoint[0];
         public GameObject gameObject => collider.gameObject;
-        public Transform transform => collider.transform;
-        public Rigidbody rigidbody => collider.attachedRigidbody;
     }
 
     public struct RaycastHit
@@ -146,14 +122,12 @@ namespace UnityEngine
         public float distance;
         public Collider collider;
         public Transform transform => collider?.transform;
-        public Rigidbody rigidbody => collider?.attachedRigidbody;
     }
 
     public static class Physics
     {
         public static Vector3 gravity = new Vector3(0, -9.81f, 0);
         public const int DefaultRaycastLayers = -5;
-        public const int AllLayers = -1;
         static readonly HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
         static Collider mouseTarget;
 
@@ -166,8 +140,6 @@ namespace UnityEngine
         public static bool Raycast(Ray ray, out RaycastHit hit, float max) => Raycast(ray.origin, ray.direction, out hit, max, DefaultRaycastLayers);
         public static bool Raycast(Ray ray, out RaycastHit hit, float max, int mask) => Raycast(ray.origin, ray.direction, out hit, max, mask);
         public static bool Raycast(Vector3 origin, Vector3 dir, out RaycastHit hit) => Raycast(origin, dir, out hit, Mathf.Infinity, DefaultRaycastLayers);
-        public static bool Raycast(Vector3 origin, Vector3 dir, out RaycastHit hit, float max) => Raycast(origin, dir, out hit, max, DefaultRaycastLayers);
-        public static bool Raycast(Vector3 origin, Vector3 dir, float max) => Raycast(origin, dir, out _, max, DefaultRaycastLayers);
         /// <summary>The nearest hit of a collider whose layer is in the mask, triggers included, within max.</summary>
         public static bool Raycast(Vector3 origin, Vector3 dir, out RaycastHit hit, float max, int mask)
         {
@@ -185,9 +157,7 @@ namespace UnityEngine
             }
             return hit.collider != null;
         }
-        public static Collider[] OverlapSphere(Vector3 center, float radius) => OverlapSphere(center, radius, AllLayers);
-        public static Collider[] OverlapSphere(Vector3 center, float radius, int mask) =>
-            Live().Where(c => (mask & (1 << c.gameObject.layer)) != 0 && c.Overlaps(center, radius)).ToArray();
+        public static Collider[] OverlapSphere(Vector3 center, float radius) => Live().Where(c => c.Overlaps(center, radius)).ToArray();
 
         /// <summary>One fixed step: bodies fall and move, then triggers and collisions are reported.</summary>
         internal static void Step()
@@ -269,7 +239,6 @@ namespace UnityEngine
         public string ip;
         /// <summary>There is no network here, so a ping never completes.</summary>
         public bool isDone => false;
-        public int time = -1;
         public Ping(string address) { ip = address; }
     }
 }

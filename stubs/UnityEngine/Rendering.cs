@@ -10,7 +10,6 @@ namespace UnityEngine
     public class Shader : Object
     {
         public bool isSupported = true;
-        public static Shader Find(string name) => new Shader { name = name };
     }
 
     public class Material : Object
@@ -25,12 +24,9 @@ namespace UnityEngine
         public void SetFloat(string n, float v) => properties[n] = v;
         public void SetColor(string n, Color v) { properties[n] = v; if (n == "_Color") color = v; }
         public void SetTexture(string n, Texture v) => properties[n] = v;
-        public void SetInt(string n, int v) => properties[n] = (float)v;
-        public void SetVector(string n, Vector4 v) => properties[n] = v;
         public float GetFloat(string n) => properties.TryGetValue(n, out object v) && v is float f ? f : 0;
         public Color GetColor(string n) => n == "_Color" ? color : properties.TryGetValue(n, out object v) && v is Color c ? c : default;
         public Texture GetTexture(string n) => properties.TryGetValue(n, out object v) ? v as Texture : null;
-        public bool HasProperty(string n) => properties.ContainsKey(n);
     }
 
     public enum TextureFormat { RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
@@ -53,8 +49,6 @@ namespace UnityEngine
         public TextureFormat format;
         public Texture2D(int w, int h) : this(w, h, TextureFormat.RGBA32, false) { }
         public Texture2D(int w, int h, TextureFormat f, bool mipmap) { width = w; height = h; format = f; pixels = new Color[w * h]; }
-        public Color GetPixel(int x, int y) => pixels[y * width + x];
-        public void SetPixel(int x, int y, Color c) => pixels[y * width + x] = c;
         /// <summary>Reads the active render texture's pixels: the stand-in draws none, so they are black.</summary>
         public void ReadPixels(Rect source, int dx, int dy, bool mip = false)
         {
@@ -63,7 +57,6 @@ namespace UnityEngine
                     pixels[(y + dy) * width + x + dx] = new Color(0, 0, 0, 1);
         }
         public void Apply() { }
-        public bool LoadImage(byte[] data) => false;
 
         /// <summary>A valid PNG of the texture's size (8-bit RGB, or RGBA for formats with alpha).</summary>
         public byte[] EncodeToPNG()
@@ -118,8 +111,6 @@ namespace UnityEngine
         public static RenderTexture active;
         public int depth;
         public RenderTexture(int w, int h, int depth) { width = w; height = h; this.depth = depth; }
-        public static RenderTexture GetTemporary(int w, int h) => new RenderTexture(w, h, 0);
-        public static void ReleaseTemporary(RenderTexture t) { }
     }
 
     public static class Graphics
@@ -134,36 +125,18 @@ namespace UnityEngine
         public bool enabled = true;
         Material mat;
         public Material sharedMaterial;
-        public Material[] sharedMaterials = new Material[0];
         /// <summary>Reading it makes this renderer's own copy, as the engine does.</summary>
         public Material material
         {
             get { if (mat == null) mat = sharedMaterial != null ? new Material(sharedMaterial) : new Material(); return mat; }
             set { mat = value; }
         }
-        public Material[] materials { get => sharedMaterials; set => sharedMaterials = value; }
-        public bool isVisible => enabled && gameObject.activeInHierarchy;
     }
     public class MeshRenderer : Renderer { }
-    public class SkinnedMeshRenderer : Renderer { }
-    public class TrailRenderer : Renderer { public float time = 5; public void Clear() { } }
-    public class LineRenderer : Renderer { }
+    public class TrailRenderer : Renderer { }
     public class Mesh : Object { }
     public class MeshFilter : Component { public Mesh mesh, sharedMesh; }
 
-    public enum LightType { Spot, Directional, Point }
-    public class Light : Behaviour
-    {
-        public float intensity = 1f, range = 10f;
-        public Color color = Color.white;
-        public LightType type = LightType.Point;
-    }
-
-    public class TerrainData : Object { public Vector3 size = new Vector3(1000, 600, 1000); }
-    public class Terrain : Behaviour
-    {
-        public static Terrain activeTerrain;
-        public TerrainData terrainData = new TerrainData();
-        public float SampleHeight(Vector3 p) => transform.position.y;
-    }
+    public class Light : Behaviour { public float intensity = 1f; }
+    public class Terrain : Behaviour { }
 }

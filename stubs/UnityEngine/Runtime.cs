@@ -12,14 +12,10 @@ namespace UnityEngine
         public static float deltaTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
         public static float time { get; private set; }
-        public static float unscaledTime => realtimeSinceStartup;
         public static float realtimeSinceStartup { get; private set; }
         public static float timeScale = 1f;
         public static float fixedDeltaTime = 0.02f;
         public static int frameCount { get; private set; }
-        public static float timeSinceLevelLoad => time;
-        internal static bool inFixedStep;
-        public static float fixedTime => time;
 
         internal static void Reset()
         {
@@ -119,7 +115,6 @@ namespace UnityEngine
         static Vector3 mouse, lastMouse;
         static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
         public static bool multiTouchEnabled = true;
-        public static Vector3 acceleration;
 
         internal static void Reset()
         {
@@ -166,8 +161,6 @@ namespace UnityEngine
         public static bool GetMouseButton(int b) => mouseHeld[b];
         public static bool GetMouseButtonDown(int b) => mouseDown[b];
         public static bool GetMouseButtonUp(int b) => mouseUp[b];
-        public static bool GetButton(string name) => false;
-        public static bool GetButtonDown(string name) => false;
         public static Vector3 mousePosition => mouse;
         public static int touchCount => touchList.Count;
         public static Touch GetTouch(int i) => touchList[i];
@@ -179,7 +172,6 @@ namespace UnityEngine
             if (name == "Mouse Y") return (mouse.y - lastMouse.y) * 0.1f;
             return 0;
         }
-        public static float GetAxisRaw(string name) => GetAxis(name);
     }
 
     public enum KeyCode
@@ -190,62 +182,41 @@ namespace UnityEngine
         Mouse0, Mouse1, Mouse2, LeftShift, RightShift, LeftControl, RightControl
     }
 
-    public enum ScreenOrientation { Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, AutoRotation }
     public static class Screen
     {
         public static int width = 1920, height = 1080;
-        public static float dpi = 326;
-        public static ScreenOrientation orientation = ScreenOrientation.LandscapeLeft;
-        public static int sleepTimeout;
-        public static bool fullScreen = true;
     }
 
-    public enum RuntimePlatform { Android, IPhonePlayer, LinuxPlayer, WindowsEditor }
     public static class Application
     {
         /// <summary>A folder on this machine: the environment variable UNITY_DATA, else the working folder.</summary>
         public static string dataPath = Environment.GetEnvironmentVariable("UNITY_DATA") ?? Directory.GetCurrentDirectory();
-        public static string persistentDataPath => dataPath;
-        public static RuntimePlatform platform = RuntimePlatform.Android;
-        public static bool isEditor => false;
-        public static bool isPlaying => true;
-        public static int targetFrameRate = -1;
-        public static bool runInBackground;
         internal static bool isQuitting;
         public static int loadedLevel => Engine.loadedLevel;
         public static void OpenURL(string url) => Debug.Log("OpenURL: " + url);
         public static void Quit() => Engine.Quit();
         public static void LoadLevel(int index) => LoadLevel(index.ToString());
         public static void LoadLevel(string name) => Engine.LoadLevel(name, false);
-        public static AsyncOperation LoadLevelAsync(string name) => SceneManagement.SceneManager.LoadSceneAsync(name);
     }
 
     public class AsyncOperation : YieldInstruction
     {
         public bool isDone;
         public float progress;
-        public bool allowSceneActivation = true;
     }
 
     public static class SystemInfo
     {
         public static bool supportsImageEffects = true;
-        public static string deviceUniqueIdentifier = "stand-in-device";
-        public static string deviceModel = "stand-in";
     }
 }
 
 namespace UnityEngine.SceneManagement
 {
     public enum LoadSceneMode { Single, Additive }
-    public struct Scene { public string name; public int buildIndex; }
     public static class SceneManager
     {
-        static string current = "";
-        public static Scene GetActiveScene() => new Scene { name = current, buildIndex = Engine.loadedLevel };
-        public static void LoadScene(string name) => LoadScene(name, LoadSceneMode.Single);
-        public static void LoadScene(int index) => LoadScene(index.ToString(), LoadSceneMode.Single);
-        public static void LoadScene(string name, LoadSceneMode mode) { current = name; Engine.LoadLevel(name, mode == LoadSceneMode.Additive); }
+        public static void LoadScene(string name, LoadSceneMode mode) => Engine.LoadLevel(name, mode == LoadSceneMode.Additive);
         /// <summary>Starts at once and completes by the next frame.</summary>
         public static AsyncOperation LoadSceneAsync(string name) => LoadSceneAsync(name, LoadSceneMode.Single);
         public static AsyncOperation LoadSceneAsync(string name, LoadSceneMode mode)

@@ -46,7 +46,6 @@ namespace UnityEngine.UI
         public float fillAmount = 1f;
         public Type type;
     }
-    public class RawImage : Graphic { public Texture texture; }
     public class Selectable : MonoBehaviour { public bool interactable = true; }
     public class Button : Selectable
     {
@@ -58,7 +57,6 @@ namespace UnityEngine.UI
         public class SliderEvent : UnityEvent<float> { }
         public SliderEvent onValueChanged = new SliderEvent();
         public float minValue, maxValue = 1f;
-        public bool wholeNumbers;
         float current;
         /// <summary>A changed value calls the onValueChanged listeners.</summary>
         public float value
@@ -67,20 +65,11 @@ namespace UnityEngine.UI
             set
             {
                 float v = Mathf.Clamp(value, minValue, maxValue);
-                if (wholeNumbers) v = Mathf.Round(v);
                 if (v == current) return;
                 current = v;
                 onValueChanged.Invoke(v);
             }
         }
-        public float normalizedValue => maxValue == minValue ? 0 : (current - minValue) / (maxValue - minValue);
-    }
-    public class Toggle : Selectable
-    {
-        public class ToggleEvent : UnityEvent<bool> { }
-        public ToggleEvent onValueChanged = new ToggleEvent();
-        bool on;
-        public bool isOn { get => on; set { if (on == value) return; on = value; onValueChanged.Invoke(value); } }
     }
 }
 
@@ -95,14 +84,6 @@ namespace UnityEngine.EventSystems
     public interface IEventSystemHandler { }
     public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData e); }
     public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData e); }
-    public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData e); }
     public interface IDragHandler : IEventSystemHandler { void OnDrag(PointerEventData e); }
-    public interface IBeginDragHandler : IEventSystemHandler { void OnBeginDrag(PointerEventData e); }
-    public interface IEndDragHandler : IEventSystemHandler { void OnEndDrag(PointerEventData e); }
-    public class EventSystem : MonoBehaviour
-    {
-        public static EventSystem current;
-        public bool IsPointerOverGameObject() => false;
-        public bool IsPointerOverGameObject(int id) => false;
-    }
+    public class EventSystem : MonoBehaviour { }
 }
