@@ -14,7 +14,6 @@ public static class Program
 
     public static void Main()
     {
-        Debug.echo = false;
         MainScene.Open();
         Dictionary<GameObject, (bool, string)> before = Screen();
         Flush(before);

@@ -15,7 +15,6 @@ public abstract class Fresh : IDisposable
 
     protected Fresh()
     {
-        Debug.echo = false;
         Engine.Reset();
         PlayerPrefs.path = prefsFile;
         PlayerPrefs.Reload();

@@ -8,15 +8,14 @@ using UnityEngine;
 public class iTween : MonoBehaviour
 {
     public enum LoopType { none, loop, pingPong }
-    public enum EaseType { linear, easeInSine, easeOutSine, easeInOutSine, easeInQuad, easeOutQuad, easeInOutQuad, easeInExpo, easeOutExpo, easeInOutExpo }
+    public enum EaseType { linear, easeInSine, easeOutExpo }
     enum Kind { Move, Rotate, Punch, Shake }
 
     Kind kind;
     Vector3 from, to, amount;
     bool isLocal;
-    float duration = 1f, elapsed, delay;
+    float duration = 1f, elapsed;
     EaseType ease = EaseType.easeOutExpo;
-    LoopType loop;
     string onComplete;
     GameObject onCompleteTarget;
 
@@ -58,21 +57,19 @@ public class iTween : MonoBehaviour
         tw.kind = kind;
         tw.isLocal = args.ContainsKey("islocal") && (bool)args["islocal"];
         if (args.ContainsKey("time")) tw.duration = F(args["time"]);
-        if (args.ContainsKey("delay")) tw.delay = F(args["delay"]);
         if (args.ContainsKey("easetype")) tw.ease = args["easetype"] is EaseType e ? e : (EaseType)Enum.Parse(typeof(EaseType), args["easetype"].ToString());
-        if (args.ContainsKey("looptype")) tw.loop = args["looptype"] is LoopType l ? l : (LoopType)Enum.Parse(typeof(LoopType), args["looptype"].ToString());
         if (args.ContainsKey("oncomplete")) tw.onComplete = args["oncomplete"].ToString();
         tw.onCompleteTarget = args["oncompletetarget"] as GameObject ?? target;
         Transform t = target.transform;
         if (kind == Kind.Move)
         {
             tw.from = tw.isLocal ? t.localPosition : t.position;
-            tw.to = args.ContainsKey("position") ? (args["position"] is Transform pt ? pt.position : (Vector3)args["position"]) : tw.from;
+            tw.to = args.ContainsKey("position") ? (Vector3)args["position"] : tw.from;
         }
         else
         {
             tw.from = tw.isLocal ? t.localEulerAngles : t.eulerAngles;
-            tw.to = args.ContainsKey("rotation") ? (args["rotation"] is Transform rt ? rt.eulerAngles : (Vector3)args["rotation"]) : tw.from;
+            tw.to = args.ContainsKey("rotation") ? (Vector3)args["rotation"] : tw.from;
             tw.amount = args.ContainsKey("amount") ? (Vector3)args["amount"] : Vector3.zero;
         }
         Vector3 axes = kind == Kind.Move || kind == Kind.Rotate ? tw.to : tw.amount;
@@ -90,13 +87,6 @@ public class iTween : MonoBehaviour
         {
             case EaseType.linear: return t;
             case EaseType.easeInSine: return 1 - Mathf.Cos(t * Mathf.PI / 2);
-            case EaseType.easeOutSine: return Mathf.Sin(t * Mathf.PI / 2);
-            case EaseType.easeInOutSine: return -(Mathf.Cos(Mathf.PI * t) - 1) / 2;
-            case EaseType.easeInQuad: return t * t;
-            case EaseType.easeOutQuad: return 1 - (1 - t) * (1 - t);
-            case EaseType.easeInOutQuad: return t < 0.5f ? 2 * t * t : 1 - Mathf.Pow(-2 * t + 2, 2) / 2;
-            case EaseType.easeInExpo: return t == 0 ? 0 : Mathf.Pow(2, 10 * t - 10);
-            case EaseType.easeInOutExpo: return t == 0 || t == 1 ? t : t < 0.5f ? Mathf.Pow(2, 20 * t - 10) / 2 : (2 - Mathf.Pow(2, -20 * t + 10)) / 2;
             default: return t == 1 ? 1 : 1 - Mathf.Pow(2, -10 * t);
         }
     }
@@ -125,13 +115,10 @@ public class iTween : MonoBehaviour
 
     void Update()
     {
-        if (delay > 0) { delay -= Time.deltaTime; return; }
         elapsed += Time.deltaTime;
         float t = duration > 0 ? Mathf.Clamp01(elapsed / duration) : 1f;
-        if (loop == LoopType.pingPong) t = Mathf.PingPong(elapsed / Math.Max(duration, 1e-6f), 1f);
-        else if (loop == LoopType.loop) t = Mathf.Repeat(elapsed / Math.Max(duration, 1e-6f), 1f);
         Apply(t);
-        if (loop != LoopType.none || elapsed < duration) return;
+        if (elapsed < duration) return;
         if (!string.IsNullOrEmpty(onComplete) && onCompleteTarget) onCompleteTarget.SendMessage(onComplete, null, SendMessageOptions.DontRequireReceiver);
         Destroy(this);
     }

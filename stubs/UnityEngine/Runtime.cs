@@ -36,7 +36,6 @@ namespace UnityEngine
     {
         /// <summary>Every line logged, for the start's report; the start may clear it.</summary>
         public static readonly List<string> lines = new List<string>();
-        public static bool echo = true;
         public static void Log(object message) => Write(message?.ToString() ?? "Null");
         public static void Log(object message, Object context) => Log(message);
         public static void LogWarning(object message) => Write("Warning: " + message);
@@ -48,11 +47,7 @@ namespace UnityEngine
         public static void DrawLine(Vector3 a, Vector3 b) { }
         public static void DrawLine(Vector3 a, Vector3 b, Color c) { }
         public static void DrawLine(Vector3 a, Vector3 b, Color c, float d) { }
-        static void Write(string s)
-        {
-            lines.Add(s);
-            if (echo) Console.WriteLine(s);
-        }
+        static void Write(string s) => lines.Add(s);
     }
 
     /// <summary>Saved in a file, so progress outlives the program. The path is a setting: the
@@ -113,12 +108,11 @@ namespace UnityEngine
         static readonly bool[] mouseHeld = new bool[3], mouseDown = new bool[3], mouseUp = new bool[3];
         static readonly List<Touch> touchList = new List<Touch>();
         static Vector3 mouse, lastMouse;
-        static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
         public static bool multiTouchEnabled = true;
 
         internal static void Reset()
         {
-            held.Clear(); down.Clear(); up.Clear(); touchList.Clear(); axes.Clear();
+            held.Clear(); down.Clear(); up.Clear(); touchList.Clear();
             for (int i = 0; i < 3; i++) mouseHeld[i] = mouseDown[i] = mouseUp[i] = false;
             mouse = lastMouse = new Vector3(Screen.width / 2f, Screen.height / 2f, 0);
         }
@@ -139,7 +133,6 @@ namespace UnityEngine
             int b = k - KeyCode.Mouse0;
             if (b >= 0 && b < 3 && mouseHeld[b] != pressed) { mouseHeld[b] = pressed; if (pressed) mouseDown[b] = true; else mouseUp[b] = true; }
         }
-        public static void SetAxis(string name, float value) => axes[name] = value;
         /// <summary>Finger (and mouse button 0) down, moved or up at a screen point for the next frame.</summary>
         public static void SetTouch(TouchPhase phase, Vector2 position)
         {
@@ -167,7 +160,6 @@ namespace UnityEngine
         public static Touch[] touches => touchList.ToArray();
         public static float GetAxis(string name)
         {
-            if (axes.TryGetValue(name, out float v)) return v;
             if (name == "Mouse X") return (mouse.x - lastMouse.x) * 0.1f;
             if (name == "Mouse Y") return (mouse.y - lastMouse.y) * 0.1f;
             return 0;
