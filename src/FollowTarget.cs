@@ -25,9 +25,9 @@ public class FollowTarget : MonoBehaviour
 
     void Update()
     {
-        // remainingDistance can read 0 before the path is worked out, so a zombie may stop on its
-        // first frame. isExecuteOnce makes the attack start only once.
-        if (agent.remainingDistance < attackDistance && !isExecuteOnce)
+        // remainingDistance reads 0 until the path is worked out, so it counts only once the path
+        // is no longer pending. isExecuteOnce makes the attack start only once.
+        if (!agent.pathPending && agent.remainingDistance < attackDistance && !isExecuteOnce)
         {
             isExecuteOnce = true;
             agent.Stop();

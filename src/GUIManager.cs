@@ -1543,6 +1543,7 @@ public class GUIManager : MonoBehaviour
     {
         PlayerPrefs.DeleteAll();
         dataManager.LoadAllData();
+        LifeManager.Instance.UpdateText();
     }
 
     public void Button_HealthPack_Gameplay()
@@ -2753,6 +2754,7 @@ public class GUIManager : MonoBehaviour
     public void ButtonNext()
     {
         SoundManager.Instance.Play_ButtonClick();
+        dataManager.isGameOver = true;
         DisplayHomeScreen();
 
         ShowDealOfMonth();
@@ -2769,6 +2771,7 @@ public class GUIManager : MonoBehaviour
     public void ButtonReplay()
     {
         SoundManager.Instance.Play_ButtonClick();
+        dataManager.isGameOver = true;
         Time.timeScale = 1;
         Application.LoadLevel(dataManager.objective);
         Invoke("StartPlaying", 1.0f);
@@ -3402,6 +3405,8 @@ public class GUIManager : MonoBehaviour
     public void Open_NotEnoughLifePanel()
     {
         notEnoughLifePanel.SetActive(true);
+        notEnoughLifePanel_NotEnough.SetActive(true);
+        notEnoughLifePanel_Full.SetActive(false);
         buyNotEnoughLifeButton.interactable = true;
         showAdNotEnoughLifeButton.interactable = true;
     }

@@ -52,7 +52,7 @@ public class LifeManager : MonoBehaviour
         Lives += n;
     }
 
-    void UpdateText()
+    public void UpdateText()
     {
         if (text_Lives != null)
         {

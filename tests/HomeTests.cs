@@ -232,6 +232,32 @@ public class HomeTests : Fresh
     }
 
     [Fact]
+    public void Lives_ClearDataShowsANewPlayersLives()
+    {
+        Start();
+        LifeManager.Instance.DecreaseLife();
+        Assert.Equal("4", LifeManager.Instance.text_Lives.text);
+        gui.Button_ClearData();
+        Assert.Equal("5", LifeManager.Instance.text_Lives.text);
+    }
+
+    [Fact]
+    public void Lives_ThePanelShowsNotEnoughEachTimeTheyRunOut()
+    {
+        Start();
+        for (int i = 0; i < 5; i++) LifeManager.Instance.DecreaseLife();
+        gui.StartPlayingX();
+        gui.ActionBuy_EnergyWithCoins();
+        Assert.True(gui.notEnoughLifePanel_Full.activeSelf);
+        gui.ActionClose_NotEnoughLifePanel();
+        for (int i = 0; i < 5; i++) LifeManager.Instance.DecreaseLife();
+        gui.StartPlayingX();
+        Assert.True(gui.notEnoughLifePanel_NotEnough.activeSelf);
+        Assert.False(gui.notEnoughLifePanel_Full.activeSelf);
+        Assert.True(gui.buyNotEnoughLifeButton.interactable && gui.showAdNotEnoughLifeButton.interactable);
+    }
+
+    [Fact]
     public void Settings_SoundTogglesAndSensitivity_AreKeptAcrossRestarts()
     {
         Start();

@@ -355,6 +355,25 @@ public class ObjectiveTests : Fresh
         Assert.True(gui.UIObjectiveCompletedScreen.activeSelf);
     }
 
+    [Theory]
+    [InlineData("next")]
+    [InlineData("replay")]
+    public void NextAndReplay_AfterAWin_EndTheMissionSoTheTeardownReportsNoWrongKill(string button)
+    {
+        StartAndDismissTip();
+        new GameObject("Civilian", typeof(WrongEnemy));
+        Engine.Frame();
+        mission.remainingEnemies = 1;
+        data.UpdateEnemyCount_Obj();
+        Engine.Run(1.1f);
+        Assert.True(gui.UIObjectiveCompletedScreen.activeSelf);
+        if (button == "next") gui.ButtonNext(); else gui.ButtonReplay();
+        Engine.Run(1.2f);
+        Tap();
+        Engine.Run(3.2f);
+        Assert.False(gui.UIObjectiveFailedScreen.activeSelf);
+    }
+
     [Fact]
     public void PauseResumeRestartMenu_AndTheEscapeKey()
     {

@@ -293,11 +293,15 @@ public class SceneScriptTests : Fresh
         Assert.False(headshot.activeSelf);
 
         GameObject target = new GameObject("target_point_zombie_wave_1");
-        target.transform.position = new Vector3(3, 0, 10);
+        target.transform.position = new Vector3(12, 0, 16);
         FollowTarget zombie = new GameObject("Zombie", typeof(Animator), typeof(UnityEngine.AI.NavMeshAgent), typeof(FollowTarget)).GetComponent<FollowTarget>();
-        Engine.Run(0.5f);
+        Engine.Run(1f);
         Assert.Equal(target.transform.position, zombie.GetComponent<UnityEngine.AI.NavMeshAgent>().destination);
+        Assert.Equal(0, zombie.GetComponent<Animator>().GetInteger("AnimState"));
+        Assert.InRange(Vector3.Distance(zombie.transform.position, target.transform.position), 16f, 17f);
+        Engine.Run(4f);
         Assert.Equal(1, zombie.GetComponent<Animator>().GetInteger("AnimState"));
+        Assert.InRange(Vector3.Distance(zombie.transform.position, target.transform.position), 4.9f, 5f);
         Assert.True(Vector3.Angle(zombie.transform.forward, target.transform.position - zombie.transform.position) < 1f, "keeps facing the target");
     }
 
