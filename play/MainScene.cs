@@ -26,7 +26,7 @@ public static class MainScene
     {
         Engine.Reset();
         Engine.scenes["MainMenu"] = Build;
-        foreach (string level in LevelNames) Engine.scenes[level] = BuildLevel;
+        foreach (string level in LevelNames) Engine.scenes[level] = () => BuildLevel(level);
         Engine.loading = true;
         Build();
         Engine.Load();
@@ -224,14 +224,77 @@ public static class MainScene
             g.SetActive(false);
     }
 
-    /// <summary>A level: the ground the shots and ragdolls land on.</summary>
-    static void BuildLevel()
+    /// <summary>A level: the ground the shots and ragdolls land on, and the objects some levels
+    /// hold (see README). Those to shoot stand in the line of fire, nearer than the soldiers.</summary>
+    static void BuildLevel(string level)
     {
         GameObject floor = Make("floor", null, typeof(BoxCollider));
         floor.GetComponent<BoxCollider>().size = new Vector3(400, 1, 400);
         floor.transform.position = new Vector3(0, -0.5f, 0);
         floor.tag = "Ground";
         Make("target_point_zombie_wave_1", null).transform.position = new Vector3(0, 0, 2);
+        if (level == "PortLevel3")
+        {
+            // A barrel just before the nearest soldier, and a civilian aside (a drag of 600 px to
+            // the right turns the view onto him), out of the blast.
+            Box(UnityEngine.Object.Instantiate(Prefab("Barrel")), new Vector3(0, 0, 36), new Vector3(0.8f, 1.4f, 0.8f));
+            GameObject civilian = Make("Civilian", null, typeof(EnemyInfo), typeof(DamageManager), typeof(WrongEnemy));
+            civilian.GetComponent<EnemyInfo>().type = EnemyType.Rebelboy;
+            Box(Make("Body", civilian.transform), Vector3.zero, new Vector3(0.8f, 1.8f, 0.6f)).tag = "Body";
+            Make("Bip001 Pelvis", civilian.transform).transform.localPosition = new Vector3(0, 0.9f, 0);
+            civilian.transform.position = new Vector3(7.6f, 0, 25);
+        }
+        if (level == "PortLevel4") BuildTruck();
+        if (level == "PortLevel5")
+        {
+            GameObject launcher = Make("RocketLauncher", null, typeof(RocketManager));
+            launcher.GetComponent<RocketManager>().explosionEffect = Prefab("BarrelExplosion");
+            Box(Make("Launcher", launcher.transform), new Vector3(0, 0, 20), new Vector3(1, 1.5f, 2)).tag = "RocketLanchar";
+            GameObject helicopter = Box(Make("Helicopter", null, typeof(HelicopterBehaviour)), new Vector3(0, 1, 30), new Vector3(3, 4, 8));
+            helicopter.tag = "Helicopter";
+            helicopter.GetComponent<HelicopterBehaviour>().explosionEffect = Prefab("BarrelExplosion");
+        }
+        if (level == "PortLevel6")
+        {
+            GameObject sniper = Make("EnemySniper", null, typeof(SniperEnemyController));
+            Make("M24", sniper.transform);
+            sniper.transform.position = new Vector3(20, 5, 80);
+            sniper.GetComponent<SniperEnemyController>().shootTime = 30f;
+        }
+    }
+
+    /// <summary>A box collider standing on the ground at position, its bottom at the object's feet.</summary>
+    static GameObject Box(GameObject g, Vector3 position, Vector3 size)
+    {
+        BoxCollider box = g.GetComponent<BoxCollider>() ?? g.AddComponent<BoxCollider>();
+        box.size = size;
+        box.center = new Vector3(0, size.y / 2, 0);
+        g.transform.position = position;
+        return g;
+    }
+
+    /// <summary>The truck crosses the line of fire 25 m out, from left to right in 40 s, to the
+    /// GameOverCollider; its driver sits in the cab, the barrels it carries blow up with it.</summary>
+    static void BuildTruck()
+    {
+        GameObject truck = Make("Truck", null, typeof(Rigidbody), typeof(TrackAI));
+        truck.GetComponent<Rigidbody>().isKinematic = true;
+        TrackAI track = truck.GetComponent<TrackAI>();
+        track.truck = Box(Make("TruckBody", truck.transform, typeof(MeshRenderer)), Vector3.zero, new Vector3(2.5f, 3, 6));
+        track.truck.tag = "ExplosionTrack";
+        track.truckMeshRenderer = new[] { track.truck.GetComponent<MeshRenderer>() };
+        track.truckDestroyMaterial = new Material { name = "truckDestroyMaterial" };
+        track.blast = Make("Blast", truck.transform);
+        track.barrels = new[] { Make<MetalBarrel>("Barrel", truck.transform) };
+        track.barrels[0].transform.localPosition = new Vector3(0, 1.5f, -2);
+        track.enemyObj = Make("Driver", truck.transform);
+        track.enemyObj.transform.localPosition = new Vector3(0, 1, 2);
+        Make("Bip001 Pelvis", track.enemyObj.transform).transform.localPosition = new Vector3(0, 0.5f, 0);
+        track.enemyRagdoll = UnityEngine.Object.Instantiate(Prefab("Ragdoll"), truck.transform);
+        track.enemyRagdoll.SetActive(false);
+        track.points = new[] { 0f, 40f }.Select((x, i) => { Transform t = Make("TruckPoint_" + (i + 1), null).transform; t.position = new Vector3(x, 0, 25); return t; }).ToArray();
+        truck.transform.position = new Vector3(-40, 0, 25);
+        Box(Make("GameOverCollider", null), new Vector3(40, 0, 25), new Vector3(4, 3, 4)).GetComponent<BoxCollider>().isTrigger = true;
     }
 
     public static GameObject Prefab(string name) => prefabs.Find(name).gameObject;
@@ -375,7 +438,7 @@ public static class MainScene
             Objective o = new Objective
             {
                 name = "Objective " + (i + 1), timerCount = 90, totalEnemies = enemyCount, HP = 100, playerDamage = 10,
-                gained_Coins = 500 + 100 * i, tipType = (TipType)i, player = Prefab("ObjectivePlayer"), listEnemy = new List<GameObject>(),
+                gained_Coins = 500 + 100 * i, tipType = (TipType)i, canPlayerHit = i == 4, player = Prefab("ObjectivePlayer"), listEnemy = new List<GameObject>(),
             };
             // The soldiers stand in the line of fire, the nearest one idle, the others patrolling along it.
             Vector3[] at = { new Vector3(0, 0, 40), new Vector3(0, 0, 55), new Vector3(0, 0, 70) };

@@ -112,7 +112,7 @@ public class TrackAI : MonoBehaviour
 
         Transform[] ts = enemyRagdoll.GetComponentsInChildren<Transform>();
 
-        Transform[] ts1 = enemyObj.GetComponentsInChildren<Transform>();
+        Transform[] ts1 = enemyObj.GetComponentsInChildren<Transform>(true);
 
         for (int i = 0; i < ts.Length; i++)
         {

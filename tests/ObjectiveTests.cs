@@ -289,14 +289,10 @@ public class ObjectiveTests : Fresh
     }
 
     [Fact]
-    public void Lose_TheEnemySniperShootsOnce_AndTheMissionFails()
+    public void Lose_TheEnemySniperOfMissionSixShootsOnce_AndTheMissionFails()
     {
-        StartAndDismissTip();
-        GameObject sniper = new GameObject("EnemySniper");
-        new GameObject("M24").transform.SetParent(sniper.transform);
-        sniper.transform.position = new Vector3(20, 5, 80);
-        sniper.AddComponent<SniperEnemyController>().shootTime = 1f;
-        Engine.Run(0.5f);
+        StartAndDismissTip(6);
+        Engine.Run(29.5f);
         Assert.Equal(100, mission.HP);
         Engine.Run(0.6f);
         Assert.Equal(0, mission.HP);
@@ -304,6 +300,23 @@ public class ObjectiveTests : Fresh
         Assert.False(gui.clonePlayer.GetComponentInChildren<TouchInput>().enabled);
         Engine.Run(2.1f);
         Assert.True(gui.UIObjectiveFailedScreen.activeSelf);
+    }
+
+    [Theory]
+    [InlineData(true)]
+    [InlineData(false)]
+    public void Truck_OfMissionFour_AShotBlowsItUpAndClearsTheMission_LettingItPassFailsIt(bool shoot)
+    {
+        StartAndDismissTip(4);
+        TrackAI truck = Object.FindObjectOfType<TrackAI>();
+        Engine.Run(shoot ? 19.5f : 41f);
+        if (shoot) Shoot();
+        Assert.Equal(shoot, truck.enemyRagdoll.activeSelf);
+        Assert.Equal(shoot ? 1 : 0, data.listObjective[4].isMissionCleared);
+        Engine.Run(3.1f);
+        Assert.Equal(shoot, gui.UIObjectiveCompletedScreen.activeSelf);
+        Assert.Equal(!shoot, gui.UIObjectiveFailedScreen.activeSelf);
+        Assert.Empty(Engine.errors);
     }
 
     [Fact]
