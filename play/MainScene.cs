@@ -392,6 +392,8 @@ public static class MainScene
         touch.minX = -60; touch.maxX = 60; touch.minY = -20; touch.maxY = 20;
         Make("GunView", cam.transform, typeof(Camera));
         GameObject sniper = Make("Sniper", cam.transform, typeof(Animator), typeof(AS_50_Event), typeof(SniperGunMuzzleFlash));
+        sniper.GetComponent<Animator>().controller = new Dictionary<string, string>
+            { ["State=0"] = "Idle", ["State=1"] = "Shoot", ["State=2"] = "Reload", ["Trigger"] = "Idle" };
         sniper.GetComponent<SniperGunMuzzleFlash>().muzzleFlash = Make("MuzzleFlash", sniper.transform);
         foreach (string gun in new[] { "AS50_AS-369", "M200_J49", "M24_AV.90", "SVD_NSF" }) Make(gun, sniper.transform);
         Make("ZoomIn_Point", cam.transform).transform.localPosition = new Vector3(0, 0, 0.2f);

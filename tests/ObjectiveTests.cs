@@ -153,7 +153,24 @@ public class ObjectiveTests : Fresh
         Assert.Equal(2, gui.anim_Sniper.GetInteger("State"));
         Engine.Call(Object.FindObjectOfType<AS_50_Event>(), "Event_Reload", null);
         Assert.True(gui.mainSlider.interactable);
-        Assert.True(gui.anim_Sniper.IsTriggerSet("Trigger"));
+        Assert.True(gui.anim_Sniper.GetCurrentAnimatorStateInfo(0).IsName("Idle"));
+    }
+
+    [Fact]
+    public void Shoot_DuringTheFiringOrTheReloadClip_DoesNothing()
+    {
+        StartAndDismissTip(2);
+        gui.targetCamera.transform.LookAt(new Vector3(0, 8, 100));
+        gui.ButtonShoot_Obj();
+        gui.ButtonShoot_Obj();
+        Assert.Equal(mission.totalAmmo - 1, mission.remainingAmmo);
+        Engine.Call(Object.FindObjectOfType<AS_50_Event>(), "Event_Shoot", null);
+        for (int i = 0; i < 4; i++) Shoot();
+        gui.ButtonShoot_Obj();
+        Assert.Equal(mission.totalAmmo - 5, mission.remainingAmmo);
+        Engine.Call(Object.FindObjectOfType<AS_50_Event>(), "Event_Reload", null);
+        gui.ButtonShoot_Obj();
+        Assert.Equal(mission.totalAmmo - 6, mission.remainingAmmo);
     }
 
     [Fact]

@@ -101,28 +101,26 @@ namespace UnityEngine
     public struct AnimatorStateInfo
     {
         internal string state;
-        public float normalizedTime;
         public bool IsName(string name) => state == name;
     }
 
-    /// <summary>Keeps its parameters and the current state's name; the stand-in has no controller
-    /// asset, so a state changes only through Play.</summary>
+    /// <summary>Keeps its parameters and the current state's name. Its controller is data that the
+    /// scene gives: the state that an integer parameter's value ("State=1") or a trigger ("Trigger")
+    /// enters; a value or trigger it does not list leaves the state as it is.</summary>
     public class Animator : Behaviour
     {
         readonly Dictionary<string, float> parameters = new Dictionary<string, float>();
-        readonly HashSet<string> triggers = new HashSet<string>();
         readonly Dictionary<AvatarIKGoal, (Vector3 pos, Quaternion rot, float posWeight, float rotWeight)> ik = new Dictionary<AvatarIKGoal, (Vector3, Quaternion, float, float)>();
+        public Dictionary<string, string> controller = new Dictionary<string, string>();
         public string currentState = "Idle";
-        float stateStart;
 
-        public void SetInteger(string n, int v) => parameters[n] = v;
+        public void SetInteger(string n, int v) { parameters[n] = v; Enter(n + "=" + v); }
         public void SetFloat(string n, float v) => parameters[n] = v;
         public void SetBool(string n, bool v) => parameters[n] = v ? 1 : 0;
-        public void SetTrigger(string n) => triggers.Add(n);
+        public void SetTrigger(string n) => Enter(n);
+        void Enter(string condition) { if (controller.TryGetValue(condition, out string state)) currentState = state; }
         public int GetInteger(string n) => parameters.TryGetValue(n, out float v) ? (int)v : 0;
-        public bool IsTriggerSet(string n) => triggers.Contains(n);
-        public void Play(string state) { currentState = state; stateStart = Time.time; triggers.Clear(); }
-        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer) => new AnimatorStateInfo { state = currentState, normalizedTime = Time.time - stateStart };
+        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer) => new AnimatorStateInfo { state = currentState };
         public void SetIKPosition(AvatarIKGoal g, Vector3 p) { var v = IK(g); v.pos = p; ik[g] = v; }
         public void SetIKRotation(AvatarIKGoal g, Quaternion r) { var v = IK(g); v.rot = r; ik[g] = v; }
         public void SetIKPositionWeight(AvatarIKGoal g, float w) { var v = IK(g); v.posWeight = w; ik[g] = v; }
