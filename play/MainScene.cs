@@ -38,7 +38,8 @@ public static class MainScene
         ["UI"] = new[] { "UIPanel_Top", "UIPanel_Bottom", "UIHomeScreen", "UISelectionScreen", "UIGunUpgradeScreen", "UIShopScreen",
             "UIGameplay", "UIObjectiveCompletedScreen", "UIObjectiveFailedScreen", "UIObjectivePauseScreen", "wavemodeMissionCompletePanel",
             "UIConfirmationScreen", "notEnoughCoinPanel", "notEnoughLifePanel", "dealOfMonthPanel", "localizationPanel", "settingPanel",
-            "panel_upgradeNotification", "UILoadingScreen", "UIGunDisplayScreen_Obj", "UIGunDisplayScreen_SurvivalGuns", "textObjective", "textWave" },
+            "panel_upgradeNotification", "UILoadingScreen", "UIGunDisplayScreen_Obj", "UIGunDisplayScreen_SurvivalGuns", "textObjective", "textWave",
+            "panel_LeaveConfirm" },
         ["UIPanel_Top"] = new[] { "textTotalCoins" },
         ["UIHomeScreen"] = new[] { "text_Chapter_Num", "chapters", "UIMode_Selection", "UIObjective_Selection", "UILockPanel",
             "text_HealthPack_HomeScreen", "text_AmmoPack_HomeScreen" },
@@ -62,7 +63,7 @@ public static class MainScene
         ["UIGameplay"] = new[] { "UIGameplayTopPanel", "crossHairNormal", "crossHairZoom", "mainSlider", "stayBtn", "buttonShoot_Obj",
             "buttonEagalVision_Obj", "magazineParent", "textHeadshot", "UIHp", "buttonReload", "buttonZoom", "buttonShoot_Wave", "UIPanelRound",
             "UIPanelGetReady", "textWaveCountX", "UIPanelSuccess", "tipPanel", "text_HealthPack_Gameplay", "text_AmmoPack_Gameplay",
-            "ammoGameplayBtn", "covorBlownText", "noBulletText", "timerImage", "shootImage", "panel_waveComplete", "panel_LeaveConfirm",
+            "ammoGameplayBtn", "covorBlownText", "noBulletText", "timerImage", "shootImage", "panel_waveComplete",
             "UIMinimap", "textWaveDesc" },
         ["UIGameplayTopPanel"] = new[] { "UITimer", "imageEnemy", "textTotalEnemies", "textSlash", "textRemainingEnemies", "UIAmmo" },
         ["UITimer"] = new[] { "imageTimer", "textTimer" },
@@ -103,13 +104,17 @@ public static class MainScene
         Fill(sound, sound.transform, new Dictionary<string, int> { ["numbers"] = 11, ["enemyFire"] = 2, ["metalImpacts"] = 2,
             ["flybyImpacts"] = 2, ["bodyFleshImpacts"] = 2, ["airportClips"] = 2, ["headshot"] = 2, ["enterToSurvival"] = 2,
             ["missionFail"] = 2, ["missionComplete"] = 2 });
-        foreach (AudioClip[] clips in new[] { sound.enemyFire, sound.voiceClips.numbers })
-            for (int i = 0; i < clips.Length; i++) clips[i] = Clip(clips[i].name, 2f);
+        for (int i = 0; i < sound.enemyFire.Length; i++) sound.enemyFire[i] = Clip(sound.enemyFire[i].name, 2f);
+        for (int i = 0; i < 11; i++) sound.voiceClips.numbers[i] = Clip(sound.voiceClips.numbers[i].name, 0.8f);
         // The sources the sound manager plays as they are carry their clip, as in the scene.
         foreach (AudioSource source in new[] { sound.blastAudioSource, sound.alarmAudioSource, sound.helicopterAudioSource,
             sound.enemySniperAudioSource, sound.birdAudioSource, sound.airportAudioSource })
             source.clip = Clip(source.name, 2f);
         sound.alarmAudioSource.loop = sound.helicopterAudioSource.loop = sound.birdAudioSource.loop = true;
+        // Only the music plays on awake, looping the menu's track.
+        foreach (AudioSource source in sound.GetComponentsInChildren<AudioSource>(true)) source.playOnAwake = false;
+        sound.bgAudioSource.clip = sound.menuScreenBackgroundClip;
+        sound.bgAudioSource.loop = sound.bgAudioSource.playOnAwake = true;
 
         Make("StoreManager", managers, typeof(StoreManager));
         Make("Purchaser", managers, typeof(Purchaser));

@@ -234,6 +234,8 @@ namespace UnityEngine
             if (loading) return;
             foreach (MonoBehaviour mb in g.components.OfType<MonoBehaviour>().ToList())
                 if (!mb.destroyed && g.activeInHierarchy) Wake(mb);
+            foreach (AudioSource a in g.components.OfType<AudioSource>())
+                if (a.enabled && a.playOnAwake && a.clip != null && g.activeInHierarchy) a.Play();
         }
 
         internal static void Deactivate(GameObject g)
