@@ -82,6 +82,8 @@ public static class Program
         UnityEngine.Object target = UnityEngine.Object.FindObjectOfType(type) ?? throw new ArgumentException("no live " + typeName);
         MethodInfo m = type.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
             .FirstOrDefault(x => x.Name == method && x.GetParameters().Length == w.Length - 1) ?? throw new ArgumentException("no method " + w[0]);
+        if (type == typeof(Purchaser) && !m.IsPublic || method.StartsWith("BuySuccess_"))
+            throw new ArgumentException(w[0] + ": only the store grants purchases");
         object[] args = m.GetParameters().Select((p, i) => Convert.ChangeType(w[i + 1], p.ParameterType, Inv)).ToArray();
         object r;
         try { r = m.Invoke(target, args); }

@@ -206,6 +206,26 @@ public class HomeTests : Fresh
     }
 
     [Fact]
+    public void Purchase_TheStartRefusesGrants_APaidGunIsRestoredAfterClearData()
+    {
+        Start();
+        Assert.Throws<System.ArgumentException>(() => Program.Run("Purchaser.Grant snipergun3"));
+        Assert.Throws<System.ArgumentException>(() => Program.Run("GUIManager.BuySuccess_CoinPack4"));
+        Assert.Equal(0, data.listSniper[2].isPurchased);
+        Assert.Equal(2500, data.totalCoins);
+
+        UnityPurchasing.PayNextPurchase();
+        gui.ActionBuy_SniperGun3();
+        UnityPurchasing.PayNextPurchase();
+        gui.Button_CoinPack_1(); gui.Button_Yes();
+        gui.Button_ClearData();
+        Assert.Equal(0, data.listSniper[2].isPurchased);
+        gui.Action_RestorePurchase();
+        Assert.Equal(1, data.listSniper[2].isPurchased);
+        Assert.Equal(2500, data.totalCoins);
+    }
+
+    [Fact]
     public void Lives_EachPlayCostsOne_NoneLeftOpensThePanel_RefillsAndAdsGiveThemBack()
     {
         Start();

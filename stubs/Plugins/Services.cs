@@ -42,7 +42,7 @@ namespace UnityEngine.Purchasing
     {
         public ProductDefinition definition;
         public bool availableToPurchase = true;
-        public bool hasReceipt;
+        public bool hasReceipt => UnityPurchasing.receipts.Contains(definition.id);
     }
     public class ProductCollection
     {
@@ -78,12 +78,15 @@ namespace UnityEngine.Purchasing
         public ConfigurationBuilder AddProduct(string id, ProductType type) { products.Add(new ProductDefinition { id = id, type = type }); return this; }
     }
 
-    /// <summary>The billing stand-in: initialising succeeds, every purchase answers unpaid and
-    /// restore finds nothing. Only a test's own call to PayNextPurchase makes one purchase pay.</summary>
+    /// <summary>The billing stand-in: initialising succeeds and every purchase answers unpaid. Only a
+    /// test's own call to PayNextPurchase makes one purchase pay; a paid non-consumable keeps its
+    /// receipt. Engine.Reset clears both.</summary>
     public static class UnityPurchasing
     {
         static bool payNext;
+        internal static readonly HashSet<string> receipts = new HashSet<string>();
         public static void PayNextPurchase() { payNext = true; }
+        internal static void Reset() { payNext = false; receipts.Clear(); }
 
         public static void Initialize(IStoreListener listener, ConfigurationBuilder builder)
         {
@@ -104,6 +107,7 @@ namespace UnityEngine.Purchasing
                 if (payNext)
                 {
                     payNext = false;
+                    if (product.definition.type == ProductType.NonConsumable) receipts.Add(product.definition.id);
                     listener.ProcessPurchase(new PurchaseEventArgs { purchasedProduct = product });
                 }
                 else listener.OnPurchaseFailed(product, PurchaseFailureReason.PaymentDeclined);

@@ -90,6 +90,7 @@ namespace UnityEngine
             fixedAccumulator = 0; loading = false; loadedLevel = 0;
             Application.isQuitting = false;
             Physics.Reset();
+            Purchasing.UnityPurchasing.Reset();
         }
 
         /// <summary>Wakes every object built while loading was set, as a scene load does.</summary>
