@@ -38,6 +38,12 @@ public class EngineJobTests : Fresh
         Engine.Run(1f);
         Assert.Contains("floor", Debug.lines);
         Assert.True(ball.transform.position.y > 0.4f, "the ball stays above the floor");
+        Input.SetTouch(TouchPhase.Ended, Vector2.zero);
+        for (int i = 0; i < 200 && rb.velocity.y > -3; i++) Engine.Frame();
+        before = rb.velocity.y;
+        Input.SetTouch(TouchPhase.Began, Vector2.zero);
+        Engine.Frame();
+        Assert.InRange(rb.velocity.y, before * 6 - 2, before * 6 + 2);
     }
 
     [Fact]

@@ -55,13 +55,21 @@ public class LibraryTests : Fresh
         Engine.Run(0.6f);
         Assert.Equal(new Vector3(4, 2, 0), mover.position);
 
-        op.SetRotationAction();
+        int rotated = 0, scaled = 0;
+        mover.rotation = Quaternion.identity;
+        op.SetRotationAction().SetAction(() => rotated++);
         op.RotationInTimeWithVector(new Vector3(0, 90, 0), 1f);
-        op.SetScaleAction();
+        op.SetScaleAction().SetAction(() => scaled++);
         op.ScaleInTime_Vector(new Vector3(2, 2, 2), 1f);
-        Engine.Run(1.1f);
+        Engine.Run(0.5f);
+        Assert.InRange(mover.eulerAngles.y, 40f, 50f);
+        Assert.InRange(mover.localScale.x, 1.4f, 1.6f);
+        Assert.Equal(0, rotated + scaled);
+        Engine.Run(0.6f);
         Assert.Equal(90f, mover.eulerAngles.y, 1);
         Assert.Equal(new Vector3(2, 2, 2), mover.localScale);
+        Assert.Equal(1, rotated);
+        Assert.Equal(1, scaled);
     }
 
     [Fact]
@@ -105,7 +113,9 @@ public class LibraryTests : Fresh
         Time.timeScale = 0;
         Delay.Instance.WaitForRealSecond(1f, () => real++);
         Delay.Instance.WaitForSecond(1f, () => scaled++);
-        Engine.Run(1.1f);
+        Engine.Run(0.9f);
+        Assert.Equal(0, real);
+        Engine.Run(0.2f);
         Assert.Equal(1, real);
         Assert.Equal(0, scaled);
     }

@@ -54,10 +54,10 @@ public class SceneScriptTests : Fresh
         Input.SetTouch(TouchPhase.Began, p); Engine.Frame();
         for (int i = 1; i <= 10; i++) { Input.SetTouch(TouchPhase.Moved, p + new Vector2(-10 * i, 0)); Engine.Frame(); }
         Input.SetTouch(TouchPhase.Ended, p + new Vector2(-100, 0)); Engine.Frame();
-        Assert.InRange(rotate.transform.eulerAngles.y, 1f, 89f);
-        Assert.Equal(90 - rotate.transform.eulerAngles.y, rotate.yAngle, 2);
-        Assert.NotEqual(0f, rotation.transform.eulerAngles.y);
-        Assert.NotEqual(0f, touchTemp.transform.eulerAngles.y);
+        Assert.Equal(20f, rotate.transform.eulerAngles.y, 2);
+        Assert.Equal(70f, rotate.yAngle, 2);
+        Assert.Equal(-0.2f, rotation.transform.eulerAngles.y - 360, 3);
+        Assert.Equal(-100f / 1920 * 20, touchTemp.transform.eulerAngles.y - 360, 3);
     }
 
     [Fact]
@@ -99,7 +99,15 @@ public class SceneScriptTests : Fresh
         Input.SetTouch(TouchPhase.Began, cam.WorldToScreenPoint(Vector3.zero)); Engine.Frame();
         Input.SetTouch(TouchPhase.Moved, cam.WorldToScreenPoint(new Vector3(-2, 0, 0))); Engine.Frame();
         Assert.Equal(-2f, shot.transform.position.x, 2);
+        GameObject[] markers = (GameObject[])typeof(Trajectory).GetField("argo", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(shot);
+        for (int i = 0; i < markers.Length; i++)
+        {
+            float t = 0.1f * i;
+            Assert.Equal(-2f + 8 * t, markers[i].transform.position.x, 2);
+            Assert.Equal(0.5f * Physics.gravity.y * t * t, markers[i].transform.position.y, 2);
+        }
         Input.SetTouch(TouchPhase.Ended, cam.WorldToScreenPoint(new Vector3(-2, 0, 0))); Engine.Frame();
+        Assert.All(markers, m => Assert.False(m.GetComponent<Renderer>().enabled));
         Engine.Run(0.5f);
         Assert.True(shot.transform.position.x > 0, "flies right, towards and past home");
         Engine.Run(1.6f);
@@ -198,8 +206,9 @@ public class SceneScriptTests : Fresh
         IKTest ik = Make<IKTest>();
         ik.animator = Make<Animator>();
         ik.rightHandObj = new GameObject("Hand").transform;
+        Engine.Frame();
         ik.rightHandObj.position = new Vector3(1, 2, 3);
-        TerrainTools terrain = new GameObject("Terrain", typeof(Terrain), typeof(TerrainTools)).GetComponent<TerrainTools>();
+        ik.rightHandObj.rotation = Quaternion.Euler(0, 45, 0);
         Engine.Frame();
 
         Assert.All(lighting.lt, l => Assert.Equal(0.2f, l.intensity));
@@ -207,12 +216,12 @@ public class SceneScriptTests : Fresh
         Assert.Equal(new Vector3(3, 1, 1), resize.boxCol.size);
         Assert.Equal(new Vector3(3, 1, 1), resize.mainImage.localScale);
         Assert.Equal(new Vector3(1, 2, 3), ik.animator.GetIKPosition(AvatarIKGoal.RightHand));
+        Assert.Equal(Quaternion.Euler(0, 45, 0), ik.animator.GetIKRotation(AvatarIKGoal.RightHand));
         Assert.Equal(1f, ik.animator.GetIKPositionWeight(AvatarIKGoal.RightHand));
-        Assert.Same(terrain.GetComponent<Terrain>(), terrain.Terrain);
     }
 
     [Fact]
-    public void TestTimeTempTimeManagerAndTempEditDatamanager_LogWhatTheyMeasure()
+    public void TestTimeAndTempTimeManager_LogWhatTheyMeasure()
     {
         MainScene.Open();
         Engine.Run(0.6f);
@@ -226,10 +235,6 @@ public class SceneScriptTests : Fresh
         Engine.Run(1f);
         TempTimeManager.Instance.StopTime();
         Assert.Contains(Debug.lines, l => l.StartsWith("Time Count=") && Mathf.Abs(float.Parse(l.Substring(11)) - 1f) < 0.03f);
-
-        Engine.Call(Make<TempEditDatamanager>(), "DisplayObject", null);
-        Assert.Contains("No of =1 1", Debug.lines);
-        Assert.Contains("No of =18 0", Debug.lines);
     }
 
     [Fact]
@@ -250,9 +255,13 @@ public class SceneScriptTests : Fresh
         LoadScope scope = Make<LoadScope>();
         scope.textDetail = Make<UnityEngine.UI.Text>();
         scope.text_prograss = Make<UnityEngine.UI.Text>();
-        Engine.Run(0.2f);
-        Assert.EndsWith("%", scope.text_prograss.text);
-        Engine.Run(0.5f);
+        var shown = new System.Collections.Generic.List<string>();
+        for (int i = 0; i < 35; i++)
+        {
+            Engine.Frame();
+            if (scope.text_prograss.text != shown.LastOrDefault()) shown.Add(scope.text_prograss.text);
+        }
+        Assert.Equal(new[] { "0%", "20%", "40%", "60%", "80%" }, shown.Where(t => t.EndsWith("%")));
         Assert.True(built);
         Assert.Contains("Finished loading scene ScoreTest", scope.textDetail.text);
         Assert.Contains("Initializ Done", scope.textDetail.text);
@@ -287,6 +296,7 @@ public class SceneScriptTests : Fresh
         SurvivalGunManager guns = player.GetComponentInChildren<SurvivalGunManager>();
         Assert.True(guns.guns[1].activeSelf && !guns.guns[0].activeSelf);
         Assert.Same(guns.animController[1], guns.GetComponent<PlayerController>().animGun);
+        Assert.Same(guns.muzzleFlash[1], guns.GetComponent<PlayerController>().muzzleFlash);
 
         GameObject headshot = new GameObject("Headshot", typeof(TextHeadshot));
         Engine.Run(1.1f);

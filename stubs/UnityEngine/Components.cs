@@ -126,6 +126,7 @@ namespace UnityEngine
         public void SetIKPositionWeight(AvatarIKGoal g, float w) { var v = IK(g); v.posWeight = w; ik[g] = v; }
         public void SetIKRotationWeight(AvatarIKGoal g, float w) { var v = IK(g); v.rotWeight = w; ik[g] = v; }
         public Vector3 GetIKPosition(AvatarIKGoal g) => IK(g).pos;
+        public Quaternion GetIKRotation(AvatarIKGoal g) => IK(g).rot;
         public float GetIKPositionWeight(AvatarIKGoal g) => IK(g).posWeight;
         (Vector3 pos, Quaternion rot, float posWeight, float rotWeight) IK(AvatarIKGoal g) => ik.TryGetValue(g, out var v) ? v : (Vector3.zero, Quaternion.identity, 0f, 0f);
     }
