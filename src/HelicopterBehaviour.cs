@@ -26,9 +26,14 @@ public class HelicopterBehaviour : MonoBehaviour
             Instantiate(explosionEffect, hitPart.transform.position, Quaternion.identity).SetActive(true);
         }
 
-        SoundManager.Instance.Stop_Helicopter();
         SoundManager.Instance.Play_Blast();
         SoundManager.Instance.Play_VoiceClip(SoundManager.Instance.voiceClips.enemyStructureDestroyed);
         Destroy(gameObject);
+    }
+
+    void OnDestroy()
+    {
+        // Stops the rotor loop whether the helicopter is shot down or goes with its level.
+        SoundManager.Instance.Stop_Helicopter();
     }
 }

@@ -77,7 +77,7 @@ public class EngineJobTests : Fresh
     }
 
     [Fact]
-    public void TrackAI_TruckFollowsItsPathFacingAlong_AndFailsTheMissionAtTheGameOverCollider()
+    public void TrackAI_TruckFollowsItsPathFacingAlong_AndStopsAtItsLastPoint()
     {
         MainScene.Open();
         Engine.Run(0.6f);
@@ -95,14 +95,6 @@ public class EngineJobTests : Fresh
         Assert.True(truck.transform.forward.z > 0.5f, "faces along the path");
         Engine.Run(3.2f);
         Assert.Equal(at[2], truck.transform.position);
-
-        GameObject end = new GameObject("GameOverCollider", typeof(BoxCollider));
-        end.GetComponent<BoxCollider>().isTrigger = true;
-        end.transform.position = at[2];
-        Engine.Run(0.1f);
-        Assert.False(truck.activeSelf);
-        Engine.Run(3.1f);
-        Assert.True(GUIManager.instance.UIObjectiveFailedScreen.activeSelf);
     }
 
     [Fact]

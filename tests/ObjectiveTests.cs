@@ -230,6 +230,18 @@ public class ObjectiveTests : Fresh
     }
 
     [Fact]
+    public void Helicopter_LeftFlyingInMissionFive_ItsRotorStopsWhenTheLevelIsLeft()
+    {
+        StartAndDismissTip(5);
+        Assert.True(SoundManager.Instance.helicopterAudioSource.isPlaying);
+        gui.ButtonPause();
+        gui.ButtonMenu();
+        Engine.Run(0.2f);
+        Assert.True(gui.UIHomeScreen.activeSelf);
+        Assert.False(SoundManager.Instance.helicopterAudioSource.isPlaying);
+    }
+
+    [Fact]
     public void Win_TheLastKillFliesTheBulletCamera_ClearsTheMission_AndUnlocksTheNext()
     {
         StartAndDismissTip();
