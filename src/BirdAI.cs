@@ -49,10 +49,10 @@ public class BirdAI : MonoBehaviour
         // A random factor from 1 to 2 each frame makes the motion jitter.
         t.position += new Vector3(0, Time.deltaTime * speed * Random.Range(1f, 2f), 0);
 
-        // Reverses at a limit. Overshoot of up to one frame's step past the limit is possible.
+        // Turns back at a limit. Overshoot of up to one frame's step past the limit is possible.
         if (t.position.y > uparPosition.y || t.position.y < lowerPosition.y)
         {
-            speed = -speed;
+            speed = t.position.y > uparPosition.y ? -Mathf.Abs(speed) : Mathf.Abs(speed);
         }
 
         transform.Rotate(0, Time.deltaTime * rotationSpeed, 0);

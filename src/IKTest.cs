@@ -15,11 +15,10 @@ public class IKTest : MonoBehaviour
     }
 
 
-    void Update()
+    void OnAnimatorIK(int layerIndex)
     {
         Debug.Log("test");
-        // Unity applies IK goals only inside OnAnimatorIK. Set from Update, they may have no
-        // effect.
+        // Unity applies IK goals only inside OnAnimatorIK, so they are set here.
         animator.SetIKPositionWeight(AvatarIKGoal.RightHand, 1f);
         animator.SetIKRotationWeight(AvatarIKGoal.RightHand, 1f);
         animator.SetIKPosition(AvatarIKGoal.RightHand, rightHandObj.position);

@@ -32,7 +32,7 @@ public class LoadScope : MonoBehaviour
         if (request != null)
             yield return StartCoroutine(request);
 
-        textDetail.text += "/nInitializ Done";
+        textDetail.text += "\nInitializ Done";
     }
     IEnumerator DownloadAssetBundle()
     {

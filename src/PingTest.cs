@@ -42,6 +42,7 @@ public class PingTest : MonoBehaviour
             {
                 NoInternetConnectionMessage();
             }
+            pingMasterServer.DestroyPing();
 
         }
     }

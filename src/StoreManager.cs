@@ -35,10 +35,11 @@ public class StoreManager : MonoBehaviour
         else if (Instance != this)
         {
             Destroy(this.gameObject);
+            return;
         }
 
-        // Until a connection succeeds, every new Awake subscribes again, so a failed attempt can
-        // leave several handlers attached.
+        // Until a connection succeeds, every new instance subscribes again; a duplicate that is
+        // destroyed neither subscribes nor connects.
         if (!IsInitialized)
         {
             GooglePlayConnection.ActionConnectionResultReceived += ActionConnectionResultReceived;

@@ -48,12 +48,12 @@ public class LibraryTests : Fresh
         Engine.Run(1.7f);
         Assert.Equal(new Vector3(4, 0, 4), mover.position);
 
-        mover.position = new Vector3(0, 2, 0);
-        op.JumpInTimeWithVector(new Vector3(4, 2, 0), 1f, 1f);
+        mover.position = Vector3.zero;
+        op.JumpInTimeWithVector(new Vector3(4, 0, 0), 1f, 2f);
         Engine.Run(0.5f);
-        Assert.InRange(mover.position.y, 2.8f, 3.2f);
+        Assert.InRange(mover.position.y, 0.9f, 1.1f);
         Engine.Run(0.6f);
-        Assert.Equal(new Vector3(4, 2, 0), mover.position);
+        Assert.Equal(new Vector3(4, 0, 0), mover.position);
 
         int rotated = 0, scaled = 0;
         mover.rotation = Quaternion.identity;
@@ -91,6 +91,18 @@ public class LibraryTests : Fresh
         UnityEngine.Object.Destroy(mover.gameObject);
         Engine.Run(0.1f);
         Assert.False(op);
+    }
+
+    [Fact]
+    public void TransformOperation_WithNoCallbackSet_FinishesItsMoveAndKeepsLoopingItsScale()
+    {
+        TransformOperation op = Operation(out Transform mover);
+        op.MoveInTimeWithVector(new Vector3(4, 0, 0), 0.5f);
+        op.LoopScaleInTimeWithVector(new Vector3(3, 3, 3), 0.5f);
+        Engine.Run(0.8f);
+        Assert.Equal(new Vector3(4, 0, 0), mover.position);
+        Assert.True(mover.localScale.x > 1.5f, "the second cycle grows again");
+        Assert.Empty(Engine.errors);
     }
 
     [Fact]

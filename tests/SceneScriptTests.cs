@@ -204,7 +204,7 @@ public class SceneScriptTests : Fresh
         resize.tran.position = new Vector3(1.5f, 0.5f, 0);
         resize.mainImage = new GameObject("Image").transform;
         IKTest ik = Make<IKTest>();
-        ik.animator = Make<Animator>();
+        ik.animator = ik.gameObject.AddComponent<Animator>();
         ik.rightHandObj = new GameObject("Hand").transform;
         Engine.Frame();
         ik.rightHandObj.position = new Vector3(1, 2, 3);

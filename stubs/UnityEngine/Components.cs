@@ -121,10 +121,24 @@ namespace UnityEngine
         void Enter(string condition) { if (controller.TryGetValue(condition, out string state)) currentState = state; }
         public int GetInteger(string n) => parameters.TryGetValue(n, out float v) ? (int)v : 0;
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer) => new AnimatorStateInfo { state = currentState };
-        public void SetIKPosition(AvatarIKGoal g, Vector3 p) { var v = IK(g); v.pos = p; ik[g] = v; }
-        public void SetIKRotation(AvatarIKGoal g, Quaternion r) { var v = IK(g); v.rot = r; ik[g] = v; }
-        public void SetIKPositionWeight(AvatarIKGoal g, float w) { var v = IK(g); v.posWeight = w; ik[g] = v; }
-        public void SetIKRotationWeight(AvatarIKGoal g, float w) { var v = IK(g); v.rotWeight = w; ik[g] = v; }
+        bool inIKPass;
+        /// <summary>The IK pass after Update: OnAnimatorIK runs on the scripts on the animator's
+        /// object, and IK goals set at any other time are ignored.</summary>
+        internal static void IKPassAll()
+        {
+            foreach (Animator a in Object.FindObjectsOfType<Animator>())
+            {
+                if (!a.enabled) continue;
+                a.inIKPass = true;
+                foreach (MonoBehaviour mb in a.GetComponents<MonoBehaviour>())
+                    if (mb.enabled && mb.started) Engine.Call(mb, "OnAnimatorIK", new object[] { 0 });
+                a.inIKPass = false;
+            }
+        }
+        public void SetIKPosition(AvatarIKGoal g, Vector3 p) { if (!inIKPass) return; var v = IK(g); v.pos = p; ik[g] = v; }
+        public void SetIKRotation(AvatarIKGoal g, Quaternion r) { if (!inIKPass) return; var v = IK(g); v.rot = r; ik[g] = v; }
+        public void SetIKPositionWeight(AvatarIKGoal g, float w) { if (!inIKPass) return; var v = IK(g); v.posWeight = w; ik[g] = v; }
+        public void SetIKRotationWeight(AvatarIKGoal g, float w) { if (!inIKPass) return; var v = IK(g); v.rotWeight = w; ik[g] = v; }
         public Vector3 GetIKPosition(AvatarIKGoal g) => IK(g).pos;
         public Quaternion GetIKRotation(AvatarIKGoal g) => IK(g).rot;
         public float GetIKPositionWeight(AvatarIKGoal g) => IK(g).posWeight;

@@ -139,6 +139,7 @@ namespace UnityEngine
             AI.NavMeshAgent.StepAll();
             RunInvokes();
             RunCoroutines(false);
+            Animator.IKPassAll();
             foreach (MonoBehaviour mb in Behaviours()) if (mb.enabled && mb.started) Call(mb, "LateUpdate", null);
             Camera.RenderAll();
             RunCoroutines(true);

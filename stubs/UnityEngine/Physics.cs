@@ -240,5 +240,6 @@ namespace UnityEngine
         /// <summary>There is no network here, so a ping never completes.</summary>
         public bool isDone => false;
         public Ping(string address) { ip = address; }
+        public void DestroyPing() { }
     }
 }

@@ -13,11 +13,11 @@ namespace BELDAFEN.Animation
     {
         public Transform t;
         Coroutine moveInst;
-        ObjectAction pathAction;
+        ObjectAction pathAction = new ObjectAction();
         Coroutine instRotation;
-        ObjectAction rotationAction;
+        ObjectAction rotationAction = new ObjectAction();
         Coroutine instScale;
-        ObjectAction scaleAction;
+        ObjectAction scaleAction = new ObjectAction();
         /// <summary>
         /// Also starts the watchdog loop. Calling this again starts another one alongside the
         /// first.
@@ -333,9 +333,9 @@ namespace BELDAFEN.Animation
             while (index < 1)
             {
                 Vector3 currentPosition = Vector3.Lerp(startPosition, targer.position, index);
-                // The lift scales with the current height. At y 2, jumpValue 1 and the midpoint, y
-                // becomes 2 + 2*0.5*1 = 3.
-                currentPosition.y += currentPosition.y * curve.Evaluate(index) * jumpValue;
+                // The lift follows jumpValue. At jumpValue 2 and the midpoint, y is 2*0.5 = 1 above
+                // the straight line.
+                currentPosition.y += curve.Evaluate(index) * jumpValue;
                 if (t == null)
                 {
                     Destroy(gameObject);
@@ -376,7 +376,7 @@ namespace BELDAFEN.Animation
             while (index < 1)
             {
                 Vector3 currentPosition = Vector3.Lerp(startPosition, targer, index);
-                currentPosition.y += currentPosition.y * curve.Evaluate(index) * jumpValue;
+                currentPosition.y += curve.Evaluate(index) * jumpValue;
                 if (t == null)
                 {
                     Destroy(gameObject);
@@ -600,6 +600,11 @@ namespace BELDAFEN.Animation
             // The scale at the start of the cycle is the return point, so every cycle ends back
             // where it began.
             Vector3 newTarget = startScale;
+            if (t == null)
+            {
+                Destroy(gameObject);
+                yield break;
+            }
             startScale = t.localScale;
             while (index < 1)
             {
