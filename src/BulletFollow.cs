@@ -48,6 +48,7 @@ public class BulletFollow : MonoBehaviour {
 	/// drive the camera.
 	/// </summary>
 	public void Start_FollowBulletX(){
+		CancelInvoke ("DisableCamera");
 		cam.enabled = true;
 
 		if (routine_FollowBullet != null) {
@@ -66,7 +67,8 @@ public class BulletFollow : MonoBehaviour {
 		}
 
 		transform.eulerAngles = v3;
-		// The camera stays on for three seconds after impact before being switched off.
+		// The camera stays on for three seconds after impact before being switched off, unless a
+		// new follow starts first.
 		Invoke ("DisableCamera", 3f);
 	}
 

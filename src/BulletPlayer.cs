@@ -101,14 +101,16 @@ public class BulletPlayer : MonoBehaviour {
 
 	/// <summary>
 	/// Runs through Invoke by name once no enemies remain. It restores normal time, stops the
-	/// follow camera, then marks, saves and reloads mission data.
+	/// follow camera, then unlocks the next mission (the last one has none), saves and reloads
+	/// mission data.
 	/// </summary>
 	void X() {
 		Time.timeScale = 1f;
 		BulletFollow.instance.Stop_FollowBulletX();
 		Invoke("ShowUI", 2f);
 
-		dataManager.listObjective[dataManager.objective].isMissionCleared = 1;
+		if(dataManager.objective < dataManager.listObjective.Count)
+			dataManager.listObjective[dataManager.objective].isMissionCleared = 1;
 		dataManager.SaveAllData();
 		dataManager.LoadAllData();
 	}

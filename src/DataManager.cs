@@ -310,8 +310,9 @@ public class DataManager : MonoBehaviour
                 int coins = ((int)t/10)*100;
                 listObjective[objective-1].reward_time_Coins = coins;
                 Debug.Log("mission success !");
-                // The completion screen opens 1 second later in XYZ, which adds coins and stops
-                // the timer.
+                // The timer stops at the last kill; the completion screen opens 1 second later in
+                // XYZ, which adds coins.
+                StopTimer();
                 Invoke("XYZ", 1f);
             }
         }
@@ -342,8 +343,7 @@ public class DataManager : MonoBehaviour
             GUIManager.instance.UpdateText_TotalCoinsObjectiveX_LevelCompleted_Repeat();
         }
         GUIManager.instance.DisplayObjectiveCompletedScreen();
-        // The timer keeps running during the 1-second delay before this, so t can still drop. The
-        // reward was already worked out from t before that delay.
+        // The timer already stopped at the last kill, where the reward was worked out from t.
         StopTimer();
     }
 
@@ -374,6 +374,7 @@ public class DataManager : MonoBehaviour
         // listObjective[n]) as unlocked. It throws if the current objective is the last one in the
         // list.
         listObjective[objective].isMissionCleared = 1;
+        StopTimer();
         SaveAllData();
         // Reloading right after the save brings the lock icons and chapter panels in line with the
         // unlock just made.
@@ -424,9 +425,12 @@ public class DataManager : MonoBehaviour
         if (isGameOver)
             return;
         isGameOver = true;
+        // The timer stops at the kill, so it cannot run out before the completed screen.
+        StopTimer();
         
-        // This unlocks the next mission, as in TruckMissionComplete.
-        listObjective[objective].isMissionCleared = 1;
+        // This unlocks the next mission, as in TruckMissionComplete; the last mission has none.
+        if (objective < listObjective.Count)
+            listObjective[objective].isMissionCleared = 1;
 
         SaveAllData();
         LoadAllData();
@@ -938,7 +942,10 @@ public class DataManager : MonoBehaviour
 
     void OnDestroy()
     {
-        // Sensitivity is saved only when this object is destroyed, not in SaveAllData.
+        // Sensitivity is saved only when this object is destroyed, not in SaveAllData; a
+        // destroyed duplicate saves nothing.
+        if (instance != this)
+            return;
         PlayerPrefs.SetFloat("SensitivityObjectiveMode", sensitivityObjectiveMode);
         PlayerPrefs.SetFloat("SensitivityWaveMode", sensitivityWaveMode);
     }

@@ -81,11 +81,11 @@ public class EnemyController : MonoBehaviour
             currentState = idleState;
          player = GUIManager.instance.clonePlayer;
 
-        // Crouch and shoot turn to face this vector. Its y becomes this soldier's height rather
-        // than a height difference: player (10,0,5) and soldier (0,1,0) give (10,1,5).
+        // Crouch and shoot turn to face this vector, kept level: player (10,0,5) and soldier
+        // (0,1,0) give (10,0,5).
         targetDir = player.transform.position - transform.position;
 
-        targetDir = new Vector3(targetDir.x, transform.position.y, targetDir.z);
+        targetDir = new Vector3(targetDir.x, 0, targetDir.z);
 
 
     }
@@ -159,10 +159,10 @@ public class EnemyController : MonoBehaviour
 
 
                 // The ray starts two units above the pivot. Only a first hit tagged Player counts,
-                // so anything in between absorbs the shot.
+                // so anything in between absorbs the shot; a player already down takes no more.
                 if (Physics.Raycast(transform.position + Vector3.up * 2, targetDir, out hit))
                 {
-                    if (hit.collider.CompareTag("Player"))
+                    if (hit.collider.CompareTag("Player") && DataManager.instance.listObjective[DataManager.instance.objective-1].HP > 0)
                     {
 
                         BleedBehavior.BloodAmount = 0.5f;

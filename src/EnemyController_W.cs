@@ -75,6 +75,8 @@ public class EnemyController_W : MonoBehaviour
 
     private void OnTriggerEnter(Collider other)
     {
+        // Like Update, this waits for X to set the state up.
+        if(x)
         currentState_W.OnTriggerEnter(other);
     }
 

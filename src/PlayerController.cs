@@ -46,11 +46,10 @@ public class PlayerController : MonoBehaviour
 
 	public void ButtonDown()
 	{
-		// The looping gun sound starts before the state check, so it also plays outside Gameplay.
-		// ButtonUp stops it.
-		SoundManager.Instance.Play_VFX3InLoop(SoundManager.Instance.machineGun);
+		// The looping gun sound plays only in Gameplay. ButtonUp stops it.
 		if (GameManager.instance.gameState == GameManager.GameState.Gameplay)
 		{
+			SoundManager.Instance.Play_VFX3InLoop(SoundManager.Instance.machineGun);
 			isShoot = true;
 			muzzleFlash.SetActive(true);
 
@@ -141,9 +140,8 @@ public class PlayerController : MonoBehaviour
 
 						GameObject clone = Instantiate(blood[UnityEngine.Random.Range(0, blood.Length)], hit.point, hit.collider.transform.root.transform.rotation);
 
-						// A kill needs HP strictly below zero. A hit that lands exactly on 0
-						// leaves the enemy alive until the next shot.
-						if (hP < 0)
+						// A hit that brings HP to zero or below kills.
+						if (hP <= 0)
 						{
 							AudioSource.PlayClipAtPoint(SoundManager.Instance.zombieHit, hit.transform.position, 1);
 							hit.collider.enabled = false;
@@ -228,7 +226,7 @@ public class PlayerController : MonoBehaviour
 
 						GameObject clone = Instantiate(blood[UnityEngine.Random.Range(0, blood.Length)], hit.point, hit.collider.transform.root.transform.rotation);
 
-						if (hP < 0)
+						if (hP <= 0)
 						{
 							AudioSource.PlayClipAtPoint(SoundManager.Instance.zombieHit, hit.transform.position, 1);
 							hit.collider.enabled = false;
@@ -297,7 +295,7 @@ public class PlayerController : MonoBehaviour
 
 						GameObject clone = Instantiate(blood[UnityEngine.Random.Range(0, blood.Length)], hit.point, hit.collider.transform.root.transform.rotation);
 
-						if (hP < 0)
+						if (hP <= 0)
 						{
 							AudioSource.PlayClipAtPoint(SoundManager.Instance.zombieHit, hit.transform.position, 1);
 							hit.collider.enabled = false;
@@ -378,7 +376,7 @@ public class PlayerController : MonoBehaviour
 
 						GameObject clone = Instantiate(blood[UnityEngine.Random.Range(0, blood.Length)], hit.point, hit.collider.transform.root.transform.rotation);
 
-						if (hP < 0)
+						if (hP <= 0)
 						{
 							AudioSource.PlayClipAtPoint(SoundManager.Instance.zombieHit, hit.transform.position, 1);
 							hit.collider.enabled = false;

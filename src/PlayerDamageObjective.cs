@@ -15,8 +15,8 @@ public class PlayerDamageObjective : MonoBehaviour
 
     public static PlayerDamageObjective instance;
 
-    float attack_1;
-    float attack_2;
+    float attack_1 = -1;
+    float attack_2 = -1;
  
 
     void Start()
@@ -30,7 +30,7 @@ public class PlayerDamageObjective : MonoBehaviour
     /// <summary>
     /// Picks two trigger seconds from the remaining time t. With t=100 (t/2=50), attack_1 falls in
     /// 30..34 and attack_2 in 10..19, since the int Range upper bound is exclusive. If t/2 is 10 or
-    /// less, neither is set.
+    /// less, neither is set and no hit comes.
     /// </summary>
     IEnumerator MakeDamage()
     {

@@ -16,7 +16,8 @@ public class SniperGunMuzzleFlash : MonoBehaviour {
 		// Switching it off first restarts the flash if it is still showing from the last shot.
 		muzzleFlash.SetActive (false);
 		muzzleFlash.SetActive (true);
-		// Each call schedules its own switch-off 2 seconds later.
+		// Each call moves the switch-off to 2 seconds after it.
+		CancelInvoke ("FlashOff");
 		Invoke ("FlashOff", 2f);
 	}
 

@@ -1,10 +1,11 @@
 using UnityEngine;
 
 /// <summary>
-/// Killing this enemy reports a wrong kill when the object is disabled.
+/// Killing this enemy reports a wrong kill when the object is destroyed.
 /// </summary>
 public class WrongEnemy : MonoBehaviour
 {
+    bool isQuitting;
 
     void Start()
     {
@@ -16,9 +17,16 @@ public class WrongEnemy : MonoBehaviour
 
     }
 
-    private void OnDisable()
+    void OnApplicationQuit()
     {
-        // This also fires when the scene unloads or the object is turned off for any other reason.
-        DataManager.instance.WrongEnemyKilled();
+        isQuitting = true;
+    }
+
+    private void OnDestroy()
+    {
+        // Turning the object off is no kill, and neither is quitting; a level torn down after the
+        // mission ended is passed over by WrongEnemyKilled's isGameOver.
+        if (!isQuitting)
+            DataManager.instance.WrongEnemyKilled();
     }
 }

@@ -262,6 +262,28 @@ public class ObjectiveTests : Fresh
     }
 
     [Fact]
+    public void Win_TheLastMissionClears_WithNoNextOneToUnlock()
+    {
+        StartAndDismissTip(18);
+        mission.remainingEnemies = 1;
+        Shoot();
+        Engine.Run(5f);
+        Assert.True(gui.UIObjectiveCompletedScreen.activeInHierarchy);
+        Assert.Empty(Engine.errors);
+    }
+
+    [Fact]
+    public void Win_ABulletFollowStartedSoonAfterTheLastOneStopped_KeepsItsCamera()
+    {
+        StartAndDismissTip();
+        BulletFollow.instance.Stop_FollowBulletX();
+        Engine.Run(1f);
+        BulletFollow.instance.Start_FollowBulletX();
+        Engine.Run(6f);
+        Assert.True(BulletFollow.instance.GetComponent<Camera>().enabled);
+    }
+
+    [Fact]
     public void Win_TimeRewardIsOneHundredForEachFullTenSecondsLeft_ARepeatClearPaysOneHundred()
     {
         StartAndDismissTip();
@@ -313,7 +335,7 @@ public class ObjectiveTests : Fresh
         Assert.Equal(2, data.total_Health_Packs);
 
         Engine.Run(30f);
-        Assert.True(mission.HP <= 0);
+        Assert.Equal(0, mission.HP);
         Assert.True(gui.UIObjectiveFailedScreen.activeSelf);
     }
 
@@ -391,10 +413,25 @@ public class ObjectiveTests : Fresh
         gui.ButtonRestart();
         Engine.Run(0.2f);
         Tap();
+        data.t = 2f;
         data.CommanderKilled();
         Assert.Equal(1, data.listObjective[1].isMissionCleared);
         Engine.Run(3.1f);
         Assert.True(gui.UIObjectiveCompletedScreen.activeSelf);
+        Assert.False(gui.UIObjectiveFailedScreen.activeSelf);
+    }
+
+    [Fact]
+    public void Lose_TheCivilianOfMissionThree_KilledFailsIt_TurnedOffDoesNot()
+    {
+        StartAndDismissTip(3);
+        GameObject civilian = GameObject.Find("Civilian");
+        civilian.SetActive(false);
+        Engine.Run(3.2f);
+        Assert.False(gui.UIObjectiveFailedScreen.activeSelf);
+        Object.Destroy(civilian);
+        Engine.Run(3.2f);
+        Assert.True(gui.UIObjectiveFailedScreen.activeSelf);
     }
 
     [Theory]

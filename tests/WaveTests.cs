@@ -63,7 +63,7 @@ public class WaveTests : Fresh
     }
 
     [Fact]
-    public void Fight_DamageIsTheRoundsZombieDamageTimesTheGuns_AndKillsOnlyBelowZero()
+    public void Fight_DamageIsTheRoundsZombieDamageTimesTheGuns_AndKillsAtZero()
     {
         StartWave();
         data.currentSurvivalGun = 2;
@@ -77,12 +77,6 @@ public class WaveTests : Fresh
         gui.ButtonShootUp();
         Assert.Equal(100 - 20 * 2, hp.HP);
         hp.HP = 40;
-        gui.ButtonShootDown();
-        Engine.Frame();
-        gui.ButtonShootUp();
-        Assert.Equal(0, hp.HP);
-        Engine.Frame();
-        Assert.True(zombie);
         gui.ButtonShootDown();
         Engine.Frame();
         gui.ButtonShootUp();
@@ -128,6 +122,17 @@ public class WaveTests : Fresh
         Engine.Run(2.1f);
         Assert.True(gui.UIObjectiveFailedScreen.activeSelf);
         Assert.Equal("200", gui.textGainedCoins_LevelFailed.text);
+    }
+
+    [Fact]
+    public void Attack_APlayerTouchedBeforeTheZombieIsSetUp_IsIgnored()
+    {
+        StartWave();
+        GameObject zombie = gui.listCloneEnemy_Wave[0];
+        zombie.transform.position = PlayerController.instance.transform.position;
+        Engine.Frame();
+        Assert.Empty(Engine.errors);
+        Assert.Null(zombie.GetComponent<EnemyController_W>().currentState_W);
     }
 
     [Fact]

@@ -53,6 +53,7 @@ namespace UnityEngine
         public void StopAllCoroutines() => Engine.StopCoroutines(c => c.owner == this);
 
         public void Invoke(string methodName, float time) => Engine.invokes.Add(new Engine.Invocation { owner = this, method = methodName, at = Time.time + time });
+        public void CancelInvoke(string methodName) => Engine.invokes.RemoveAll(i => i.owner == this && i.method == methodName);
     }
 
     /// <summary>
