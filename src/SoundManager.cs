@@ -601,9 +601,13 @@ public class SoundManager : MonoBehaviour
         if (!isOtherMute)
         {
             OtherSound(false);
+            Stop_EnemyFireImpact();
             return false;
         }
         OtherSound(true);
+        // Impacts come back while an enemy still fires.
+        if (enemyFireAudioSoures.Count > 0)
+            Play_EnemyFireImpact();
         return true;
     }
 
@@ -679,8 +683,8 @@ public class SoundManager : MonoBehaviour
         float t = bgAudioSource.volume;
         Debug.Log("Bg sounds====" + bgAudioSource.volume);
         // Fades out at one volume unit per second: from 0.4 it takes about 0.4 s, t ending just
-        // below 0.
-        while (t > 0)
+        // below 0. Music turned off (isBgMute false) ends either fade where it is, silent.
+        while (t > 0 && isBgMute)
         {
             t -= Time.deltaTime;
             bgAudioSource.volume = t;
@@ -693,7 +697,7 @@ public class SoundManager : MonoBehaviour
 
         // Fades in at the same rate up to backGroundVolume, possibly overshooting by one frame's
         // step.
-        while (t < backGroundVolume)
+        while (t < backGroundVolume && isBgMute)
         {
             t += Time.deltaTime;
             bgAudioSource.volume = t;
@@ -712,7 +716,7 @@ public class SoundManager : MonoBehaviour
 
         if (value) //on
         {
-            bgAudioSource.volume = defaultButtonVolume;
+            bgAudioSource.volume = defaultBgAudioVolume;
         }
         else //off
         {

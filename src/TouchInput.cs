@@ -47,11 +47,11 @@ public class TouchInput : MonoBehaviour {
 		senY = (Screen.height * senY) / 400;
 
 		// Inspector limits are offsets. They become absolute angles around the parent's starting
-		// rotation, and their sign is ignored.
-		minX = parentObj.localEulerAngles.y - Mathf.Abs(minX);
-		maxX = parentObj.localEulerAngles.y + Mathf.Abs(maxX);
-		minY = parentObj.localEulerAngles.x - Mathf.Abs(minY);
-		maxY = parentObj.localEulerAngles.x + Mathf.Abs(maxY);
+		// rotation, read in -180..180 as ClampAngle compares, and their sign is ignored.
+		minX = Mathf.DeltaAngle(0, parentObj.localEulerAngles.y) - Mathf.Abs(minX);
+		maxX = Mathf.DeltaAngle(0, parentObj.localEulerAngles.y) + Mathf.Abs(maxX);
+		minY = Mathf.DeltaAngle(0, parentObj.localEulerAngles.x) - Mathf.Abs(minY);
+		maxY = Mathf.DeltaAngle(0, parentObj.localEulerAngles.x) + Mathf.Abs(maxY);
 	}
 
 	Vector3 touchPoint;
@@ -141,7 +141,7 @@ public class TouchInput : MonoBehaviour {
 
 			for (int i = 0; i < Input.touchCount; i++) {
 				if(Input.GetTouch(i).phase == TouchPhase.Began) {
-					touchPoint = FPSCamera.ScreenToViewportPoint(Input.mousePosition);
+					touchPoint = FPSCamera.ScreenToViewportPoint(Input.GetTouch(i).position);
 
 					// Touches that begin within 5% of the left or right edge don't start aiming.
 					if(touchPoint.x > 0.05f && touchPoint.x < 0.95f) {

@@ -70,7 +70,7 @@ public class TouchInput_Wave : MonoBehaviour
 	IEnumerator StartRotation_Coroutine()
 	{
 		Vector3 tempRotation = transform.rotation.eulerAngles;
-		transform.rotation = Quaternion.Euler(tempRotation.y, minX, tempRotation.z);
+		transform.rotation = Quaternion.Euler(tempRotation.x, minX, tempRotation.z);
 
 		while (true) 
 		{
@@ -132,7 +132,7 @@ public class TouchInput_Wave : MonoBehaviour
 				Touch touch = Input.GetTouch (i);
 
 				if (touch.phase == TouchPhase.Began) {
-					touchPoint = FPSCamera.ScreenToViewportPoint (Input.mousePosition);
+					touchPoint = FPSCamera.ScreenToViewportPoint (touch.position);
 					// Only touches that begin in the middle 60% of the viewport width start a
 					// drag.
 					if (touchPoint.x > 0.2f && touchPoint.x < 0.8f)

@@ -18,15 +18,15 @@ public class UIManager : MonoBehaviour
     	// Turning every camera off first leaves only the chosen one active.
     	SetActiveCams(false);
 		currentCam++;
-		currentCam = currentCam % 6;
+		currentCam = currentCam % cams.Length;
     	cams[currentCam].SetActive(true);
 	}
 	public void PreviousCam()
     {
     	SetActiveCams(false);
 		currentCam--;
-		// Adding 6 first keeps C#'s modulo from going negative, so 0 wraps to 5.
-		currentCam = (currentCam + 6) % 6;
+		// Adding the count first keeps C#'s modulo from going negative, so 0 wraps to the last.
+		currentCam = (currentCam + cams.Length) % cams.Length;
     	cams[currentCam].SetActive(true);
 	}
 	

@@ -115,6 +115,32 @@ public class ObjectiveTests : Fresh
     }
 
     [Fact]
+    public void Aim_APlayerFacingJustLeftOfNorth_StartsLookingAhead()
+    {
+        MainScene.Open();
+        Engine.Run(0.6f);
+        data.listObjective[0].player.transform.rotation = Quaternion.Euler(0, 350, 0);
+        gui.ButtonObjective(1);
+        gui.ButtonPlay_GunScreen();
+        Engine.Run(0.2f);
+        Tap();
+        gui.Action_StadyDown();
+        Engine.Run(0.5f);
+        Assert.InRange(Mathf.DeltaAngle(0, gui.targetCamera.transform.localEulerAngles.y), -5f, 5f);
+    }
+
+    [Fact]
+    public void Aim_ASecondFingerInTheMiddleStartsAiming_WhileTheFirstRestsAtTheEdge()
+    {
+        StartAndDismissTip();
+        TouchInput touch = gui.targetCamera.GetComponent<TouchInput>();
+        Input.SetTouch(TouchPhase.Began, new Vector2(20, 540)); Engine.Frame();
+        Assert.False(touch.isDown);
+        Input.SetTouch(1, TouchPhase.Began, new Vector2(960, 540)); Engine.Frame();
+        Assert.True(touch.isDown);
+    }
+
+    [Fact]
     public void Shoot_AmmoAndMagazineDrop_ABodyHitKills_AndTheOthersAreAlerted()
     {
         StartAndDismissTip();

@@ -40,6 +40,26 @@ public class SoundTests : Fresh
     }
 
     [Fact]
+    public void Toggles_MusicComesBackAtItsOwnLevel_EffectsOffSilenceEnemyFireImpactsUntilOnAgain()
+    {
+        MainScene.Open();
+        sound.bgAudioSource.volume = 0.8f;
+        sound.buttonAudioSource.volume = 0.5f;
+        Engine.Run(0.6f);
+        GUIManager.instance.ActionToogle_BGSound();
+        Assert.Equal(0f, sound.bgAudioSource.volume);
+        GUIManager.instance.ActionToogle_BGSound();
+        Assert.Equal(0.8f, sound.bgAudioSource.volume);
+
+        sound.StartEnemyFire();
+        GameObject impacts = GameObject.Find("Impact AudioSource");
+        GUIManager.instance.ActionToggle_OtherSound();
+        Assert.False(impacts.activeSelf);
+        GUIManager.instance.ActionToggle_OtherSound();
+        Assert.True(impacts.activeSelf);
+    }
+
+    [Fact]
     public void AVoiceClipDoesNotCutOneThatPlays_AForcedEffectCutsIt()
     {
         Start();

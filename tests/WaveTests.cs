@@ -45,6 +45,25 @@ public class WaveTests : Fresh
     }
 
     [Fact]
+    public void Start_TheOpeningSweepKeepsTheCamerasPitch_AndASecondFingerInTheMiddleDrags()
+    {
+        MainScene.Open();
+        Engine.Run(0.6f);
+        data.listZombieWave[0].playerWave.transform.GetChild(0).rotation = Quaternion.Euler(10, 0, 0);
+        gui.ButtonWaveMode(1);
+        gui.ButtonPlay_GunScreen();
+        Engine.Run(0.2f);
+        Transform cam = PlayerController.instance.cam.transform;
+        Assert.Equal(10f, cam.eulerAngles.x, 1);
+
+        TouchInput_Wave touch = cam.GetComponent<TouchInput_Wave>();
+        Input.SetTouch(TouchPhase.Began, new Vector2(100, 540)); Engine.Frame();
+        Assert.False(touch.isDown);
+        Input.SetTouch(1, TouchPhase.Began, new Vector2(960, 540)); Engine.Frame();
+        Assert.True(touch.isDown);
+    }
+
+    [Fact]
     public void Fight_HoldingFireKillsZombiesThroughTheRounds_AndTheLastRoundCompletesTheWave()
     {
         StartWave();

@@ -144,6 +144,14 @@ namespace UnityEngine
             if (phase == TouchPhase.Ended) { mouseHeld[0] = false; mouseUp[0] = true; }
         }
 
+        /// <summary>Another finger (1 and on) down, moved or up for the next frame; the mouse follows the first finger only.</summary>
+        public static void SetTouch(int finger, TouchPhase phase, Vector2 position)
+        {
+            Touch t = new Touch { fingerId = finger, position = position, deltaTime = Engine.FrameTime, phase = phase, tapCount = 1 };
+            if (finger < touchList.Count) { t.deltaPosition = position - touchList[finger].position; touchList[finger] = t; }
+            else touchList.Add(t);
+        }
+
         public static bool GetKey(KeyCode k) => held.Contains(k);
         public static bool GetKeyDown(KeyCode k) => down.Contains(k);
         public static bool GetKeyUp(KeyCode k) => up.Contains(k);
