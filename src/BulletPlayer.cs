@@ -104,7 +104,7 @@ public class BulletPlayer : MonoBehaviour {
 	/// follow camera, then unlocks the next mission (the last one has none), saves and reloads
 	/// mission data.
 	/// </summary>
-	void X() {
+	void ClearMission() {
 		Time.timeScale = 1f;
 		BulletFollow.instance.Stop_FollowBulletX();
 		Invoke("ShowUI", 2f);
@@ -277,9 +277,9 @@ public class BulletPlayer : MonoBehaviour {
 		}
 
 		col.enabled = false;
-		// At zero remaining enemies, X runs 0.2 s later and the flight coroutine stops.
+		// At zero remaining enemies, ClearMission runs 0.2 s later and the flight coroutine stops.
 		if(dataManager.listObjective[dataManager.objective-1].remainingEnemies <= 0) {
-			Invoke("X", 0.2f);
+			Invoke("ClearMission", 0.2f);
 			Stop_FireBulletPlayerX();
 		}
 

@@ -264,12 +264,12 @@ public class DataManager : MonoBehaviour
     public void PlayerDeathEffect()
     {
         BleedBehavior.BloodAmount = 0.7f;
-        // The state is set right away, but the failure screen waits 2 seconds in X so the blood
+        // The state is set right away, but the failure screen waits 2 seconds in ShowFailedScreen so the blood
         // effect is seen.
         GameManager.instance.gameState = GameManager.GameState.ObjectiveFailedScreen;
-        Invoke("X", 2f);
+        Invoke("ShowFailedScreen", 2f);
     }
-    void X()
+    void ShowFailedScreen()
     {
         GUIManager.instance.CleanUp();
         GUIManager.instance.DisplayObjectiveFailedScreen();
@@ -311,14 +311,14 @@ public class DataManager : MonoBehaviour
                 listObjective[objective-1].reward_time_Coins = coins;
                 Debug.Log("mission success !");
                 // The timer stops at the last kill; the completion screen opens 1 second later in
-                // XYZ, which adds coins.
+                // MissionComplete_ShowUI, which adds coins.
                 StopTimer();
-                Invoke("XYZ", 1f);
+                Invoke("MissionComplete_ShowUI", 1f);
             }
         }
     }
 
-    void XYZ()
+    void MissionComplete_ShowUI()
     {
         // The key "Objective"+n marks that the first clear of mission n has been paid. Only the
         // first clear pays the full reward; every later clear pays a flat 100.

@@ -205,9 +205,9 @@ public class EnemyController : MonoBehaviour
                             GUIManager.instance.clonePlayer.GetComponentInChildren<BleedBehavior>().autoFadeOut = false;
                             iTween.RotateTo(GUIManager.instance.targetCamera.gameObject, GUIManager.instance.death_Point.transform.eulerAngles, 1);
                             iTween.MoveTo(GUIManager.instance.targetCamera.gameObject, GUIManager.instance.death_Point.transform.position, 1);
-                            // Invoked by name, so renaming X stops the failed screen from
-                            // appearing.
-                            Invoke("X", 2);
+                            // Invoked by name, so renaming ShowFailedScreen stops the failed
+                            // screen from appearing.
+                            Invoke("ShowFailedScreen", 2);
                             Debug.Log("FAILED !!!!");
                             GUIManager.instance.UpdateTextTotalCoinsObjectiveX_LevelFailed();
                         }
@@ -225,7 +225,7 @@ public class EnemyController : MonoBehaviour
         yield return 0;
     }
 
-    void X()
+    void ShowFailedScreen()
     {
         GUIManager.instance.CleanUp();
         GUIManager.instance.DisplayObjectiveFailedScreen();

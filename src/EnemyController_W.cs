@@ -30,7 +30,7 @@ public class EnemyController_W : MonoBehaviour
     public float HP = 100;
     public float playerDamage = 2;
 
-    bool x = false;
+    bool isChaseStarted = false;
 
     void Awake()
     {
@@ -43,27 +43,28 @@ public class EnemyController_W : MonoBehaviour
         agent = GetComponent<NavMeshAgent>();
     }
 
-    void X()
+    void StartChase()
     {
         target = WaveSpawner.instance.sPoints[DataManager.instance.chapter-1].targetPoint;
         agent.destination = target.position;
         animator.SetInteger("AnimState", 0);
         currentState_W = chaseState_W;
-        x = true;
+        isChaseStarted = true;
     }
 
    
     void Start()
     {
-        // The state machine starts after 1 s; until X runs, Update skips the state via x.
-        Invoke("X", 1);
+        // The state machine starts after 1 s; until StartChase runs, Update skips the state via
+        // isChaseStarted.
+        Invoke("StartChase", 1);
      
     }
 
    
     void Update()
     {
-        if(x)
+        if(isChaseStarted)
         currentState_W.UpdateState();
 
         if (Input.GetKeyDown(KeyCode.A))
@@ -75,8 +76,8 @@ public class EnemyController_W : MonoBehaviour
 
     private void OnTriggerEnter(Collider other)
     {
-        // Like Update, this waits for X to set the state up.
-        if(x)
+        // Like Update, this waits for StartChase to set the state up.
+        if(isChaseStarted)
         currentState_W.OnTriggerEnter(other);
     }
 

@@ -2021,10 +2021,10 @@ public class GUIManager : MonoBehaviour
 
     public void HidePanelRound()
     {
-        Invoke("HideX", 1.0f);
+        Invoke("HideUIPanelRound", 1.0f);
     }
 
-    void HideX()
+    void HideUIPanelRound()
     {
         UIPanelRound.SetActive(false);
     }

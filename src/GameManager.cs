@@ -60,11 +60,11 @@ public class GameManager : MonoBehaviour
         // two seconds after the last enemy is gone.
         if (dataManager.listObjective[dataManager.objective - 1].remainingEnemies <= 0)
         {
-            Invoke("XYZ", 2);
+            Invoke("ShowCompletedScreen", 2);
         }
     }
 
-    void XYZ()
+    void ShowCompletedScreen()
     {
         GUIManager.instance.DisplayObjectiveCompletedScreen();
     }

@@ -584,13 +584,13 @@ public class PlayerController : MonoBehaviour
 			GUIManager.instance.SetWaveScore();
 
 			// Spawning stops and the failed screen shows 2 seconds later, after the camera roll.
-			Invoke("X", 2);
+			Invoke("ShowFailedScreen", 2);
 
 		}
 
 	}
 
-	private void X()
+	private void ShowFailedScreen()
 	{
 		WaveSpawner.instance.Stop_SpawnZombieX();
 		guiManager.CleanUp();

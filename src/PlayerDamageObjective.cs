@@ -105,10 +105,10 @@ public class PlayerDamageObjective : MonoBehaviour
         BleedBehavior.BloodAmount = 0.7f;
         GameManager.instance.gameState = GameManager.GameState.ObjectiveFailedScreen;
         iTween.LookUpdate(gameObject, lookTo.transform.position, 2);
-        Invoke("X", 2);
+        Invoke("ShowFailedScreen", 2);
     }
 
-    void X()
+    void ShowFailedScreen()
     {
         GUIManager.instance.CleanUp();
         GUIManager.instance.DisplayObjectiveFailedScreen();

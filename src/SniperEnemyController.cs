@@ -52,7 +52,7 @@ public class SniperEnemyController : MonoBehaviour {
 			iTween.MoveTo(GUIManager.instance.targetCamera.gameObject, GUIManager.instance.death_Point.transform.position, 1f);
 			// This waits 2 seconds, so the 1-second camera move finishes before the failure screen
 			// appears.
-			Invoke ("X", 2f);
+			Invoke ("ShowFailedScreen", 2f);
 			Debug.Log ("FAILED !!!!");
 			GUIManager.instance.UpdateTextTotalCoinsObjectiveX_LevelFailed ();
 			DataManager.instance.isGameOver = true;
@@ -60,7 +60,7 @@ public class SniperEnemyController : MonoBehaviour {
 
 	}
 
-	void X() {
+	void ShowFailedScreen() {
 		GUIManager.instance.CleanUp ();
 		GUIManager.instance.DisplayObjectiveFailedScreen ();
 	}
