@@ -4,7 +4,7 @@ public class ChaseState_W : IEnemyState_W
 {
     private EnemyController_W enemyController_W;
     private bool isExecuteOnce;
-    public bool isExecuteOnce1;
+    public bool isTargetSet;
 
     public ChaseState_W(EnemyController_W ec)
     {
@@ -34,9 +34,9 @@ public class ChaseState_W : IEnemyState_W
     {
         // Runs once. The target is the targetPoint of the current chapter's spawn entry, with the
         // chapter 1-based.
-        if (!isExecuteOnce1)
+        if (!isTargetSet)
         {
-            isExecuteOnce1 = true;
+            isTargetSet = true;
             enemyController_W.target = WaveSpawner.instance.sPoints[DataManager.instance.chapter- 1].targetPoint;
             enemyController_W.agent.destination = enemyController_W.target.position;
             enemyController_W.animator.SetInteger("AnimState", 0);

@@ -34,7 +34,7 @@ public class PlayerController : MonoBehaviour
 	private RaycastHit hit;
 	public IEnumerator routine_Shooting;
 	private Transform pelvis;
-	private bool isExecuteOnce1 = true;
+	private bool isAlive = true;
 
 	void Start()
 	{
@@ -536,9 +536,9 @@ public class PlayerController : MonoBehaviour
 
 	public void PlayerDeathEffect()
 	{
-		// isExecuteOnce1 lets the death sequence run once. It is never set back to true here, so
+		// isAlive lets the death sequence run once. It is never set back to true here, so
 		// later deaths are ignored.
-		if (isExecuteOnce1)
+		if (isAlive)
 		{
 			Debug.Log("==Start Round==" + dataManager.listZombieWave[dataManager.wave - 1].currentRound);
 			// The score depends on the round reached, e.g. dying in round 5 gives 400, and round
@@ -573,7 +573,7 @@ public class PlayerController : MonoBehaviour
 				dataManager.listZombieWave[dataManager.wave - 1].currentScore = 1000;
 			}
 
-			isExecuteOnce1 = false;
+			isAlive = false;
 
 			// Firing stops first, then the state changes, so the firing loop skips shots from this
 			// point.

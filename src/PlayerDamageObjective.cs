@@ -11,7 +11,7 @@ public class PlayerDamageObjective : MonoBehaviour
     public IEnumerator routine_playerDamage;
     public IEnumerator routine_firing;
     bool isExecuteOnce = false;
-    bool isExecuteOnce1 = false;
+    bool isHitCoolingDown = false;
 
     public static PlayerDamageObjective instance;
 
@@ -24,7 +24,7 @@ public class PlayerDamageObjective : MonoBehaviour
         instance = this;
 
         isExecuteOnce = false;
-        isExecuteOnce1 = false;
+        isHitCoolingDown = false;
     }
 
     /// <summary>
@@ -66,9 +66,9 @@ public class PlayerDamageObjective : MonoBehaviour
             if (t == attack_1 || t == attack_2)
             {
                 // The flag and the 1 s ResetFlag limit hits to about one per matching second.
-                if (!isExecuteOnce1)
+                if (!isHitCoolingDown)
                 {
-                    isExecuteOnce1 = true;
+                    isHitCoolingDown = true;
                     Debug.Log("Damaged !");
                     BleedBehavior.BloodAmount = 0.5f;
                     iTween.ShakeRotation(GUIManager.instance.targetCamera.gameObject, iTween.Hash("amount", new Vector3(1f, 1f, 0f), "isLocal", true, "time", 0.5f));
@@ -116,7 +116,7 @@ public class PlayerDamageObjective : MonoBehaviour
 
     void ResetFlag()
     {
-        isExecuteOnce1 = false;
+        isHitCoolingDown = false;
     }
 
     public IEnumerator Firing()

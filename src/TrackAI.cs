@@ -110,30 +110,30 @@ public class TrackAI : MonoBehaviour
         forceDirection = forceDirection.normalized;
         
 
-        Transform[] ts = enemyRagdoll.GetComponentsInChildren<Transform>();
+        Transform[] ragdollParts = enemyRagdoll.GetComponentsInChildren<Transform>();
 
-        Transform[] ts1 = enemyObj.GetComponentsInChildren<Transform>(true);
+        Transform[] enemyParts = enemyObj.GetComponentsInChildren<Transform>(true);
 
-        for (int i = 0; i < ts.Length; i++)
+        for (int i = 0; i < ragdollParts.Length; i++)
         {
-            for (int j = 0; j < ts1.Length; j++)
+            for (int j = 0; j < enemyParts.Length; j++)
             {
-                if (ts1[j].name.CompareTo(ts[i].name) == 0)
+                if (enemyParts[j].name.CompareTo(ragdollParts[i].name) == 0)
                 {
-                    ts[i].position = ts1[j].position;
-                    ts[i].rotation = ts1[j].rotation;
+                    ragdollParts[i].position = enemyParts[j].position;
+                    ragdollParts[i].rotation = enemyParts[j].rotation;
 
-                    if (ts[i].name == "Bip001 Pelvis")
+                    if (ragdollParts[i].name == "Bip001 Pelvis")
                     {
-                        mainRagdoll = ts[i];
+                        mainRagdoll = ragdollParts[i];
                     }
-                    else if (ts[i].name == "genAssault_Hips")
+                    else if (ragdollParts[i].name == "genAssault_Hips")
                     {
-                        mainRagdoll = ts[i];
+                        mainRagdoll = ragdollParts[i];
                     }
-                    else if (ts[i].name == "Hips")
+                    else if (ragdollParts[i].name == "Hips")
                     {
-                        mainRagdoll = ts[i];
+                        mainRagdoll = ragdollParts[i];
                     }
 
                     // Stops at the first name match. Names in the source hierarchy are assumed to

@@ -15,7 +15,7 @@ public class Trajectory : MonoBehaviour
     Vector3 velocity = Vector3.zero;
     bool freeze = true;
 
-    GameObject[] argo;
+    GameObject[] indicators;
 
     // Use this for initialization
     void Start()
@@ -23,15 +23,15 @@ public class Trajectory : MonoBehaviour
         home = transform.position;
 
         // Markers are built once; samples must be at least one because DisplayIndicators writes
-        // argo[0].
-        argo = new GameObject[samples];
-        for (int i = 0; i < argo.Length; i++)
+        // indicators[0].
+        indicators = new GameObject[samples];
+        for (int i = 0; i < indicators.Length; i++)
         {
             GameObject new_obj = GameObject.CreatePrimitive(PrimitiveType.Sphere);
             // Colliders are off so markers never block mouse hits on the object.
             new_obj.GetComponent<Collider>().enabled = false;
             new_obj.transform.localScale = new Vector3(0.2f, 0.2f, 0.2f);
-            argo[i] = new_obj;
+            indicators[i] = new_obj;
         }
     }
 
@@ -60,10 +60,10 @@ public class Trajectory : MonoBehaviour
 
     void ShowHideIndicators(bool show)
     {
-        for (int i = 0; i < argo.Length; i++)
+        for (int i = 0; i < indicators.Length; i++)
         {
-            argo[i].GetComponent<Renderer>().enabled = show;
-            argo[i].transform.position = home;
+            indicators[i].GetComponent<Renderer>().enabled = show;
+            indicators[i].transform.position = home;
         }
     }
 
@@ -97,21 +97,21 @@ public class Trajectory : MonoBehaviour
 
     void DisplayIndicators()
     {
-        argo[0].transform.position = transform.position;
+        indicators[0].transform.position = transform.position;
         Vector3 new_pos = transform.position;
         // Height is computed exactly per time t, while the other axes are stepped.
         float vy = (force * (home - transform.position)).y;
         float t = 0;
         new_pos.y = 0;
 
-        for (int i = 1; i < argo.Length; i++)
+        for (int i = 1; i < indicators.Length; i++)
         {
             // Each step moves by launch velocity times spacing, matching t.
             new_pos += (force * (home - transform.position)) * spacing;
             t += spacing;
             // With spacing 0.1 and 15 samples the preview covers 1.4 seconds.
             new_pos.y = vy * t + 0.5f * Physics.gravity.y * t * t + transform.position.y;
-            argo[i].transform.position = new_pos;
+            indicators[i].transform.position = new_pos;
         }
     }
 

@@ -20,14 +20,14 @@ public class Zombie_Event : MonoBehaviour {
 		if (GetComponent<EnemyController_W>().prevState == 0) {
 			Debug.Log ("Hit Complete ! Chase");
 			GetComponent<EnemyController_W>().hitState_W.isExecuteOnce = false;
-			GetComponent<EnemyController_W>().chaseState_W.isExecuteOnce1 = false;
+			GetComponent<EnemyController_W>().chaseState_W.isTargetSet = false;
 			GetComponent<EnemyController_W>().currentState_W = GetComponent<EnemyController_W>().chaseState_W;
 		
 		} else if (GetComponent<EnemyController_W>().prevState == 1) {
 			Debug.Log ("Hit Complete ! Attack");
 			// The chase flag is reset here too, the same as in the chase branch.
 			GetComponent<EnemyController_W>().hitState_W.isExecuteOnce = false;
-			GetComponent<EnemyController_W>().chaseState_W.isExecuteOnce1 = false;
+			GetComponent<EnemyController_W>().chaseState_W.isTargetSet = false;
 			GetComponent<EnemyController_W>().currentState_W = GetComponent<EnemyController_W>().attackState_W;
 		}
 	}

@@ -99,7 +99,7 @@ public class SceneScriptTests : Fresh
         Input.SetTouch(TouchPhase.Began, cam.WorldToScreenPoint(Vector3.zero)); Engine.Frame();
         Input.SetTouch(TouchPhase.Moved, cam.WorldToScreenPoint(new Vector3(-2, 0, 0))); Engine.Frame();
         Assert.Equal(-2f, shot.transform.position.x, 2);
-        GameObject[] markers = (GameObject[])typeof(Trajectory).GetField("argo", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(shot);
+        GameObject[] markers = (GameObject[])typeof(Trajectory).GetField("indicators", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(shot);
         for (int i = 0; i < markers.Length; i++)
         {
             float t = 0.1f * i;
