@@ -159,13 +159,12 @@ public class BulletPlayer : MonoBehaviour {
 	/// Time.timeScale as it is. Other tags go straight to the cleared check.
 	/// </summary>
 	IEnumerator EnemyHit_Coroutine(Collider other) {
-		if(other.GetComponent<Collider>().CompareTag("Body")) {
+		if(other.CompareTag("Body")) {
 			guiManager.targetLastShoot.transform.parent = null;
 
 			SoundManager.Instance.Play_VFX2(SoundManager.Instance.enemyHit);
 			EnemyInfo ie = other.transform.root.GetComponent<EnemyInfo>();
 
-			Vector3 tmp = guiManager.targetDir;
 			isTravelling = false;
 			guiManager.bulletMesh.enabled = false;
 			guiManager.bulletTrail.enabled = false;
@@ -199,7 +198,7 @@ public class BulletPlayer : MonoBehaviour {
 			// The pelvis is found under either rig's joint name.
 			for(int a=0; a<ragdollJoints.Length; a++){
 				for(int b=0; b<currentJoints.Length; b++){
-					if(currentJoints[b].name.CompareTo(ragdollJoints[a].name) == 0){;
+					if(currentJoints[b].name.CompareTo(ragdollJoints[a].name) == 0){
 						ragdollJoints[a].position = currentJoints[b].position;
 						ragdollJoints[a].rotation = currentJoints[b].rotation;
 
@@ -221,7 +220,7 @@ public class BulletPlayer : MonoBehaviour {
 			// Throws the ragdoll along the shot direction at 50 times targetDir.
 			pelvis.GetComponent<Rigidbody>().velocity = guiManager.targetDir * 50;
 		}
-		else if(other.GetComponent<Collider>().CompareTag("Head")) {
+		else if(other.CompareTag("Head")) {
 			guiManager.targetLastShoot.transform.parent = null;
 
 			SoundManager.Instance.Play_VFX2(SoundManager.Instance.enemyHit);
@@ -255,7 +254,7 @@ public class BulletPlayer : MonoBehaviour {
 
 			for(int a=0; a<ragdollJoints.Length; a++){
 				for(int b=0; b<currentJoints.Length; b++){
-					if(currentJoints[b].name.CompareTo(ragdollJoints[a].name) == 0){;
+					if(currentJoints[b].name.CompareTo(ragdollJoints[a].name) == 0){
 						ragdollJoints[a].position = currentJoints[b].position;
 						ragdollJoints[a].rotation = currentJoints[b].rotation;
 

@@ -244,14 +244,13 @@ public class DataManager : MonoBehaviour
         {
             // The int copy drops the fraction, so 9.8 seconds shows as 9.
             t_int = (int)t;
-            GUIManager.instance.textTimer.text = "" + (int)t;
+            GUIManager.instance.textTimer.text = "" + t_int;
             // Waits one frame before deltaTime is taken away, so the first frame always shows the
             // full time.
             yield return 0;
             t -= Time.deltaTime;
         }
         Debug.Log("Time Over !!");
-        int killedEnemies = (listObjective[objective - 1].totalEnemies) - (listObjective[objective - 1].remainingEnemies);
 
         GUIManager.instance.UpdateTextTotalCoinsObjectiveX_LevelFailed();
         GUIManager.instance.DisplayObjectiveFailedScreen();
@@ -307,8 +306,7 @@ public class DataManager : MonoBehaviour
             // 37, 37/10 is 3, so 300 coins.
             if (listObjective[objective-1].remainingEnemies == 0)
             {
-                int coins = ((int)t/10)*100;
-                listObjective[objective-1].reward_time_Coins = coins;
+                listObjective[objective-1].reward_time_Coins = ((int)t/10)*100;
                 Debug.Log("mission success !");
                 // The timer stops at the last kill; the completion screen opens 1 second later in
                 // MissionComplete_ShowUI, which adds coins.

@@ -3696,7 +3696,7 @@ public class GUIManager : MonoBehaviour
             long temp = Convert.ToInt64(PlayerPrefs.GetString("LastDealShowTime"));
             DateTime now = DateTime.Now;
             DateTime oldDate = DateTime.FromBinary(temp);
-            if ((float)now.Subtract(oldDate).TotalHours >= 1)
+            if (now.Subtract(oldDate).TotalHours >= 1)
             {
                 PlayerPrefs.SetString("LastDealShowTime", System.DateTime.Now.ToBinary().ToString());
                 Action_OpenDealsOfMonth();

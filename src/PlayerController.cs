@@ -55,7 +55,7 @@ public class PlayerController : MonoBehaviour
 
 			// Any running loop is stopped before a new one starts, so a repeated press never runs
 			// two loops and never doubles the fire rate.
-			if (routine_Shooting != null) { StopCoroutine(routine_Shooting); };
+			if (routine_Shooting != null) { StopCoroutine(routine_Shooting); }
 			routine_Shooting = StartShooting();
 			StartCoroutine(routine_Shooting);
 
@@ -69,7 +69,7 @@ public class PlayerController : MonoBehaviour
 	{
 		muzzleFlash.SetActive(false);
 		SoundManager.Instance.Stop_VFX3();
-		if (routine_Shooting != null) { StopCoroutine(routine_Shooting); };
+		if (routine_Shooting != null) { StopCoroutine(routine_Shooting); }
 
 		isShoot = false;
 		animGun.SetInteger("State", 0);
@@ -83,7 +83,7 @@ public class PlayerController : MonoBehaviour
 				isShoot = true;
 				muzzleFlash.SetActive(true);
 
-				if (routine_Shooting != null) { StopCoroutine(routine_Shooting); };
+				if (routine_Shooting != null) { StopCoroutine(routine_Shooting); }
 				routine_Shooting = StartShooting();
 				StartCoroutine(routine_Shooting);
 
@@ -95,7 +95,7 @@ public class PlayerController : MonoBehaviour
 		else if (Input.GetKeyUp(KeyCode.S))
 		{
 			muzzleFlash.SetActive(false);
-			if (routine_Shooting != null) { StopCoroutine(routine_Shooting); };
+			if (routine_Shooting != null) { StopCoroutine(routine_Shooting); }
 
 			isShoot = false;
 			animGun.SetInteger("State", 0);
@@ -117,17 +117,16 @@ public class PlayerController : MonoBehaviour
 				// Only colliders within 100 units can be hit.
 				if (Physics.Raycast(ray, out hit, 100f))
 				{
-					if ((hit.collider).CompareTag("Pickup_Barrel"))
+					if (hit.collider.CompareTag("Pickup_Barrel"))
 					{
-						GameObject go = hit.collider.gameObject;
-						go.GetComponent<MetalBarrel>().Blast();
+						hit.collider.GetComponent<MetalBarrel>().Blast();
 
 						// The barrel's own position is the blast centre, and 8 is passed along
 						// with it.
-						guiManager.ExplosionDamage(hit.collider.gameObject.transform.position, 8);
+						guiManager.ExplosionDamage(hit.collider.transform.position, 8);
 					}
 
-					else if ((hit.collider).CompareTag("Body_Zombie_1") || (hit.collider).CompareTag("Head_Zombie_1"))
+					else if (hit.collider.CompareTag("Body_Zombie_1") || hit.collider.CompareTag("Head_Zombie_1"))
 					{
 						Transform parentObj = hit.transform.root;
 						DamageManagerWave dmgManager = parentObj.GetComponent<DamageManagerWave>();
@@ -135,13 +134,12 @@ public class PlayerController : MonoBehaviour
 						// gun's damage, e.g. 2 × 5 removes 10 HP. wave and currentRound are
 						// 1-based, so both must be at least 1 or the index goes out of range.
 						dmgManager.HP -= dataManager.listZombieWave[dataManager.wave - 1].listRound[dataManager.listZombieWave[dataManager.wave - 1].currentRound - 1].zombieDamage * dataManager.survivalGuns[dataManager.currentSurvivalGun - 1].damage;
-						float hP = dmgManager.HP;
 
 
 						GameObject clone = Instantiate(blood[UnityEngine.Random.Range(0, blood.Length)], hit.point, hit.collider.transform.root.transform.rotation);
 
 						// A hit that brings HP to zero or below kills.
-						if (hP <= 0)
+						if (dmgManager.HP <= 0)
 						{
 							AudioSource.PlayClipAtPoint(SoundManager.Instance.zombieHit, hit.transform.position, 1);
 							hit.collider.enabled = false;
@@ -150,7 +148,7 @@ public class PlayerController : MonoBehaviour
 							Destroy(hit.collider.transform.root.gameObject);
 							guiManager.listCloneEnemy_Wave.Remove(hit.collider.transform.root.gameObject);
 
-							GameObject ragdollObj = Instantiate(ragdoll_Zombie_1[0], hit.collider.transform.root.transform.position, hit.collider.transform.root.transform.rotation) as GameObject;
+							GameObject ragdollObj = Instantiate(ragdoll_Zombie_1[0], hit.collider.transform.root.transform.position, hit.collider.transform.root.transform.rotation);
 							Destroy(ragdollObj, 3);
 
 							Transform[] ragdollParts = ragdollObj.GetComponentsInChildren<Transform>();
@@ -216,24 +214,23 @@ public class PlayerController : MonoBehaviour
 							}
 						}
 					}
-					else if ((hit.collider).CompareTag("Body_Zombie_2") || (hit.collider).CompareTag("Head_Zombie_2"))
+					else if (hit.collider.CompareTag("Body_Zombie_2") || hit.collider.CompareTag("Head_Zombie_2"))
 					{
 						Transform parentObj = hit.transform.root;
 						DamageManagerWave dmgManager = parentObj.root.GetComponent<DamageManagerWave>();
 						dmgManager.HP -= dataManager.listZombieWave[dataManager.wave - 1].listRound[dataManager.listZombieWave[dataManager.wave - 1].currentRound - 1].zombieDamage * dataManager.survivalGuns[dataManager.currentSurvivalGun - 1].damage;
-						float hP = dmgManager.HP;
 
 
 						GameObject clone = Instantiate(blood[UnityEngine.Random.Range(0, blood.Length)], hit.point, hit.collider.transform.root.transform.rotation);
 
-						if (hP <= 0)
+						if (dmgManager.HP <= 0)
 						{
 							AudioSource.PlayClipAtPoint(SoundManager.Instance.zombieHit, hit.transform.position, 1);
 							hit.collider.enabled = false;
 							Destroy(hit.collider.transform.root.gameObject);
 							guiManager.listCloneEnemy_Wave.Remove(hit.collider.transform.root.gameObject);
 
-							GameObject ragdollObj = Instantiate(ragdoll_Zombie_2[0], hit.collider.transform.root.transform.position, hit.collider.transform.root.transform.rotation) as GameObject;
+							GameObject ragdollObj = Instantiate(ragdoll_Zombie_2[0], hit.collider.transform.root.transform.position, hit.collider.transform.root.transform.rotation);
 							Destroy(ragdollObj, 3);
 
 							Transform[] ragdollParts = ragdollObj.GetComponentsInChildren<Transform>();
@@ -286,23 +283,22 @@ public class PlayerController : MonoBehaviour
 							}
 						}
 					}
-					else if ((hit.collider).CompareTag("Body_Zombie_3") || (hit.collider).CompareTag("Head_Zombie_3"))
+					else if (hit.collider.CompareTag("Body_Zombie_3") || hit.collider.CompareTag("Head_Zombie_3"))
 					{
 						Transform parentObj = hit.transform.root;
 						DamageManagerWave dmgManager = parentObj.root.GetComponent<DamageManagerWave>();
 						dmgManager.HP -= dataManager.listZombieWave[dataManager.wave - 1].listRound[dataManager.listZombieWave[dataManager.wave - 1].currentRound - 1].zombieDamage * dataManager.survivalGuns[dataManager.currentSurvivalGun - 1].damage;
-						float hP = dmgManager.HP;
 
 						GameObject clone = Instantiate(blood[UnityEngine.Random.Range(0, blood.Length)], hit.point, hit.collider.transform.root.transform.rotation);
 
-						if (hP <= 0)
+						if (dmgManager.HP <= 0)
 						{
 							AudioSource.PlayClipAtPoint(SoundManager.Instance.zombieHit, hit.transform.position, 1);
 							hit.collider.enabled = false;
 
 							// For this type the root is destroyed only after the bones are copied
 							// and the count is updated, unlike the other types.
-							GameObject ragdollObj = Instantiate(ragdoll_Zombie_3, hit.collider.transform.root.transform.position, hit.collider.transform.root.transform.rotation) as GameObject;
+							GameObject ragdollObj = Instantiate(ragdoll_Zombie_3, hit.collider.transform.root.transform.position, hit.collider.transform.root.transform.rotation);
 							Destroy(ragdollObj, 3);
 
 							Transform[] ragdollParts = ragdollObj.GetComponentsInChildren<Transform>();
@@ -366,24 +362,23 @@ public class PlayerController : MonoBehaviour
 							}
 						}
 					}
-					else if ((hit.collider).CompareTag("Body_Zombie_4") || (hit.collider).CompareTag("Head_Zombie_4"))
+					else if (hit.collider.CompareTag("Body_Zombie_4") || hit.collider.CompareTag("Head_Zombie_4"))
 					{
 						Transform parentObj = hit.transform.root;
 						DamageManagerWave dmgManager = parentObj.root.GetComponent<DamageManagerWave>();
 						dmgManager.HP -= dataManager.listZombieWave[dataManager.wave - 1].listRound[dataManager.listZombieWave[dataManager.wave - 1].currentRound - 1].zombieDamage * dataManager.survivalGuns[dataManager.currentSurvivalGun - 1].damage;
-						float hP = dmgManager.HP;
 
 
 						GameObject clone = Instantiate(blood[UnityEngine.Random.Range(0, blood.Length)], hit.point, hit.collider.transform.root.transform.rotation);
 
-						if (hP <= 0)
+						if (dmgManager.HP <= 0)
 						{
 							AudioSource.PlayClipAtPoint(SoundManager.Instance.zombieHit, hit.transform.position, 1);
 							hit.collider.enabled = false;
 							Destroy(hit.collider.transform.root.gameObject);
 							guiManager.listCloneEnemy_Wave.Remove(hit.collider.transform.root.gameObject);
 
-							GameObject ragdollObj = Instantiate(ragdoll_Zombie_3, hit.collider.transform.root.transform.position, hit.collider.transform.root.transform.rotation) as GameObject;
+							GameObject ragdollObj = Instantiate(ragdoll_Zombie_3, hit.collider.transform.root.transform.position, hit.collider.transform.root.transform.rotation);
 							Destroy(ragdollObj, 3);
 							// The ragdoll takes the enemy's scale so its size matches the body it
 							// replaces.

@@ -9,7 +9,7 @@ public class RepositionORTH : MonoBehaviour
 	// Use this for initialization
 	void Awake () 
 	{
-		float currentAspectRatio = (float)Screen.width / (float) Screen.height;
+		float currentAspectRatio = (float)Screen.width / Screen.height;
 		Vector3 pos = this.transform.position;
 		// At 1920x1080 (about 1.78), x = 3 becomes about 3.56. Only x moves, and only once in
 		// Awake.

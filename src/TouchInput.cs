@@ -220,7 +220,7 @@ public class TouchInput : MonoBehaviour {
 		transform.localEulerAngles = tmp;
 	}
 
-	float x, y, xAngle = 0.0f, yAngle = 0.0f;
+	float xAngle = 0.0f, yAngle = 0.0f;
 
 	/// <summary>
 	/// Wraps the value into -180..180 around clampAroundAngle, clamps it, then adds 360. Example:
@@ -241,10 +241,9 @@ public class TouchInput : MonoBehaviour {
 	bool oneTime = true;
 		
 	public void CalculateRotationSpeed() {
-		x = GetComponent<Camera>().fieldOfView;
+		float fieldOfView = GetComponent<Camera>().fieldOfView;
 		// Maps FOV 10..60 linearly onto speed 7..20. FOV 35 gives 13.5.
-		y = (((x - minFOV) * (maxSpeed - minSpeed)) / (maxFOV - minFOV)) + minSpeed;
-		rotationSpeed = y;
+		rotationSpeed = (((fieldOfView - minFOV) * (maxSpeed - minSpeed)) / (maxFOV - minFOV)) + minSpeed;
 	}
 
 	void OnDisable() {

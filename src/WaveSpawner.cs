@@ -117,8 +117,7 @@ public class WaveSpawner : MonoBehaviour
 
     float GetRandomFloat(float start, float end)
     {
-        float random = Random.Range(start, end);
-        return random;
+        return Random.Range(start, end);
     }
 
     public int GetRandomInt(int start, int end)

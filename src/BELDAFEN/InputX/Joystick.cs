@@ -53,7 +53,7 @@ namespace BELDAFEN.InputX
 	        CreateVirtualAxes();
 	        // Scales the range from a 1280x720 reference. With MovementRange 100 at 1920x1080:
 	        // (150 + 150) / 2 = 150 pixels.
-	        moveValue = ((float) Screen.width*(float) MovementRange/1280f + (float) Screen.height*(float) MovementRange/720f)/2f;
+	        moveValue = (Screen.width*MovementRange/1280f + Screen.height*MovementRange/720f)/2f;
         }
 	    void Start()
 	    {
@@ -83,17 +83,15 @@ namespace BELDAFEN.InputX
 			{
 			    // Pointer positions are screen pixels and are compared with transform.position, so
 			    // the knob must live in screen space. The cast drops fractional pixels.
-			    var delta = (int)(data.position.x - m_StartPos.x);
-				newPos.x = delta;
+			    newPos.x = (int)(data.position.x - m_StartPos.x);
 			}
 
 			if (m_UseY)
 			{
-			    var deltaY = (int) (data.position.y - m_StartPos.y);
-				newPos.y = deltaY;
+			    newPos.y = (int)(data.position.y - m_StartPos.y);
 			}
 		    // Keeps the knob within moveValue of its rest point. A disabled axis stays 0.
-		    transform.position = Vector3.ClampMagnitude(new Vector3(newPos.x,newPos.y,newPos.z),moveValue) + m_StartPos;
+		    transform.position = Vector3.ClampMagnitude(newPos,moveValue) + m_StartPos;
 
             Vector3 targetPos = m_StartPos;
             Vector3 currentPos = data.position;
