@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.Purchasing;
 using Xunit;
 
-/// <summary>Home screen and shop (H1-H8), through the scene that play builds and the methods its buttons call.</summary>
+/// <summary>Home screen and shop, through the scene that play builds and the methods its buttons call.</summary>
 public class HomeTests : Fresh
 {
     GUIManager gui => GUIManager.instance;

@@ -8,7 +8,7 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using Xunit;
 
-/// <summary>The BELDAFEN library (L1, L2): each test does the scene's part and runs frames.</summary>
+/// <summary>The BELDAFEN library: each test does the scene's part and runs frames.</summary>
 public class LibraryTests : Fresh
 {
     static TransformOperation Operation(out Transform target)

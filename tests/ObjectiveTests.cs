@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Objective missions (O1-O6), through the scene that play builds and the calls its buttons and clips make.</summary>
+/// <summary>Objective missions, through the scene that play builds and the calls its buttons and clips make.</summary>
 public class ObjectiveTests : Fresh
 {
     GUIManager gui => GUIManager.instance;

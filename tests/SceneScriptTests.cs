@@ -4,7 +4,7 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The small scene scripts (L3): each test makes the objects the script expects, runs
+/// <summary>The small scene scripts: each test makes the objects the script expects, runs
 /// frames with the player's input, and checks what the script's summary promises.</summary>
 public class SceneScriptTests : Fresh
 {

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>Sound (S1), through the SoundManager of the scene that play builds.</summary>
+/// <summary>Sound, through the SoundManager of the scene that play builds.</summary>
 public class SoundTests : Fresh
 {
     SoundManager sound => SoundManager.Instance;

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Wave mode (W1-W3), through the scene that play builds.</summary>
+/// <summary>Wave mode, through the scene that play builds.</summary>
 public class WaveTests : Fresh
 {
     GUIManager gui => GUIManager.instance;

@@ -3,8 +3,8 @@ using BELDAFEN;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs that the engine stand-in's physics, camera, tweens and rendering first make work.</summary>
-public class EngineJobTests : Fresh
+/// <summary>What the engine stand-in's physics, camera, tweens and rendering make work.</summary>
+public class EngineTests : Fresh
 {
     static GameObject Floor()
     {
