@@ -16,13 +16,13 @@ public class SoundTest : MonoBehaviour
 
     public AudioClip[] metalImpacts, flybyImpacts, bodyFleshImpacts;
     public List<AudioSource> impactAudioSource = new List<AudioSource>();
-    private GameObject g;
+    private GameObject impactGameObject;
 
     void Start()
     {
         // All the pooled sources live on one child object.
-        g = new GameObject("Impact AudioSource");
-        g.transform.parent = transform;
+        impactGameObject = new GameObject("Impact AudioSource");
+        impactGameObject.transform.parent = transform;
         // Starts with ten sources. The pool grows whenever all of them are busy.
         for (int i = 0; i < 10; i++)
         {
@@ -87,7 +87,7 @@ public class SoundTest : MonoBehaviour
 
     AudioSource CreateAudioSource()
     {
-        AudioSource a = g.AddComponent<AudioSource>();
+        AudioSource a = impactGameObject.AddComponent<AudioSource>();
         // Every pooled source plays at 30 percent volume.
         a.volume = 0.3f;
         a.playOnAwake = false;

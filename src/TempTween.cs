@@ -8,18 +8,18 @@ public class TempTween : MonoBehaviour
 {
     public Transform[] path;
 
-    private Vector3[] p;
+    private Vector3[] pathPoints;
 
     void Start()
     {
-        p = new Vector3[path.Length];
+        pathPoints = new Vector3[path.Length];
 
-        for (int i = 0; i < p.Length; i++)
+        for (int i = 0; i < pathPoints.Length; i++)
         {
-            p[i] = path[i].position;
+            pathPoints[i] = path[i].position;
         }
         // Uses the same path set-up as the truck, with a fixed duration instead of timeToReach.
-        transform.DOPath(p, 10, PathType.CatmullRom, PathMode.Full3D, 10, Color.red).SetLookAt(0);
+        transform.DOPath(pathPoints, 10, PathType.CatmullRom, PathMode.Full3D, 10, Color.red).SetLookAt(0);
     }
 
     void Update()

@@ -57,7 +57,7 @@ public class TouchInput : MonoBehaviour {
 	Vector3 touchPoint;
 	Vector3 rotTemp;
 	Vector3 targetVector;
-	int n;
+	int swayDirection;
 	void LateUpdate() {
 		if (GUIManager.instance.isItweenPunch) {
 			return;
@@ -188,24 +188,24 @@ public class TouchInput : MonoBehaviour {
 
 	void Find_Sway_Direction() {
 
-		n = Random.Range(0, 4);
+		swayDirection = Random.Range(0, 4);
 
 		float a = 1;
 		float b = 2;
 
-		if (n == 0) {
+		if (swayDirection == 0) {
 			targetVector = new Vector3 (Random.Range (a, b), Random.Range (a, b), 0);
 		}
 
-		else if(n == 1) {
+		else if(swayDirection == 1) {
 			targetVector = new Vector3 (Random.Range (-a, -b), Random.Range (a, b), 0);
 		}
 
-		else if(n == 2) {
+		else if(swayDirection == 2) {
 			targetVector = new Vector3 (Random.Range (a, b), Random.Range (-a, -b), 0);
 		}
 
-		else if(n == 3) {
+		else if(swayDirection == 3) {
 			targetVector = new Vector3 (Random.Range (-a, -b), Random.Range (-a, -b), 0);
 		}
 

@@ -25,7 +25,7 @@ public class TrackAI : MonoBehaviour
     public GameObject enemyRagdoll;
 
 
-    private Vector3[] p;
+    private Vector3[] pathPoints;
 
 
     private void Awake()
@@ -38,15 +38,15 @@ public class TrackAI : MonoBehaviour
 
         // The world positions are copied once at Start, so moving the point objects afterwards
         // does not change the path.
-        p = new Vector3[points.Length];
+        pathPoints = new Vector3[points.Length];
 
-        for (int i = 0; i < p.Length; i++)
+        for (int i = 0; i < pathPoints.Length; i++)
         {
-            p[i] = points[i].position;
+            pathPoints[i] = points[i].position;
         }
         // The Catmull-Rom path passes through every point over timeToReach seconds. SetLookAt(0)
         // keeps the truck facing along the path.
-        transform.DOPath(p, timeToReach, PathType.CatmullRom, PathMode.Full3D, 10, Color.red).SetLookAt(0);
+        transform.DOPath(pathPoints, timeToReach, PathType.CatmullRom, PathMode.Full3D, 10, Color.red).SetLookAt(0);
     }
 
     private void Update()

@@ -27,7 +27,7 @@ public class WaveSpawner : MonoBehaviour
     int round_num;
     public int deathCount;
     int cloneCount;
-    int n;
+    int typeIndex;
     int old;
 
     void Start()
@@ -94,17 +94,17 @@ public class WaveSpawner : MonoBehaviour
             // the rest use type 0.
             if (cloneCount + 1 == total)
             {
-                n = 2;
+                typeIndex = 2;
             }
             else if (cloneCount % 4 == 0)
             {
-                n = 1;
+                typeIndex = 1;
             }
             else
             {
-                n = 0;
+                typeIndex = 0;
             }
-            GameObject cloneEnemy = Instantiate(dataManager.listZombieWave[dataManager.wave - 1].zombieType[n], pos, Quaternion.identity);
+            GameObject cloneEnemy = Instantiate(dataManager.listZombieWave[dataManager.wave - 1].zombieType[typeIndex], pos, Quaternion.identity);
             GUIManager.instance.listCloneEnemy_Wave.Add(cloneEnemy);
 
 
