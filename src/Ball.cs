@@ -42,8 +42,7 @@ public class Ball : MonoBehaviour
 
     private void OnCollisionEnter(Collision other)
     {
-        GameObject g = other.gameObject;
-        if (g.name == "floor")
+        if (other.gameObject.name == "floor")
         {
             Debug.Log("floor");
             isVelocityAdd = true;

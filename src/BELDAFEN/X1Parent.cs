@@ -7,16 +7,16 @@ namespace BELDAFEN
     /// </summary>
     public class X1Parent : MonoBehaviour
     {
-        static Transform x1p;
+        static Transform root;
         public static void ChildOfX1(Transform gameObj)
         {
             // Unity's bool check, so a root destroyed on scene change is made again.
-            if (!x1p)
+            if (!root)
             {
-                x1p = new GameObject("X1Parent").transform;
+                root = new GameObject("X1Parent").transform;
             }
             // Setting parent keeps the object's world position.
-            gameObj.parent = x1p;
+            gameObj.parent = root;
         }
     }
 }

@@ -105,9 +105,9 @@ namespace BELDAFEN.Animation
             }
             // The last lerp step stops short of 1, so the exact end point is set here.
             t.position = targer.position;
-            if (pathAction.a != null)
+            if (pathAction.action != null)
             {
-                pathAction.a();
+                pathAction.action();
             }
         }
         public void MoveInTimeWithVector(Vector3 targer, float second)
@@ -143,9 +143,9 @@ namespace BELDAFEN.Animation
                 yield break;
             }
             t.position = targer;
-            if (pathAction.a != null)
+            if (pathAction.action != null)
             {
-                pathAction.a();
+                pathAction.action();
             }
         }
         public void LocalMoveInTimeWithVector(Vector3 targer, float second)
@@ -181,9 +181,9 @@ namespace BELDAFEN.Animation
                 yield break;
             }
             t.localPosition = targer;
-            if (pathAction.a != null)
+            if (pathAction.action != null)
             {
-                pathAction.a();
+                pathAction.action();
             }
         }
         public void MoveInPath(Transform[] targets,float second,bool isLookAt,bool isLoop)
@@ -242,9 +242,9 @@ namespace BELDAFEN.Animation
             }
             // The targets array must hold at least one point.
             t.position = target[target.Length-1].position;
-            if (pathAction.a != null)
+            if (pathAction.action != null)
             {
-                pathAction.a();
+                pathAction.action();
             }
             if (isLoop)
             {               
@@ -303,9 +303,9 @@ namespace BELDAFEN.Animation
                 yield break;
             }
             t.position = target[target.Length - 1];
-            if (pathAction.a != null)
+            if (pathAction.action != null)
             {
-                pathAction.a();
+                pathAction.action();
             }
             if (isLoop)
             {                
@@ -351,9 +351,9 @@ namespace BELDAFEN.Animation
                 yield break;
             }
             t.position = targer.position;
-            if (pathAction.a != null)
+            if (pathAction.action != null)
             {
-                pathAction.a();
+                pathAction.action();
             }
         }
         public void JumpInTimeWithVector(Vector3 target, float second, float jumpValue)
@@ -392,9 +392,9 @@ namespace BELDAFEN.Animation
                 yield break;
             }
             t.position = targer;
-            if (pathAction.a != null)
+            if (pathAction.action != null)
             {
-                pathAction.a();
+                pathAction.action();
             }
         }
         /// <summary>
@@ -441,9 +441,9 @@ namespace BELDAFEN.Animation
                 yield break;
             }
             t.rotation = target.rotation;
-            if (rotationAction.a != null)
+            if (rotationAction.action != null)
             {
-                rotationAction.a();
+                rotationAction.action();
             }
         }
 
@@ -479,9 +479,9 @@ namespace BELDAFEN.Animation
                 yield break;
             }
             t.rotation = targetRotation;
-            if (rotationAction.a != null)
+            if (rotationAction.action != null)
             {
-                rotationAction.a();
+                rotationAction.action();
             }
         }
         public void ScaleInTime(Transform target, float second)
@@ -514,9 +514,9 @@ namespace BELDAFEN.Animation
                 yield break;
             }
             t.localScale = target.localScale;
-            if (scaleAction.a != null)
+            if (scaleAction.action != null)
             {
-                scaleAction.a();
+                scaleAction.action();
             }
         }
         /// <summary>
@@ -562,9 +562,9 @@ namespace BELDAFEN.Animation
                 yield break;
             }
             t.localScale = target;
-            if (scaleAction.a != null)
+            if (scaleAction.action != null)
             {
-                scaleAction.a();
+                scaleAction.action();
             }
         }
         public void LoopScaleInTime(Transform target, float second)
@@ -623,9 +623,9 @@ namespace BELDAFEN.Animation
                 yield break;
             }
             t.localScale = newTarget;
-            if (scaleAction.a != null)
+            if (scaleAction.action != null)
             {
-                scaleAction.a();
+                scaleAction.action();
             }
             // Reassigned so StopScaleInTime stops the newest cycle.
             instScale = StartCoroutine(LoopScaleInTime_Coroutine(target, second));
@@ -679,9 +679,9 @@ namespace BELDAFEN.Animation
                 yield break;
             }
             t.localScale = newTarget;
-            if (scaleAction.a != null)
+            if (scaleAction.action != null)
             {
-                scaleAction.a();
+                scaleAction.action();
             }
             instScale = StartCoroutine(LoopScaleInTimeWithVector_Coroutine(target, second));
         }
@@ -700,10 +700,10 @@ namespace BELDAFEN.Animation
         /// </summary>
         public class ObjectAction
         {
-            public Action a;
-            public void SetAction(Action a)
+            public Action action;
+            public void SetAction(Action action)
             {
-                this.a = a;
+                this.action = action;
             }
         }
     }
