@@ -263,8 +263,8 @@ public class DataManager : MonoBehaviour
     public void PlayerDeathEffect()
     {
         BleedBehavior.BloodAmount = 0.7f;
-        // The state is set right away, but the failure screen waits 2 seconds in ShowFailedScreen so the blood
-        // effect is seen.
+        // The state is set right away, but the failure screen waits 2 seconds in ShowFailedScreen
+        // so the blood effect is seen.
         GameManager.instance.gameState = GameManager.GameState.ObjectiveFailedScreen;
         Invoke("ShowFailedScreen", 2f);
     }
