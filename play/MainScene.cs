@@ -259,13 +259,6 @@ public static class MainScene
             helicopter.tag = "Helicopter";
             helicopter.GetComponent<HelicopterBehaviour>().explosionEffect = Prefab("BarrelExplosion");
         }
-        if (level == "PortLevel6")
-        {
-            GameObject sniper = Make("EnemySniper", null, typeof(SniperEnemyController));
-            Make("M24", sniper.transform);
-            sniper.transform.position = new Vector3(20, 5, 80);
-            sniper.GetComponent<SniperEnemyController>().shootTime = 30f;
-        }
     }
 
     /// <summary>A box collider standing on the ground at position, its bottom at the object's feet.</summary>
@@ -456,6 +449,16 @@ public static class MainScene
                 enemy.transform.localPosition = at[e];
                 enemy.GetComponentInChildren<EnemyController>(true).isStart_Idle = e == 0;
                 o.listEnemy.Add(enemy);
+            }
+            // Mission 6's enemy sniper, on a rise to the right, is one of its enemies: StartPlaying
+            // instantiates him after the player he aims at.
+            if (i == 5)
+            {
+                GameObject sniper = Make("EnemySniper", prefabs, typeof(SniperEnemyController));
+                Make("M24", sniper.transform);
+                sniper.transform.position = new Vector3(20, 5, 80);
+                sniper.GetComponent<SniperEnemyController>().shootTime = 30f;
+                o.listEnemy.Add(sniper);
             }
             data.listObjective.Add(o);
         }

@@ -13,6 +13,12 @@ public class ObjectiveTests : Fresh
     {
         MainScene.Open();
         Engine.Run(0.6f);
+        PlayMission(objective);
+    }
+
+    /// <summary>From the home screen: the mission's button, then Play on the gun screen.</summary>
+    void PlayMission(int objective)
+    {
         for (int i = 0; i < objective; i++) data.listObjective[i].isMissionCleared = 1;
         gui.ButtonObjective(objective);
         gui.ButtonPlay_GunScreen();
@@ -368,7 +374,13 @@ public class ObjectiveTests : Fresh
     [Fact]
     public void Lose_TheEnemySniperOfMissionSixShootsOnce_AndTheMissionFails()
     {
-        StartAndDismissTip(6);
+        // Another mission is played first in the same launch.
+        StartAndDismissTip();
+        data.CommanderKilled();
+        Engine.Run(3.5f);
+        gui.ButtonNext();
+        PlayMission(6);
+        Tap();
         Engine.Run(29.5f);
         Assert.Equal(100, mission.HP);
         Engine.Run(0.6f);
